@@ -2,18 +2,7 @@ using UnityEngine;
  
 
 
-public class GameData : MonoBehaviour {
-
-	private float BASE_ATTACK_VALUE;
-	
-
-	public string[] sceneName;
-	
-
-	public int[][] orcData;
-	public int[][] gradeAddValue;
-	public int[][] itemData;
-	public int[][] getFameValueAtLevel;
+public partial class GameData : MonoBehaviour {
 
 	public void SceneNameDataSetup()
 	{

@@ -333,7 +333,7 @@ public class SoundManager : MonoBehaviour
         isNowBgm = false;
     }
 
-    public void ChaSoundCall(int sound_type, bool is_loop)
+    public void ChaSoundCall(int sound_type, bool is_loop = false)
     {
         if (isSfx == false)
         {

@@ -8,6 +8,7 @@ public partial class GameData : MonoBehaviour {
 		// Registers this component as the shared instance in Awake, so other scripts can reach the
 		// tables from their Start; a second GameData in the scene would replace the first.
 		Single.Instance.gameData = this;
+		DataSetup();
 	}
 
 	void Start () {

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The persistent core of the game: the player's saved state, scene changes, the global HUD and
@@ -186,144 +187,375 @@ public class GameManager : MonoBehaviour
     /// Plunder units by orc number (src/Plunder_BattleManager.cs:622).
     public GameObject[] Orcs;
 
+    // ---------------------------------------------------------------- messages and HUD layout
+
+    /// Short notice that hides itself (BrieflyMessageCall).
+    public GameObject briefMessageObj;
+    public UILabel briefTitleLabel;
+    public UILabel briefTextLabel;
+    /// Tutorial instruction panel that stays until SystemMessageOff.
+    public GameObject systemMessageObj;
+    public UILabel systemTitleLabel;
+    public UILabel systemTextLabel;
+    /// Story guide of the defense scene (GuideMessageOutput).
+    public GameObject guideMessageObj;
+    public UILabel guideMessageLabel;
+    /// Bottom-bar button groups, one per scene kind (BottomBtuttonStateChange).
+    public GameObject[] bottomBtnGroupObj;
+    public Vector3 quickSlotOnPos;
+
+    private int haveGold;
+    private int haveGem;
+    private int haveFame;
+    private int pcLevel;
+    private bool isNowSceneChange;
+    private IEnumerator briefMessageCoru;
+
     /// <summary>
     /// Registers before any Start and survives scene loads, as the scenes expect the PC and the
-    /// HUD to be carried over.
+    /// HUD to be carried over. PlayerPrefManager has seeded the save before this runs.
     /// </summary>
     private void Awake()
     {
         Single.Instance.gameManager = this;
         DontDestroyOnLoad(gameObject);
+        pcNowUsingWeaponID = -1;
+        PlayerDataLoad();
+        StartCoroutine(DataLoadCountDown());
+    }
+
+    // ---------------------------------------------------------------- B: saved player state
+
+    /// <summary>Reads the player's saved state (at start, and again after a save was loaded).</summary>
+    public void PlayerDataLoad()
+    {
+        haveGold = SPrefs.GetInt("HaveGold");
+        haveGem = SPrefs.GetInt("HaveGem");
+        haveFame = SPrefs.GetInt("HaveFame");
+        pcLevel = Mathf.Max(1, SPrefs.GetInt("PCLevel"));
+        ulong.TryParse(SPrefs.GetString("PCExp"), out pcExp);
+        nowLanguageType = SPrefs.GetInt("LanguageType");
+        dataLoadCount = SPrefs.GetInt("DataLoadCount");
+        isNowTutorial = SPrefs.GetBool("IsNowTutorial");
+        tutorialStepNum = SPrefs.GetInt("TutorialStepNum");
+        isStoryStep = ToBools(SPrefs.GetString("IsStoryStep"), 5);
+        pcSkillLevel = ToInts(SPrefs.GetString("PCSkillLevel"), 50);
+        isHaveWorkerTop = ToBools(SPrefs.GetString("IsHaveWorkerTop"), 4);
+        isHaveMerchantTop = ToBools(SPrefs.GetString("IsHaveMerchantTop"), 4);
+        isHaveCommanderTop = ToBools(SPrefs.GetString("IsHaveCommanderTop"), 4);
+    }
+
+    private void PlayerDataSave()
+    {
+        SPrefs.SetInt("HaveGold", haveGold);
+        SPrefs.SetInt("HaveGem", haveGem);
+        SPrefs.SetInt("HaveFame", haveFame);
+        SPrefs.SetInt("PCLevel", pcLevel);
+        SPrefs.SetString("PCExp", pcExp.ToString());
+        SPrefs.SetInt("DataLoadCount", dataLoadCount);
+        SPrefs.SetBool("IsNowTutorial", isNowTutorial);
+        SPrefs.SetInt("TutorialStepNum", tutorialStepNum);
+    }
+
+    private static int[] ToInts(string saved, int length)
+    {
+        int[] result = new int[length];
+        string[] split = saved.Split(',');
+        for (int i = 0; i < length && i < split.Length; i++)
+        {
+            int.TryParse(split[i], out result[i]);
+        }
+        return result;
+    }
+
+    private static bool[] ToBools(string saved, int length)
+    {
+        int[] ints = ToInts(saved, length);
+        bool[] result = new bool[length];
+        for (int i = 0; i < length; i++)
+        {
+            result[i] = ints[i] == 1;
+        }
+        return result;
+    }
+
+    /// <summary>The wait before the next load from the server, counted down once a second.</summary>
+    IEnumerator DataLoadCountDown()
+    {
+        while (true)
+        {
+            yield return new WaitForSecondsRealtime(1f);
+            if (dataLoadCount > 0)
+            {
+                dataLoadCount--;
+                SPrefs.SetInt("DataLoadCount", dataLoadCount);
+            }
+        }
     }
 
     // ---------------------------------------------------------------- B: money, level, tutorial
 
     public int GetHaveGold()
     {
-        throw new System.NotImplementedException("B — The start");
+        return haveGold;
     }
 
     public void HaveGoldChange(int change_value)
     {
-        throw new System.NotImplementedException("B — The start");
+        haveGold = Mathf.Max(0, haveGold + change_value);
+        SPrefs.SetInt("HaveGold", haveGold);
+        ui_Currency.CurrencyUIRenew();
     }
 
     public int GetHaveGem()
     {
-        throw new System.NotImplementedException("B — The start");
+        return haveGem;
     }
 
     public void HaveGemChange(int change_value)
     {
-        throw new System.NotImplementedException("B — The start");
+        haveGem = Mathf.Max(0, haveGem + change_value);
+        SPrefs.SetInt("HaveGem", haveGem);
+        ui_Currency.CurrencyUIRenew();
     }
 
     public int GetHaveFame()
     {
-        throw new System.NotImplementedException("B — The start");
+        return haveFame;
     }
 
     public int GetPCLevel()
     {
-        throw new System.NotImplementedException("B — The start");
+        return pcLevel;
     }
 
+    /// <summary>Adds experience, raised by the exp amulets, and levels up through GameData.needLevel.</summary>
     public void GetExp(ulong exp, bool flag)
     {
-        throw new System.NotImplementedException("B — The start");
+        pcExp += (ulong)(exp * (1f + ui_PCState.addExpRate));
+        ulong[] needLevel = Single.Instance.gameData.needLevel;
+        while (pcLevel < needLevel.Length - 1 && pcExp >= needLevel[pcLevel])
+        {
+            pcExp -= needLevel[pcLevel];
+            pcLevel++;
+        }
+        SPrefs.SetInt("PCLevel", pcLevel);
+        SPrefs.SetString("PCExp", pcExp.ToString());
+        ui_Currency.LevelInfoRenew();
     }
 
-    /// <summary>From the level detail of the HUD (src/UI_Currenty.cs:113).</summary>
+    /// <summary>From the level detail of the HUD (src/UI_Currenty.cs:113): past level 19 the level
+    /// is traded for fame, and the player starts again at level 1.</summary>
     public void ReincarnationCall()
     {
-        throw new System.NotImplementedException("B — The start");
+        if (pcLevel <= 19)
+        {
+            return;
+        }
+        haveFame += Single.Instance.gameData.GetNowAddFameValue();
+        pcLevel = 1;
+        pcExp = 0;
+        inventoryAction.ReincarnationIni();
+        ui_quickSlot.Reincarnation();
+        PlayerDataSave();
+        CurrencyUIRenew(0, 0);
     }
 
     public void TutorialStepChange(int step_num)
     {
-        throw new System.NotImplementedException("B — The start");
+        tutorialStepNum = step_num;
+        SPrefs.SetInt("TutorialStepNum", tutorialStepNum);
     }
 
     // ---------------------------------------------------------------- B: scenes and HUD
 
-    public void SceneChange(int scene_num, bool flag)
+    /// <summary>
+    /// Loads gameData.sceneName[scene_num]. A second call while a change runs is ignored. is_loading
+    /// shows the loading screen, which the new scene's SceneSwapComplete hides.
+    /// </summary>
+    public void SceneChange(int scene_num, bool is_loading)
     {
-        throw new System.NotImplementedException("B — The start");
+        if (isNowSceneChange)
+        {
+            return;
+        }
+        isNowSceneChange = true;
+        nowSceneNum = scene_num;
+        Time.timeScale = 1f;
+        isNowObjSelect = false;
+        isNowCamp = scene_num == 3 || scene_num == 9;
+        if (scene_num != 10)
+        {
+            isNowDefenseRestart = false;
+        }
+        if (scene_num != 0)
+        {
+            ui_Currency.gameObject.SetActive(true);
+            globalBottomUIWidget.gameObject.SetActive(true);
+        }
+        PlayerDataSave();
+        SPrefs.Save();
+        if (is_loading)
+        {
+            loadingbar.value = 0f;
+            loadingImg_Panel.gameObject.SetActive(true);
+            sceneLoading_panel.gameObject.SetActive(true);
+        }
+        StartCoroutine(SceneChangeGo(Single.Instance.gameData.sceneName[scene_num]));
     }
 
+    IEnumerator SceneChangeGo(string scene_name)
+    {
+        blackBack.SetActive(true);
+        blackBack_Sprite.depth = 10000;
+        blackBack_Widget.alpha = 0f;
+        while (blackBack_Widget.alpha < 1f)
+        {
+            blackBack_Widget.alpha += 0.1f;
+            yield return new WaitForSecondsRealtime(0.02f);
+        }
+
+        AsyncOperation async = SceneManager.LoadSceneAsync(scene_name, LoadSceneMode.Single);
+        while (async != null && !async.isDone)
+        {
+            yield return null;
+        }
+
+        blackBack.SetActive(false);
+        blackBack_Sprite.depth = 0;
+        isNowSceneChange = false;
+    }
+
+    /// <summary>The new scene is set up: the loading screen goes and selection comes back, except
+    /// in the orc raid, whose cut-scene keeps it off.</summary>
     public void SceneSwapComplete()
     {
-        throw new System.NotImplementedException("B — The start");
+        loadingImg_Panel.gameObject.SetActive(false);
+        sceneLoading_panel.gameObject.SetActive(false);
+        isNowSceneChange = false;
+        CurrencyUIRenew(0, 0);
+        if (nowSceneNum != 7)
+        {
+            ObjSelectDelayTrueCall();
+        }
     }
 
+    /// <summary>A notice (textValue title and body) that hides itself after two seconds.</summary>
     public void BrieflyMessageCall(int title_text_num, int text_num)
     {
-        throw new System.NotImplementedException("B — The start");
+        string[] texts = Single.Instance.textData.textValue[nowLanguageType];
+        briefTitleLabel.text = texts[title_text_num];
+        briefTextLabel.text = texts[text_num];
+        briefMessageObj.SetActive(true);
+        if (briefMessageCoru != null)
+        {
+            StopCoroutine(briefMessageCoru);
+        }
+        briefMessageCoru = BrieflyMessageOff();
+        StartCoroutine(briefMessageCoru);
+    }
+
+    IEnumerator BrieflyMessageOff()
+    {
+        yield return new WaitForSeconds(2f);
+        briefMessageObj.SetActive(false);
+        briefMessageCoru = null;
     }
 
     public void SystemMessageOn(int title_text_num, int text_num)
     {
-        throw new System.NotImplementedException("B — The start");
+        string[] texts = Single.Instance.textData.textValue[nowLanguageType];
+        systemTitleLabel.text = texts[title_text_num];
+        systemTextLabel.text = texts[text_num];
+        systemMessageObj.SetActive(true);
     }
 
     public void SystemMessageOff()
     {
-        throw new System.NotImplementedException("B — The start");
+        systemMessageObj.SetActive(false);
     }
 
+    /// <summary>The story guide for a story step, from TextData.playTip.</summary>
     public void GuideMessageOutput(int story_step)
     {
-        throw new System.NotImplementedException("B — The start");
+        guideMessageLabel.text = Single.Instance.textData.playTip[nowLanguageType][story_step];
+        guideMessageObj.SetActive(true);
     }
 
+    /// <summary>Selection comes back 0.2 s later, so the tap that closed a panel selects nothing.</summary>
     public void ObjSelectDelayTrueCall()
     {
-        throw new System.NotImplementedException("B — The start");
+        StartCoroutine(ObjSelectDelayTrue());
+    }
+
+    IEnumerator ObjSelectDelayTrue()
+    {
+        yield return new WaitForSeconds(0.2f);
+        isNowObjSelect = true;
     }
 
     public void GlobalBottomUIOnOff(bool is_on)
     {
-        throw new System.NotImplementedException("B — The start");
+        globalBottomUIWidget.gameObject.SetActive(is_on);
     }
 
+    /// <summary>The quick slot is moved off screen rather than turned off, so its cool-downs go on.</summary>
     public void QuickSlotUIOnOff(bool is_on)
     {
-        throw new System.NotImplementedException("B — The start");
+        ui_quickSlot.transform.localPosition = is_on ? quickSlotOnPos : quickSlotOnPos + new Vector3(0f, -5000f, 0f);
     }
 
     public void CurrencyUIOnOff(bool is_on)
     {
-        throw new System.NotImplementedException("B — The start");
+        ui_Currency.gameObject.SetActive(is_on);
     }
 
     public void CurrencyUIRenew(int a, int b)
     {
-        throw new System.NotImplementedException("B — The start");
+        ui_Currency.CurrencyUIRenew();
+        ui_Currency.LevelInfoRenew();
     }
 
+    /// <summary>Shows the bottom-bar buttons of a scene kind (3 defense, 4 town, ...).</summary>
     public void BottomBtuttonStateChange(int state_num)
     {
-        throw new System.NotImplementedException("B — The start");
+        for (int i = 0; i < bottomBtnGroupObj.Length; i++)
+        {
+            bottomBtnGroupObj[i].SetActive(i == state_num);
+        }
     }
 
     public void UIAlphaOnCall(UIWidget widget)
     {
-        throw new System.NotImplementedException("B — The start");
+        StartCoroutine(UIAlphaChange(widget, 1f));
     }
 
     public void UIAlphaOffCall(UIWidget widget)
     {
-        throw new System.NotImplementedException("B — The start");
+        StartCoroutine(UIAlphaChange(widget, 0f));
     }
 
+    /// <summary>Fades the widget's alpha to the target over about a second.</summary>
+    IEnumerator UIAlphaChange(UIWidget widget, float target)
+    {
+        float step = target > widget.alpha ? 0.05f : -0.05f;
+        while (Mathf.Abs(target - widget.alpha) > 0.001f)
+        {
+            widget.alpha = Mathf.Abs(target - widget.alpha) <= 0.05f ? target : widget.alpha + step;
+            yield return new WaitForSecondsRealtime(0.05f);
+        }
+    }
+
+    /// <summary>True while no modal panel is open.</summary>
     public bool IsNowNonUI()
     {
-        throw new System.NotImplementedException("B — The start");
+        return !(isNowInventoryOpen || isNowItemSellOpen || isNowStandOpen || isNowWorldMapOpen
+            || isNowMercenaryManage || isNowForgeOpen || isNowCombineOpen || isNowItemUPOpen);
     }
 
     public void GCCollect()
     {
-        throw new System.NotImplementedException("B — The start");
+        System.GC.Collect();
     }
 
     // ---------------------------------------------------------------- C: options, gem shop

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Persistent start-up object: holds the sound manager's object and starts the game once the
-/// login phase is over (src/UI_Question.cs:105-147).
+/// Persistent start-up object: seeds a new player's save with the values the other scripts read
+/// in their Start, holds the sound manager's object and starts the game (src/UI_Question.cs:105-147).
 /// </summary>
 public class PlayerPrefManager : MonoBehaviour
 {
@@ -14,10 +14,117 @@ public class PlayerPrefManager : MonoBehaviour
     {
         Single.Instance.playerPrefManager = this;
         DontDestroyOnLoad(gameObject);
+        DefaultDataSeed();
     }
 
+    private void Start()
+    {
+        GameStart();
+    }
+
+    /// <summary>Writes every key a new player lacks; a saved value is never overwritten. ChaName
+    /// is not seeded: it marks a created character.</summary>
+    private void DefaultDataSeed()
+    {
+        Seed("SoundOption", "1,1");
+        Seed("LanguageType", 0);
+        Seed("DataLoadCount", 0);
+        Seed("HaveGold", 0);
+        Seed("HaveGem", 0);
+        Seed("HaveFame", 0);
+        Seed("PCLevel", 1);
+        Seed("PCExp", "0");
+        Seed("IsNowTutorial", 1);
+        Seed("TutorialStepNum", 0);
+        Seed("IsStoryStep", Repeat("0", 5));
+        Seed("PCSkillLevel", Repeat("0", 50));
+        Seed("IsHaveWorkerTop", Repeat("0", 4));
+        Seed("IsHaveMerchantTop", Repeat("0", 4));
+        Seed("IsHaveCommanderTop", Repeat("0", 4));
+        Seed("ChaEquipItemID", Repeat("0", 8));
+        Seed("NowStayHomeNum", 5);
+        Seed("InventoryLevel", 5);
+        Seed("PCInvenItemID", Repeat("-1", 100));
+        Seed("PCInvenItemNum", Repeat("0", 100));
+        Seed("QuickSlotHaveItemID", Repeat("0", 8));
+        Seed("QuickSlotHaveItemNum", Repeat("0", 8));
+        Seed("IsHaveSlave", Repeat("0", 12));
+        Seed("IsSlaveBreakTime", Repeat("0", 12));
+        Seed("SlaveName", Repeat("-1", 12));
+        for (int i = 0; i < 10; i++)
+        {
+            Seed("StandHaveItem" + i, i < 6 ? "-1,-1,-1,-1,1" : "-1,-1,-1,-1,-1");
+            Seed("LockerLevel" + i, 2);
+            Seed("LockerItemID" + i, Repeat("-1", 20));
+            Seed("LockerItemNum" + i, Repeat("0", 20));
+            Seed("FurnaceLevel" + i, 4);
+            Seed("FurnaceItemID" + i, Repeat("-1", 10));
+            Seed("FurnaceItemNum" + i, Repeat("0", 10));
+        }
+        for (int row = 0; row < 20; row++)
+        {
+            // Slot 0 of the first anvil and workbench rows is open for the tutorial's totem and farm buff.
+            Seed("AnvilWorkbenchListLock" + row, (row < 2 ? "2," : "3,") + Repeat("3", 49));
+        }
+        for (int i = 0; i < 8; i++)
+        {
+            Seed("BattleLineUP" + i, "0");
+        }
+        Seed("IsHealerWeapon", 0);
+        Seed("BossFirstKillNum", 0);
+        Seed("BossNowKillNum", 0);
+        Seed("DefenseDifficulty", 0);
+        Seed("ConquerLevel", 0);
+        SPrefs.Save();
+    }
+
+    private static void Seed(string key, string value)
+    {
+        if (!SPrefs.HasKey(key))
+        {
+            SPrefs.SetString(key, value);
+        }
+    }
+
+    private static void Seed(string key, int value)
+    {
+        if (!SPrefs.HasKey(key))
+        {
+            SPrefs.SetInt(key, value);
+        }
+    }
+
+    private static string Repeat(string value, int count)
+    {
+        return string.Join(",", System.Linq.Enumerable.Repeat(value, count));
+    }
+
+    /// <summary>
+    /// The single entry into the game: a player without a character goes to character creation
+    /// (scene 0); one with a character comes back where the tutorial stood, else home (scene 4).
+    /// </summary>
     public void GameStart()
     {
-        throw new System.NotImplementedException("B — The start");
+        GameManager gameManager = Single.Instance.gameManager;
+        SPrefs.Save();
+        if (!SPrefs.HasKey("ChaName"))
+        {
+            gameManager.SceneChange(0, false);
+            return;
+        }
+        gameManager.PlayerDataLoad();
+        gameManager.CurrencyUIRenew(0, 0);
+        if (gameManager.isNowTutorial && gameManager.tutorialStepNum >= 8 && gameManager.tutorialStepNum <= 11)
+        {
+            gameManager.SceneChange(1, false);
+        }
+        else if (gameManager.isNowTutorial && gameManager.tutorialStepNum == 12)
+        {
+            gameManager.SceneChange(7, false);
+        }
+        else
+        {
+            gameManager.SceneChange(4, true);
+        }
     }
 }

@@ -108,7 +108,7 @@ namespace UnityEngine
         {
             Component c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
-            if (placeholder) InspectorFill.Fill(c, placeholderDepth + 1);
+            if (placeholder && EngineLoop.pendingAwake == null) InspectorFill.Fill(c, placeholderDepth);
             EngineLoop.ComponentAdded(c);
             return c;
         }
@@ -125,6 +125,11 @@ namespace UnityEngine
                 if (concrete != null) return AddComponent(concrete);
             }
             return null;
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            return components.FindAll(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
         }
 
         public T[] GetComponentsInChildren<T>() where T : class
@@ -301,6 +306,7 @@ namespace UnityEngine
         public static Object For(Type type, string name, int depth)
         {
             if (type == typeof(GameObject)) return Make(name, depth);
+            if (type == typeof(Transform)) return Make(name, depth).transform;
             if (typeof(Component).IsAssignableFrom(type))
             {
                 Type concrete = Concrete(type);

@@ -97,6 +97,8 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
+        public static float Abs(float f) { return Math.Abs(f); }
+        public static int Max(int a, int b) { return Math.Max(a, b); }
     }
 
     /// <summary>Unity's Random: Range(int,int) excludes the max, Range(float,float) includes it.

@@ -470,7 +470,7 @@ namespace UnityEngine.SceneManagement
             {
                 table[sceneName]();
                 for (int i = 0; i < held.Count; i++)
-                    if (!held[i].gameObject.placeholder) InspectorFill.Fill(held[i], 0);
+                    InspectorFill.Fill(held[i], held[i].gameObject.placeholderDepth);
             }
             finally { EngineLoop.pendingAwake = outer; }
             EngineLoop.FlushAwake(held);

@@ -201,6 +201,12 @@ public static class GameHost
     private static void Show(string typeName)
     {
         Out.WriteLine("scene: " + string.Join(" + ", SceneManager.loadedScenes));
+        GameObject player = Single.Instance.gameManager == null ? null : Single.Instance.gameManager.playerCharacter;
+        if (player != null)
+        {
+            Vector3 p = player.transform.position;
+            Out.WriteLine("  player at " + p.x.ToString("F1", CultureInfo.InvariantCulture) + ", " + p.z.ToString("F1", CultureInfo.InvariantCulture));
+        }
         IEnumerable<Component> roots = typeName == null ? null : Live(FindType(typeName));
         foreach (UILabel label in Live<UILabel>())
         {

@@ -203,6 +203,8 @@ public class GameManager : MonoBehaviour
     /// Bottom-bar button groups, one per scene kind (BottomBtuttonStateChange).
     public GameObject[] bottomBtnGroupObj;
     public Vector3 quickSlotOnPos;
+    /// The scene's camera, taken by MainCameraRenew.
+    public Camera mainCamera;
 
     private int haveGold;
     private int haveGem;
@@ -356,6 +358,7 @@ public class GameManager : MonoBehaviour
         pcLevel = 1;
         pcExp = 0;
         inventoryAction.ReincarnationIni();
+        inventoryAction.InventoryUIRenew();
         ui_quickSlot.Reincarnation();
         PlayerDataSave();
         CurrencyUIRenew(0, 0);
@@ -560,37 +563,217 @@ public class GameManager : MonoBehaviour
 
     // ---------------------------------------------------------------- C: options, gem shop
 
+    /// <summary>The options panel has moved away: the HUD comes back and, a moment later, selection.</summary>
     public void GameOptionClose()
     {
-        throw new System.NotImplementedException("C — Options, cloud save and load, yes/no dialog, gem shop");
+        HudRestore();
     }
 
+    /// <summary>The gem shop has moved away: the HUD comes back and, a moment later, selection.</summary>
     public void InAppClose()
     {
-        throw new System.NotImplementedException("C — Options, cloud save and load, yes/no dialog, gem shop");
+        HudRestore();
     }
 
-    // ---------------------------------------------------------------- D: characters, camera
+    /// <summary>Bottom bar, quick slot and currency back in place, outside character creation, which has no HUD.</summary>
+    private void HudRestore()
+    {
+        if (nowSceneNum != 0)
+        {
+            GlobalBottomUIOnOff(true);
+            QuickSlotUIOnOff(true);
+            ui_Currency.ResetPosition(0);
+        }
+        ObjSelectDelayTrueCall();
+    }
 
-    /// <summary>Builds a character model (carrying UnitBaseInfo) from a 27-int model layout.</summary>
+    // ---------------------------------------------------------------- D: characters, camera, world tap
+
+    /// <summary>
+    /// Builds a character from the 27-int model layout: a root carrying UnitBaseInfo with its
+    /// dummies, fire point, shadow and trail, and a "Model" child holding the parts (body, hair,
+    /// head, ...), each a prefab named by GameData's address names. make_type 0 unit, 1 PC,
+    /// 2 passer-by. Animation, NavMeshAgent and the action script are the caller's.
+    /// </summary>
     public GameObject MakeCharacter(int[] model_data, int make_type)
     {
-        throw new System.NotImplementedException("D — Home");
+        GameObject character = new GameObject(new string[] { "Unit", "PlayerCharacter", "Passerby" }[make_type]);
+        UnitBaseInfo unitBase = character.AddComponent<UnitBaseInfo>();
+        new GameObject("Model").transform.parent = character.transform;
+        unitBase.dummy_Head = CharacterPart("dummy_Head", character.transform, new Vector3(0f, 1.6f, 0f));
+        unitBase.dummy_LeftHand = CharacterPart("dummy_LeftHand", character.transform, new Vector3(-0.4f, 1f, 0f));
+        unitBase.dummy_RightHand = CharacterPart("dummy_RightHand", character.transform, new Vector3(0.4f, 1f, 0f));
+        unitBase.myFirePos = CharacterPart("FirePos", character.transform, new Vector3(0f, 1f, 0.5f));
+        unitBase.myShadow = CharacterPart("Shadow", character.transform, Vector3.zero).gameObject;
+        unitBase.myShadow.AddComponent<SpriteRenderer>().sprite = shodow;
+        unitBase.myTwoHandTrailRender = CharacterPart("TwoHandTrail", unitBase.dummy_RightHand, Vector3.zero).gameObject.AddComponent<TrailRenderer>();
+        unitBase.myTwoHandTrailRender.enabled = false;
+        CharacterDress(character, model_data);
+        return character;
     }
 
+    private static Transform CharacterPart(string name, Transform parent, Vector3 local_pos)
+    {
+        Transform part = new GameObject(name).transform;
+        part.parent = parent;
+        part.localPosition = local_pos;
+        return part;
+    }
+
+    /// <summary>Puts the parts of the model layout on a character, replacing the ones it wore.</summary>
+    private void CharacterDress(GameObject character, int[] model_data)
+    {
+        GameData gameData = Single.Instance.gameData;
+        UnitBaseInfo unitBase = character.GetComponent<UnitBaseInfo>();
+        Transform model = character.transform.Find("Model");
+        GameObject old_model = model.gameObject;
+        model = new GameObject("Model").transform;
+        model.parent = character.transform;
+        model.localPosition = Vector3.zero;
+        old_model.name = "Model_Old";
+        Destroy(old_model);
+
+        bool is_male = model_data[0] == 1;
+        string[] body_name = is_male ? gameData.humanMaleBodyName : gameData.humanFemaleBodyName;
+        ModelPartMake("Body/" + body_name[model_data[1]] + "_" + model_data[2] + "_" + model_data[3], model);
+        string hair_name = model_data[4] == 1 ? gameData.humanMaleHairName : gameData.humanFemaleHairName;
+        ModelPartMake("Head_HumanHair/" + hair_name + " " + model_data[5] + "_" + model_data[6], unitBase.dummy_Head);
+        ModelPartMake("Face/" + gameData.faceAdressName[model_data[7]], unitBase.dummy_Head);
+        ModelTriple(gameData.weaponAdressName, model_data, 8, unitBase.dummy_RightHand);
+        ModelTriple(gameData.headAdressName, model_data, 11, unitBase.dummy_Head);
+        ModelTriple(gameData.earHornAdressName, model_data, 14, unitBase.dummy_Head);
+        if (is_male)
+        {
+            ModelTriple(gameData.jawBeardAdressName, model_data, 18, unitBase.dummy_Head);
+        }
+        ModelTriple(gameData.shieldAdressName, model_data, 21, unitBase.dummy_LeftHand);
+        ModelTriple(gameData.backAdressName, model_data, 24, model);
+
+        // The face expressions of the face type (TalkerAction.FaceCall shows one at a time).
+        unitBase.myFaceMaxNum = gameData.faceMaxNum[model_data[7]];
+        unitBase.myFace = new GameObject[unitBase.myFaceMaxNum];
+        for (int i = 0; i < unitBase.myFaceMaxNum; i++)
+        {
+            unitBase.myFace[i] = CharacterPart(gameData.faceAdressName[model_data[7]] + "_" + i, unitBase.dummy_Head, Vector3.zero).gameObject;
+            unitBase.myFace[i].SetActive(i == 0);
+        }
+    }
+
+    /// <summary>A part given as (type, material, colour) at model_data[index]; type -1 is none.</summary>
+    private static void ModelTriple(string[] adress_name, int[] model_data, int index, Transform parent)
+    {
+        if (model_data[index] < 0)
+        {
+            return;
+        }
+        ModelPartMake(adress_name[model_data[index]] + "_" + model_data[index + 1] + "_" + model_data[index + 2], parent);
+    }
+
+    private static void ModelPartMake(string adress, Transform parent)
+    {
+        GameObject part = Instantiate(Resources.Load("ChaModeling/" + adress, typeof(GameObject)) as GameObject, parent);
+        part.transform.localPosition = Vector3.zero;
+    }
+
+    /// <summary>The player's model layout with the worn equipment put in: head (slot 0), clothes
+    /// (slot 1), shield (slot 3) and the tool or weapon in hand.</summary>
+    private int[] PCModelData()
+    {
+        GameData gameData = Single.Instance.gameData;
+        int[] model_data = ToInts(SPrefs.GetString("PlayerCharacterModeling"), 27);
+        int[] equip = ToInts(SPrefs.GetString("ChaEquipItemID"), 8);
+        ItemModelPut(model_data, 11, gameData.headItemModelData, equip[0]);
+        ItemModelPut(model_data, 1, gameData.clothesItemModelData, equip[1]);
+        ItemModelPut(model_data, 21, gameData.shieldItemModelData, equip[3]);
+        ItemModelPut(model_data, 8, gameData.weaponItemModelData, pcNowUsingWeaponID);
+        return model_data;
+    }
+
+    private static void ItemModelPut(int[] model_data, int index, int[][] item_model_data, int item_id)
+    {
+        if (item_id > 9999999)
+        {
+            item_id = int.Parse(item_id.ToString().Substring(0, 3));
+        }
+        if (item_id <= 0 || item_id >= item_model_data.Length || item_model_data[item_id] == null)
+        {
+            return;
+        }
+        System.Array.Copy(item_model_data[item_id], 0, model_data, index, 3);
+    }
+
+    /// <summary>Makes the player character with its PCAction; it is kept through scene loads.</summary>
     public void PCCharacterMake()
     {
-        throw new System.NotImplementedException("D — Home");
+        playerCharacter = MakeCharacter(PCModelData(), 1);
+        pcAction = playerCharacter.AddComponent<PCAction>();
+        pcAction.myName = SPrefs.GetString("ChaName");
+        pcAction.myGender = SPrefs.GetInt("PlayerCharacterGender");
+        pcAction.MeSetup();
+        DontDestroyOnLoad(playerCharacter);
     }
 
+    /// <summary>Re-dresses the same player character after its gear or tool changed.</summary>
     public void PCModelingRenew()
     {
-        throw new System.NotImplementedException("D — Home");
+        CharacterDress(playerCharacter, PCModelData());
     }
 
+    /// <summary>Takes the new scene's camera (tagged MainCamera) for world taps and billboards.</summary>
     public void MainCameraRenew()
     {
-        throw new System.NotImplementedException("D — Home");
+        GameObject camera_obj = GameObject.FindGameObjectWithTag("MainCamera");
+        mainCamera = camera_obj == null ? null : camera_obj.GetComponent<Camera>();
+    }
+
+    /// <summary>
+    /// The world tap: while objects may be selected, a released touch moves the player to what it
+    /// hit (a station or door, a resource, a treasure box) or to the ground; in defense a ground
+    /// tap moves the selected mercenary instead.
+    /// </summary>
+    void Update()
+    {
+        if (!isNowObjSelect || mainCamera == null || pcAction == null || !Input.GetMouseButtonUp(0))
+        {
+            return;
+        }
+        RaycastHit hit;
+        if (!Physics.Raycast(mainCamera.ScreenPointToRay(Input.mousePosition), out hit, float.MaxValue))
+        {
+            return;
+        }
+        GameObject target = hit.collider.gameObject;
+        ObjBaseInfo obj_base = Owned<ObjBaseInfo>(target);
+        ResourAction resource = Owned<ResourAction>(target);
+        TreasureBoxAction box = Owned<TreasureBoxAction>(target);
+        bool is_land = target.tag.StartsWith("Land", System.StringComparison.Ordinal);
+        if (is_land && isNowMercenaryMoveSelect)
+        {
+            Single.Instance.defense_BattleManager.MercenaryMoveToLand(hit.point);
+        }
+        else if (obj_base != null)
+        {
+            pcAction.MoveToObj((int)obj_base.myObjType, obj_base.myObjNum, target.transform.position);
+        }
+        else if (resource != null)
+        {
+            pcAction.MoveToResourceObj(resource);
+        }
+        else if (box != null)
+        {
+            pcAction.MoveToTreasureBox(box);
+        }
+        else if (is_land)
+        {
+            pcAction.MoveToLand(hit.point);
+        }
+    }
+
+    /// <summary>The component the tapped object carries, if it carries one.</summary>
+    private static T Owned<T>(GameObject target) where T : Component
+    {
+        Component[] found = target.GetComponents(typeof(T));
+        return found.Length > 0 ? (T)found[0] : null;
     }
 
     // ---------------------------------------------------------------- F: furnace

@@ -1,61 +1,236 @@
+using System.Collections;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Manager of the home scene (sceneName[4] "Scene_HomeManager") with its home map loaded over it:
-/// opens the furnace, locker, anvil and workbench the PC reaches, and restores the HUD after.
+/// Manager of the home scene (sceneName[4]): loads the home map of NowStayHomeNum over it (the
+/// mentor's home during the tutorial, the player's own after the raid), places the player, and
+/// opens the station the player reached: furnace, locker, anvil, workbench, alchemy table, forge.
 /// </summary>
 public class HomeManager : MonoBehaviour
 {
-    /// The mentor's home map registers itself here from its Start (src/SceneSC_FaberHome.cs:19).
+    public UIWidget blackBack;
+    public UISprite blackBack_Sprite;
+    public Transform pcStartTR;
+
+    public FurnaceAction furnaceAction;
+    public LockerAction lockerAction;
+    public UI_AnvilWorkbench ui_AnvilWorkbench;
+    public GameObject itemSwapLeftBtn;
+    public GameObject itemSwapRightBtn;
+
+    public GameObject rareItemMakeWidgetObj;
+    public UISprite rareItemIconSprite;
+    public UILabel rareItemNameLabel;
+    private IEnumerator Coru_RareItemOff;
+
+    /// Written by the mentor's home map (src/SceneSC_FaberHome.cs:19).
     public SceneSC_FaberHome faberHome;
 
     /// Forge: true while the origin item is being picked (src/InventoryAction.cs:256).
     public bool isNowOriginSelect;
-    /// Forge: packed id of the origin item, at least 3 digits (src/InventoryAction.cs:259).
     public int forgeHaveOrigineItemId;
 
-    /// The anvil in use; the PC's anvil swing hits it (src/PCAction.cs:686-690). Null when none.
+    /// The anvil in use; the PC's hammering moves the hit effect onto it (src/PCAction.cs:686-690).
     public HitAction nowSelectAnvilHitAction;
 
-    /// Tutorial pointer hidden when the anvil UI opens (src/UI_AnvilWorkbench.cs:142-152).
+    /// Tutorial pointer to the anvil (steps 6-7), hidden when the anvil opens.
     public GameObject tutoFinger10;
 
-    /// <summary>
-    /// Registers in Awake, before any Start, because the home map's SceneSC_FaberHome writes into
-    /// homeManager from its Start.
-    /// </summary>
+    /// The station open now (ObjBaseInfo.ObjType), -1 none.
+    private int nowOpenObjType = -1;
+    private readonly Vector3 panelIdlePos = new Vector3(-2000f, 0f, 0f);
+
     private void Awake()
     {
         Single.Instance.homeManager = this;
     }
 
-    /// <summary>The PC reached a home object (ObjBaseInfo.ObjType, src/PCAction.cs:479).</summary>
+    void Start()
+    {
+        GameManager gameManager = Single.Instance.gameManager;
+        Single.Instance.playerPrefManager.soundManagerObj.SetActive(true);
+        furnaceAction.transform.localPosition = panelIdlePos;
+        lockerAction.transform.localPosition = panelIdlePos;
+        ItemSwapBtnStateChange(true, false);
+        ItemSwapBtnStateChange(false, false);
+
+        SceneManager.LoadSceneAsync(Single.Instance.gameData.sceneName[SPrefs.GetInt("NowStayHomeNum")], LoadSceneMode.Additive);
+
+        gameManager.MainCameraRenew();
+        gameManager.GlobalBottomUIOnOff(true);
+        gameManager.QuickSlotUIOnOff(true);
+        gameManager.ui_Currency.ResetPosition(0);
+        gameManager.BottomBtuttonStateChange(0);
+
+        if (gameManager.playerCharacter == null)
+        {
+            gameManager.PCCharacterMake();
+        }
+        else
+        {
+            gameManager.pcAction.PC_SceneChangeRenew();
+        }
+        gameManager.pcAction.AniChange(0, 0.2f);
+        gameManager.pcAction.transform.position = pcStartTR.position;
+        gameManager.pcAction.nvAgent.destination = pcStartTR.position;
+        gameManager.CurrencyUIRenew(0, 0);
+
+        StartCoroutine(FadeOut());
+    }
+
+    /// <summary>Held black for 0.1 s, then the scene is announced ready and the black fades.</summary>
+    IEnumerator FadeOut()
+    {
+        blackBack.gameObject.SetActive(true);
+        blackBack_Sprite.depth = 10000;
+        blackBack.alpha = 1f;
+        yield return new WaitForSeconds(0.1f);
+
+        Single.Instance.gameManager.SceneSwapComplete();
+
+        while (blackBack.alpha > 0f)
+        {
+            blackBack.alpha -= 0.05f;
+            yield return new WaitForSeconds(0.05f);
+        }
+        blackBack.alpha = 0f;
+        blackBack.gameObject.SetActive(false);
+    }
+
+    /// <summary>Opens the station the player reached (PCAction's arrival in scene 4).</summary>
     public void HoldObjCall(int obj_type, int obj_num)
     {
-        throw new System.NotImplementedException("D — Home");
+        GameManager gameManager = Single.Instance.gameManager;
+        gameManager.isNowObjSelect = false;
+        Single.Instance.soundManager.ChaSoundCall(11, false);
+        gameManager.GlobalBottomUIOnOff(false);
+        gameManager.QuickSlotUIOnOff(false);
+        gameManager.ui_Currency.ResetPosition(2);
+        ItemSwapBtnStateChange(true, false);
+        ItemSwapBtnStateChange(false, false);
+        nowOpenObjType = obj_type;
+
+        switch ((ObjBaseInfo.ObjType)obj_type)
+        {
+            case ObjBaseInfo.ObjType.furnace:
+                gameManager.invenUIWidget.transform.localPosition = gameManager.uiActiveLeftPos;
+                furnaceAction.transform.localPosition = Vector3.zero;
+                furnaceAction.FurnaceDataIni(obj_num, true);
+                break;
+            case ObjBaseInfo.ObjType.locker:
+                gameManager.invenUIWidget.transform.localPosition = gameManager.uiActiveLeftPos;
+                lockerAction.transform.localPosition = Vector3.zero;
+                lockerAction.LokerDataIni(obj_num, true);
+                break;
+            case ObjBaseInfo.ObjType.anvil:
+                nowSelectAnvilHitAction = AnvilHitAction(obj_num);
+                ui_AnvilWorkbench.MeOpen(0);
+                break;
+            case ObjBaseInfo.ObjType.workbench:
+                ui_AnvilWorkbench.MeOpen(1);
+                break;
+            case ObjBaseInfo.ObjType.alche:
+                ui_AnvilWorkbench.MeOpen(2);
+                break;
+            case ObjBaseInfo.ObjType.forge:
+                ForgeOpen(obj_num);
+                break;
+        }
     }
 
-    /// <summary>The PC reached the skill stand (src/PCAction.cs:440).</summary>
+    /// <summary>The HitAction of the anvil numbered obj_num in the home map (tagged "Anvil").</summary>
+    private HitAction AnvilHitAction(int obj_num)
+    {
+        foreach (GameObject anvil in GameObject.FindGameObjectsWithTag("Anvil"))
+        {
+            if (anvil.GetComponent<ObjBaseInfo>().myObjNum == obj_num)
+            {
+                return anvil.GetComponent<HitAction>();
+            }
+        }
+        return null;
+    }
+
+    private void ForgeOpen(int obj_num)
+    {
+        throw new System.NotImplementedException("F — Home crafting");
+    }
+
     public void SkillManageOpen()
     {
-        throw new System.NotImplementedException("D — Home");
+        throw new System.NotImplementedException("F — Home crafting");
     }
 
-    /// <summary>Closes the open work panel once crafting starts (src/FurnaceAction.cs:583, 626; src/UI_AnvilWorkbench.cs:816).</summary>
+    /// <summary>
+    /// The close button of the stations, also pressed by the furnace and the anvil once crafting
+    /// started: the open station hands its work over and goes, and the HUD comes back.
+    /// </summary>
     public void CommonUIClose()
     {
-        throw new System.NotImplementedException("F — Home crafting");
+        GameManager gameManager = Single.Instance.gameManager;
+        switch ((ObjBaseInfo.ObjType)nowOpenObjType)
+        {
+            case ObjBaseInfo.ObjType.furnace:
+                furnaceAction.FurnaceClose();
+                furnaceAction.transform.localPosition = panelIdlePos;
+                break;
+            case ObjBaseInfo.ObjType.locker:
+                lockerAction.transform.localPosition = panelIdlePos;
+                break;
+            case ObjBaseInfo.ObjType.anvil:
+            case ObjBaseInfo.ObjType.workbench:
+            case ObjBaseInfo.ObjType.alche:
+                ui_AnvilWorkbench.MeClose();
+                break;
+        }
+        nowOpenObjType = -1;
+        ItemSwapBtnStateChange(true, false);
+        ItemSwapBtnStateChange(false, false);
+        gameManager.invenUIWidget.transform.localPosition = gameManager.invenUIIdlePos;
+        gameManager.inventoryAction.SelectIni();
+        gameManager.ObjSelectDelayTrueCall();
+        gameManager.GlobalBottomUIOnOff(true);
+        gameManager.QuickSlotUIOnOff(true);
+        gameManager.ui_Currency.ResetPosition(0);
     }
 
-    /// <summary>Shows or hides the left or right "move items" arrow (src/FurnaceAction.cs:708; src/LockerAction.cs:374; src/InventoryAction.cs:325).</summary>
+    /// <summary>Shows or hides the arrow that moves items to the left (inventory) or right (station).</summary>
     public void ItemSwapBtnStateChange(bool is_left, bool is_active)
     {
-        throw new System.NotImplementedException("F — Home crafting");
+        if (is_left)
+        {
+            itemSwapLeftBtn.SetActive(is_active);
+        }
+        else
+        {
+            itemSwapRightBtn.SetActive(is_active);
+        }
     }
 
-    /// <summary>Pop-up for a crafted item with a bonus grade (src/InventoryAction.cs:698).</summary>
+    /// <summary>Shows, for two seconds, a crafted item that came out with a bonus grade.</summary>
     public void RareItemMakeUIOutput(int item_id, int item_num)
     {
-        throw new System.NotImplementedException("F — Home crafting");
+        GameData gameData = Single.Instance.gameData;
+        int base_id = int.Parse(item_id.ToString().Substring(0, 3));
+        rareItemIconSprite.atlas = gameData.itemIconAtlas[gameData.itemData[base_id][0]];
+        rareItemIconSprite.spriteName = gameData.itemData[base_id][1].ToString();
+        rareItemNameLabel.text = Single.Instance.textData.itemName[Single.Instance.gameManager.nowLanguageType][base_id]
+            + " +" + Mathf.RoundToInt(gameData.GetMItemAddRate(item_id) * 100f) + "% x" + item_num;
+        rareItemNameLabel.color = gameData.gradeColor[gameData.GetMItemGrade(item_id)];
+        rareItemMakeWidgetObj.SetActive(true);
+        if (Coru_RareItemOff != null)
+        {
+            StopCoroutine(Coru_RareItemOff);
+        }
+        Coru_RareItemOff = RareItemOff();
+        StartCoroutine(Coru_RareItemOff);
+    }
+
+    IEnumerator RareItemOff()
+    {
+        yield return new WaitForSeconds(2f);
+        rareItemMakeWidgetObj.SetActive(false);
+        Coru_RareItemOff = null;
     }
 }

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Persistent start-up object: seeds a new player's save with the values the other scripts read
-/// in their Start, holds the sound manager's object and starts the game (src/UI_Question.cs:105-147).
+/// in their Start, holds the sound manager's object and starts the game once the start-up login is
+/// over (BackEndManager; src/UI_Question.cs:105-147).
 /// </summary>
 public class PlayerPrefManager : MonoBehaviour
 {
@@ -15,11 +16,6 @@ public class PlayerPrefManager : MonoBehaviour
         Single.Instance.playerPrefManager = this;
         DontDestroyOnLoad(gameObject);
         DefaultDataSeed();
-    }
-
-    private void Start()
-    {
-        GameStart();
     }
 
     /// <summary>Writes every key a new player lacks; a saved value is never overwritten. ChaName

@@ -29,7 +29,35 @@ public partial class TextData
 		texts[264] = "Male";
 		texts[265] = "Female";
 		texts[269] = "Yes";
+		texts[605] = "Give up this battle and go home?";
 		texts[739] = "Notice";
+		texts[919] = "The new language is used from the next start. Quit the game now?";
+		texts[920] = "Your save was loaded from the server.";
+		texts[921] = "No connection to the server.";
+		texts[922] = "A server error occurred.";
+		texts[923] = "Automatic sign-in failed. You can sign in from the options.";
+		texts[931] = "Signing in...";
+		texts[932] = "Sign-in failed.";
+		texts[933] = "Something went wrong: ";
+		texts[934] = "The server is busy. Please try again later.";
+		texts[935] = "Signed in.";
+		texts[936] = "Please sign in first.";
+		texts[937] = "Saving to the server...";
+		texts[938] = "Saved to the server.";
+		texts[939] = "Load your save from the server? It replaces the game on this device.";
+		texts[940] = "Loading from the server...";
+		texts[941] = "Loaded from the server. The game restarts.";
+		texts[942] = "There is no save on the server.";
+		texts[943] = "A save of yours is on the server. Load it?";
+		texts[950] = "Next load in";
+		texts[955] = "Buy these gems?";
+		texts[956] = "The store is not available. ";
+		texts[957] = "50 gems were added.";
+		texts[958] = "110 gems were added.";
+		texts[959] = "360 gems were added.";
+		texts[960] = "The purchase did not go through. ";
+		texts[961] = "Connecting to the store...";
+		texts[965] = "Quit the game?";
 
 		for (int lang = 0; lang < textValue.Length; lang++)
 		{

@@ -162,7 +162,6 @@ public class UI_GameOption : MonoBehaviour {
 				dataLoadBtnObj.SetActive(true);
 				is_go = false;
 			}
-			Coru_DataLoadCount = null;
 			yield return new WaitForSeconds(1.0f);
 		}
 	}

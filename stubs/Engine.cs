@@ -60,7 +60,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelf = true;
+        public bool activeSelf { get; internal set; } = true;
         internal bool keepOnLoad;
         internal bool placeholder;
         internal int placeholderDepth;
@@ -108,7 +108,7 @@ namespace UnityEngine
         {
             Component c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
-            if (placeholder && EngineLoop.pendingAwake == null) InspectorFill.Fill(c, placeholderDepth);
+            if (placeholder && EngineLoop.building == null) InspectorFill.Fill(c, placeholderDepth);
             EngineLoop.ComponentAdded(c);
             return c;
         }
@@ -334,11 +334,20 @@ namespace UnityEngine
     /// null elements of object arrays placeholders.</summary>
     public static class InspectorFill
     {
+        private static readonly HashSet<KeyValuePair<Component, string>> unset = new HashSet<KeyValuePair<Component, string>>();
+
+        /// <summary>Fields the scene leaves None: runtime references the script sets itself.</summary>
+        public static void LeaveUnset(Component c, params string[] fields)
+        {
+            foreach (string f in fields) unset.Add(new KeyValuePair<Component, string>(c, f));
+        }
+
         public static void Fill(Component c, int depth)
         {
             if (c.GetType().Assembly == typeof(Object).Assembly && !(c is MonoBehaviour)) return;
             foreach (FieldInfo f in Cloner.SerializedFields(c.GetType()))
             {
+                if (unset.Contains(new KeyValuePair<Component, string>(c, f.Name))) continue;
                 object v = f.GetValue(c);
                 Type t = f.FieldType;
                 if (t == typeof(string)) { if (v == null) f.SetValue(c, ""); continue; }

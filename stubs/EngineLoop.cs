@@ -21,6 +21,7 @@ namespace UnityEngine
         private static readonly List<Object> toDestroy = new List<Object>();
         private static readonly Dictionary<Type, MethodInfo[]> messages = new Dictionary<Type, MethodInfo[]>();
         internal static List<MonoBehaviour> pendingAwake;
+        internal static List<MonoBehaviour> building;
 
         /// <summary>Exceptions thrown by the game's code, in the order they happened.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
@@ -55,6 +56,7 @@ namespace UnityEngine
             Time.Reset();
             Input.Clear();
             Resources.Clear();
+            PlayerPrefs.Forget();
             UnityEngine.SceneManagement.SceneManager.Reset();
         }
 
@@ -98,6 +100,7 @@ namespace UnityEngine
             MonoBehaviour b = c as MonoBehaviour;
             if (b == null) return;
             behaviours.Add(b);
+            if (building != null) building.Add(b);
             if (c.gameObject.activeInHierarchy) Awake(b);
         }
 

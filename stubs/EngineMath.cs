@@ -99,6 +99,7 @@ namespace UnityEngine
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Max(int a, int b) { return Math.Max(a, b); }
+        public static int RoundToInt(float f) { return (int)Math.Round(f); }
     }
 
     /// <summary>Unity's Random: Range(int,int) excludes the max, Range(float,float) includes it.

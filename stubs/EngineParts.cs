@@ -121,6 +121,9 @@ namespace UnityEngine
             return b.ToString();
         }
 
+        /// <summary>A new run reads the file again.</summary>
+        internal static void Forget() { values = null; }
+
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { Values.Remove(key); }
         public static void DeleteAll() { Values.Clear(); }
@@ -380,6 +383,12 @@ namespace UnityEngine.AI
         public void Stop() { stopped = true; }
         public void Resume() { stopped = false; }
 
+        /// <summary>A new scene brings a new navigation mesh: the old paths are gone.</summary>
+        internal static void ClearPaths()
+        {
+            foreach (NavMeshAgent a in agents) a.hasDestination = false;
+        }
+
         internal static void MoveAll(float dt)
         {
             agents.RemoveAll(a => a.destroyed);
@@ -459,20 +468,26 @@ namespace UnityEngine.SceneManagement
             if (mode == LoadSceneMode.Single)
             {
                 EngineLoop.UnloadScene();
+                UnityEngine.AI.NavMeshAgent.ClearPaths();
                 loadedScenes.Clear();
                 activeSceneName = sceneName;
             }
             loadedScenes.Add(sceneName);
-            List<MonoBehaviour> held = new List<MonoBehaviour>();
-            List<MonoBehaviour> outer = EngineLoop.pendingAwake;
+            List<MonoBehaviour> held = new List<MonoBehaviour>(), built = new List<MonoBehaviour>();
+            List<MonoBehaviour> outer = EngineLoop.pendingAwake, outerBuilt = EngineLoop.building;
             EngineLoop.pendingAwake = held;
+            EngineLoop.building = built;
             try
             {
                 table[sceneName]();
-                for (int i = 0; i < held.Count; i++)
-                    InspectorFill.Fill(held[i], held[i].gameObject.placeholderDepth);
+                for (int i = 0; i < built.Count; i++)
+                    InspectorFill.Fill(built[i], built[i].gameObject.placeholderDepth);
             }
-            finally { EngineLoop.pendingAwake = outer; }
+            finally
+            {
+                EngineLoop.pendingAwake = outer;
+                EngineLoop.building = outerBuilt;
+            }
             EngineLoop.FlushAwake(held);
             if (onLoaded != null) onLoaded(sceneName, mode);
         }

@@ -1,37 +1,10 @@
-using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 // The start: boot, character creation, return to a saved game, and the GameManager rules they rest on.
-public class StartTests : IDisposable
+public class StartTests : HostTest
 {
-    private readonly string dataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-    private readonly StringWriter output = new StringWriter();
-
-    public StartTests()
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
-        GameHost.Out = output;
-    }
-
-    public void Dispose()
-    {
-        GameHost.Out = Console.Out;
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
-        if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
-    }
-
-    private string Run(params string[] lines)
-    {
-        output.GetStringBuilder().Clear();
-        foreach (string line in lines) GameHost.Execute(line);
-        return output.ToString();
-    }
-
-    private static GameManager GM { get { return Single.Instance.gameManager; } }
-
     [Fact]
     public void NewPlayerStartsInCharacterCreationWithItsTexts()
     {
@@ -80,8 +53,7 @@ public class StartTests : IDisposable
     [Fact]
     public void SavedPlayerComesBackHomeWithGoldLevelAndStep()
     {
-        Directory.CreateDirectory(dataDir);
-        File.WriteAllText(Path.Combine(dataDir, "PlayerPrefs.txt"), "ChaName\tAnn\nHaveGold\t1500\nPCLevel\t3\nTutorialStepNum\t6\nIsNowTutorial\t1\n");
+        SavedPlayer("HaveGold", "1500", "PCLevel", "3", "TutorialStepNum", "6", "IsNowTutorial", "1");
 
         GameHost.Boot();
         Run("wait 1");

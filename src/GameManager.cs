@@ -281,7 +281,8 @@ public class GameManager : MonoBehaviour
         return result;
     }
 
-    /// <summary>The wait before the next load from the server, counted down once a second.</summary>
+    /// <summary>The wait before the next load from the server, counted down once a second; it is
+    /// saved with the player's state.</summary>
     IEnumerator DataLoadCountDown()
     {
         while (true)
@@ -290,7 +291,6 @@ public class GameManager : MonoBehaviour
             if (dataLoadCount > 0)
             {
                 dataLoadCount--;
-                SPrefs.SetInt("DataLoadCount", dataLoadCount);
             }
         }
     }

@@ -66,7 +66,7 @@ public static class SPrefs
         PlayerPrefs.Save();
     }
 
-    /// <summary>Every key set through SPrefs with its value, an int or a string.</summary>
+    /// <summary>Every key set or read through SPrefs with its value, an int or a string.</summary>
     public static Dictionary<string, object> ExportAll()
     {
         Dictionary<string, object> all = new Dictionary<string, object>();

@@ -36,6 +36,8 @@ public class UI_GameOption : MonoBehaviour {
 		} else {
 			isScreenRotate = SPrefs.GetBool("ScreenRotate");
 		}
+		Screen.autorotateToLandscapeLeft = isScreenRotate;
+		Screen.autorotateToLandscapeRight = isScreenRotate;
 	}
 	
 	// Update is called once per frame

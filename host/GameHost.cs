@@ -43,6 +43,7 @@ public static class GameHost
         Watch("message", gm.briefMessageObj, gm.briefTitleLabel, gm.briefTextLabel);
         Watch("system message", gm.systemMessageObj, gm.systemTitleLabel, gm.systemTextLabel);
         Watch("guide", gm.guideMessageObj, gm.guideMessageLabel, null);
+        Watch("talk", gm.talkEventWidgetObj, gm.talkNameLabel, gm.talkTextLabel);
         foreach (UI_Question q in Live<UI_Question>())
         {
             Watch("question", q.nowQtype == -1 ? null : q.gameObject, q.q_label, null);

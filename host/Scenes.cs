@@ -14,6 +14,7 @@ public static class Scenes
         SceneManager.RegisterScene("Scene_HomeManager", BuildHome);
         SceneManager.RegisterScene("E_Scene_FaberHome_1", BuildFaberHome);
         SceneManager.RegisterScene("Scene_PCHome0", BuildPCHome);
+        SceneManager.RegisterScene("Scene_Town", BuildTown);
     }
 
     /// <summary>A world object at a place: what a tap or a script finds in the scene.</summary>
@@ -81,6 +82,74 @@ public static class Scenes
         Station("Door_Hall", ObjBaseInfo.ObjType.door, 3, new Vector3(8f, 0f, -8f));
     }
 
+    /// <summary>Scene 1, the town: the town manager with its route points, the merchant (object type
+    /// 24, which ObjBaseInfo.ObjType has no name for), ten stands (the save opens six), the heal
+    /// lesson's mentor script and wounded guards, the townsfolk, a door home, the camera. The world map
+    /// is the persistent one.</summary>
+    private static void BuildTown()
+    {
+        Place("Ground", Vector3.zero, "Land");
+        Place("Main Camera", new Vector3(0f, 15f, -15f), "MainCamera").AddComponent<Camera>();
+        Station("Door_Home", ObjBaseInfo.ObjType.door, 1, new Vector3(-20f, 0f, -12f));
+
+        TownManager town = Root<TownManager>("TownManager");
+        InspectorFill.LeaveUnset(town, "passerbyHuman", "passerbyHumanAction", "passerbyOrc", "passerbyOrcAction", "slaveAction", "tutoHealEff", "tutoHealEffPS");
+        // Gates 0-5 and 9-12 (west, east, north), stand fronts 6-8 and 16-21, crossings 13-15.
+        float[,] points = { { -25f, -8f }, { -25f, 0f }, { -25f, 8f }, { 25f, -8f }, { 25f, 0f }, { 25f, 8f },
+            { -9f, 0f }, { 3f, 0f }, { 7f, 0f }, { -5f, 20f }, { 0f, 20f }, { 5f, 20f }, { 0f, -20f },
+            { -3f, 10f }, { 3f, 10f }, { 8f, 10f }, { -5f, 0f }, { 11f, 0f }, { -1f, 0f }, { -6f, 6f }, { 0f, 6f }, { 6f, 6f } };
+        for (int i = 0; i < 22; i++)
+        {
+            town.movePointTR[i] = Place("MovePoint" + i, new Vector3(points[i, 0], 0f, points[i, 1])).transform;
+        }
+        for (int i = 0; i < 12; i++)
+        {
+            town.slaveHoldTR[i] = Place("SlaveHoldPoint" + i, new Vector3(-14f + i * 2f, 0f, -14f)).transform;
+        }
+        for (int i = 0; i < 10; i++)
+        {
+            GameObject stand = Station("Stand" + (i + 1), ObjBaseInfo.ObjType.stand, i, new Vector3(-10f + i * 4f, 0f, 3f));
+            StandInfo standInfo = stand.AddComponent<StandInfo>();
+            standInfo.sellInfoWidgetObj = new GameObject("SellInfo");
+            standInfo.sellInfoWidgetObj.transform.parent = stand.transform;
+            standInfo.sellItemNameLabel = Label("sellItemNameLabel", standInfo.sellInfoWidgetObj);
+            standInfo.sellItemNumLabel = Label("sellItemNumLabel", standInfo.sellInfoWidgetObj);
+            standInfo.sellItemPriceLabel = Label("sellItemPriceLabel", standInfo.sellInfoWidgetObj);
+            town.standInfo[i] = standInfo;
+        }
+        town.sellItemNPCObj = Station("Merchant", (ObjBaseInfo.ObjType)24, 0, new Vector3(-12f, 0f, -6f));
+        town.ui_stand = Root<UI_Stand>("UI_Stand");
+        town.uiWorldMap = Single.Instance.gameManager.worldMapAction;
+        town.tutorial_Town = Root<Tutorial_Town>("Tutorial_Town");
+        for (int i = 0; i < 2; i++)
+        {
+            town.tutoNpc[i] = Place("WoundedGuard" + (i + 1), new Vector3(-2f - i * 1.5f, 0f, -8f - i * 0.5f));
+            town.tutoNpc[i].AddComponent<Animation>();
+            town.tutoNPCAction[i] = town.tutoNpc[i].AddComponent<NormalNPCAction>();
+        }
+
+        Townsperson("VillageChief", 2, 2, new Vector3(12f, 0f, -6f));
+        Townsperson("Guard", 0, 0, new Vector3(-22f, 0f, -3f));
+        Townsperson("Innkeeper", 4, 5, new Vector3(14f, 0f, -10f));
+        GameObject talker = Place("Spectator1", new Vector3(16f, 0f, 12f));
+        talker.AddComponent<Animation>();
+        talker.AddComponent<SpectatorAction>().actionType = SpectatorAction.MyActionType.talking;
+        GameObject watcher = Place("Spectator2", new Vector3(17f, 0f, 13f));
+        watcher.AddComponent<Animation>();
+        watcher.AddComponent<SpectatorAction>().actionType = SpectatorAction.MyActionType.watching;
+        Place("Couple", new Vector3(-16f, 0f, 10f)).AddComponent<TalkAction>();
+        Place("Cart", new Vector3(-15f, 0f, 14f)).AddComponent<BoxMove>();
+    }
+
+    /// <summary>A townsperson standing in the town and talking when tapped.</summary>
+    private static void Townsperson(string name, int name_type, int talk_type, Vector3 position)
+    {
+        StandingNPC npc = Place(name, position).AddComponent<StandingNPC>();
+        npc.myNameType = name_type;
+        npc.myTalkType = talk_type;
+        npc.baseActionType = 2;
+    }
+
     /// <summary>A scene object carrying a script; it stands for the scene's object with its children,
     /// so the script finds the parts it looks up.</summary>
     private static T Root<T>(string name) where T : Component
@@ -103,10 +172,11 @@ public static class Scenes
         InspectorFill.LeaveUnset(gameManager, "playerCharacter", "pcAction", "talkerPC", "mainCamera");
         BackEndManager backEndManager = Root<BackEndManager>("BackEndManager");
         gameManager.inventoryAction = Root<InventoryAction>("InventoryAction");
+        InventoryPanels(gameManager.inventoryAction);
         gameManager.ui_quickSlot = Root<UI_QuickSlot>("UI_QuickSlot");
         gameManager.ui_PCState = Root<UI_PCState>("UI_PCState");
         gameManager.ui_Currency = Root<UI_Currenty>("UI_Currenty");
-        gameManager.worldMapAction = Root<UI_WorldMap>("UI_WorldMap");
+        gameManager.worldMapAction = WorldMap();
         backEndManager.ui_GameOption = Root<UI_GameOption>("UI_GameOption");
         Root<UI_InApp>("UI_InApp");
         backEndManager.ui_Question = Root<UI_Question>("UI_Question");
@@ -115,6 +185,7 @@ public static class Scenes
         gameManager.npcAniClips = Clips("npcAni", 35);
         gameManager.talkFrameOrg = Prefab("UI/UI_TalkFrame");
         gameManager.pcTalkFrameOrg = Prefab("UI/UI_TalkFrame_PC");
+        gameManager.slaveInfoUIOrg = Prefab("UI/UI_SlaveInfo");
         gameManager.pcTalkFrameOrg.AddComponent<UI_Talk>();
         gameManager.pcTalkFrameOrg.AddComponent<UIBillboard>();
         gameManager.bottomBtnGroupObj = new GameObject[5];
@@ -129,6 +200,10 @@ public static class Scenes
         gameManager.systemTextLabel = Label("Text_Label", gameManager.systemMessageObj);
         gameManager.guideMessageObj = Hidden("GuideMessage", gameManager.transform);
         gameManager.guideMessageLabel = Label("Text_Label", gameManager.guideMessageObj);
+        gameManager.talkEventWidgetObj = Hidden("TalkEvent", gameManager.transform);
+        gameManager.talkNameLabel = Label("Name_Label", gameManager.talkEventWidgetObj);
+        gameManager.talkTextLabel = Label("Text_Label", gameManager.talkEventWidgetObj);
+        gameManager.pcSkillEff_O = new GameObject[8];
 
         foreach (GameObject g in EngineLoop.AllObjects())
         {
@@ -137,6 +212,21 @@ public static class Scenes
                 Object.DontDestroyOnLoad(g);
             }
         }
+    }
+
+    /// <summary>The inventory's tooltip holds its info label in layout 0 and its option labels in
+    /// layout 1, and the delete question holds its count, so hiding a group hides its labels.</summary>
+    private static void InventoryPanels(InventoryAction inventory)
+    {
+        inventory.tooltipType0Obj = Hidden("TooltipType0", inventory.transform);
+        inventory.tooltipItemInfoLabel0 = Label("tooltipItemInfoLabel0", inventory.tooltipType0Obj);
+        inventory.tooltipType1Obj = Hidden("TooltipType1", inventory.transform);
+        for (int i = 0; i < 4; i++)
+        {
+            inventory.itemOptionLabel[i] = Label("itemOptionLabel" + i, inventory.tooltipType1Obj);
+        }
+        inventory.dellCheckPanelObj = Hidden("DellCheckPanel", inventory.transform);
+        inventory.dellItemNumLabel = Label("dellItemNumLabel", inventory.dellCheckPanelObj);
     }
 
     /// <summary>A prefab: an asset that runs nothing until it is instantiated.</summary>
@@ -158,6 +248,32 @@ public static class Scenes
         GameObject g = new GameObject(name);
         g.transform.parent = parent.transform;
         return g.AddComponent<UILabel>();
+    }
+
+    /// <summary>The world map: its kingdom pages, each kingdom button holding its name, and the panel
+    /// of the chosen area with its stages.</summary>
+    private static UI_WorldMap WorldMap()
+    {
+        UI_WorldMap worldMap = Root<UI_WorldMap>("UI_WorldMap");
+        WorldControlManager pages = Root<WorldControlManager>("WorldControlManager");
+        pages.transform.parent = worldMap.transform;
+        worldMap.worldControlManager = pages;
+        pages.mapName_Label = Label("mapName_Label", pages.gameObject);
+        for (int i = 0; i < 20; i++)
+        {
+            GameObject kingdom = new GameObject("Kingdom" + i);
+            kingdom.transform.parent = pages.transform;
+            pages.kingdom_Buttons[i] = kingdom.AddComponent<UIButton>();
+            pages.kingdomName_Labels[i] = Label("kingdomName_Label" + i, kingdom);
+        }
+        worldMap.areaInfoWidgetObj = Hidden("AreaInfo", worldMap.transform);
+        worldMap.areaNameLabel = Label("areaNameLabel", worldMap.areaInfoWidgetObj);
+        for (int i = 0; i < 5; i++)
+        {
+            worldMap.stageLevelLabel[i] = Label("stageLevelLabel" + i, worldMap.areaInfoWidgetObj);
+        }
+        worldMap.selectStageLabel = Label("selectStageLabel", worldMap.areaInfoWidgetObj);
+        return worldMap;
     }
 
     private static AnimationClip[] Clips(string prefix, int count)

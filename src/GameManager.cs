@@ -245,6 +245,7 @@ public class GameManager : MonoBehaviour
         isHaveWorkerTop = ToBools(SPrefs.GetString("IsHaveWorkerTop"), 4);
         isHaveMerchantTop = ToBools(SPrefs.GetString("IsHaveMerchantTop"), 4);
         isHaveCommanderTop = ToBools(SPrefs.GetString("IsHaveCommanderTop"), 4);
+        isHaveSlave = ToBools(SPrefs.GetString("IsHaveSlave"), 12);
     }
 
     private void PlayerDataSave()
@@ -636,17 +637,21 @@ public class GameManager : MonoBehaviour
         bool is_male = model_data[0] == 1;
         string[] body_name = is_male ? gameData.humanMaleBodyName : gameData.humanFemaleBodyName;
         ModelPartMake("Body/" + body_name[model_data[1]] + "_" + model_data[2] + "_" + model_data[3], model);
+        // The parts worn on the dummies go with the old model too.
+        Transform head = DressHolder(unitBase.dummy_Head);
+        Transform left_hand = DressHolder(unitBase.dummy_LeftHand);
+        Transform right_hand = DressHolder(unitBase.dummy_RightHand);
         string hair_name = model_data[4] == 1 ? gameData.humanMaleHairName : gameData.humanFemaleHairName;
-        ModelPartMake("Head_HumanHair/" + hair_name + " " + model_data[5] + "_" + model_data[6], unitBase.dummy_Head);
-        ModelPartMake("Face/" + gameData.faceAdressName[model_data[7]], unitBase.dummy_Head);
-        ModelTriple(gameData.weaponAdressName, model_data, 8, unitBase.dummy_RightHand);
-        ModelTriple(gameData.headAdressName, model_data, 11, unitBase.dummy_Head);
-        ModelTriple(gameData.earHornAdressName, model_data, 14, unitBase.dummy_Head);
+        ModelPartMake("Head_HumanHair/" + hair_name + " " + model_data[5] + "_" + model_data[6], head);
+        ModelPartMake("Face/" + gameData.faceAdressName[model_data[7]], head);
+        ModelTriple(gameData.weaponAdressName, model_data, 8, right_hand);
+        ModelTriple(gameData.headAdressName, model_data, 11, head);
+        ModelTriple(gameData.earHornAdressName, model_data, 14, head);
         if (is_male)
         {
-            ModelTriple(gameData.jawBeardAdressName, model_data, 18, unitBase.dummy_Head);
+            ModelTriple(gameData.jawBeardAdressName, model_data, 18, head);
         }
-        ModelTriple(gameData.shieldAdressName, model_data, 21, unitBase.dummy_LeftHand);
+        ModelTriple(gameData.shieldAdressName, model_data, 21, left_hand);
         ModelTriple(gameData.backAdressName, model_data, 24, model);
 
         // The face expressions of the face type (TalkerAction.FaceCall shows one at a time).
@@ -654,9 +659,21 @@ public class GameManager : MonoBehaviour
         unitBase.myFace = new GameObject[unitBase.myFaceMaxNum];
         for (int i = 0; i < unitBase.myFaceMaxNum; i++)
         {
-            unitBase.myFace[i] = CharacterPart(gameData.faceAdressName[model_data[7]] + "_" + i, unitBase.dummy_Head, Vector3.zero).gameObject;
+            unitBase.myFace[i] = CharacterPart(gameData.faceAdressName[model_data[7]] + "_" + i, head, Vector3.zero).gameObject;
             unitBase.myFace[i].SetActive(i == 0);
         }
+    }
+
+    /// <summary>A new holder for the parts worn on a dummy, in place of the last dressing's one.</summary>
+    private static Transform DressHolder(Transform dummy)
+    {
+        Transform old_parts = dummy.Find("Parts");
+        if (old_parts != null)
+        {
+            old_parts.gameObject.name = "Parts_Old";
+            Destroy(old_parts.gameObject);
+        }
+        return CharacterPart("Parts", dummy, Vector3.zero);
     }
 
     /// <summary>A part given as (type, material, colour) at model_data[index]; type -1 is none.</summary>
@@ -728,12 +745,13 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// The world tap: while objects may be selected, a released touch moves the player to what it
-    /// hit (a station or door, a resource, a treasure box) or to the ground; in defense a ground
-    /// tap moves the selected mercenary instead.
+    /// hit (a station or door, a resource, a treasure box) or to the ground, and a tapped
+    /// townsperson talks; in defense a ground tap moves the selected mercenary instead. Nothing in
+    /// the world is tapped while the world map is open.
     /// </summary>
     void Update()
     {
-        if (!isNowObjSelect || mainCamera == null || pcAction == null || !Input.GetMouseButtonUp(0))
+        if (!isNowObjSelect || isNowWorldMapOpen || mainCamera == null || pcAction == null || !Input.GetMouseButtonUp(0))
         {
             return;
         }
@@ -746,6 +764,9 @@ public class GameManager : MonoBehaviour
         ObjBaseInfo obj_base = Owned<ObjBaseInfo>(target);
         ResourAction resource = Owned<ResourAction>(target);
         TreasureBoxAction box = Owned<TreasureBoxAction>(target);
+        PasserbyAction passerby = Owned<PasserbyAction>(target);
+        StandingNPC standing_npc = Owned<StandingNPC>(target);
+        NormalNPCAction normal_npc = Owned<NormalNPCAction>(target);
         bool is_land = target.tag.StartsWith("Land", System.StringComparison.Ordinal);
         if (is_land && isNowMercenaryMoveSelect)
         {
@@ -763,6 +784,18 @@ public class GameManager : MonoBehaviour
         {
             pcAction.MoveToTreasureBox(box);
         }
+        else if (passerby != null)
+        {
+            passerby.MeaninglessCall();
+        }
+        else if (standing_npc != null)
+        {
+            standing_npc.MeaninglessCall();
+        }
+        else if (normal_npc != null)
+        {
+            normal_npc.MeaninglessCall();
+        }
         else if (is_land)
         {
             pcAction.MoveToLand(hit.point);
@@ -774,6 +807,39 @@ public class GameManager : MonoBehaviour
     {
         Component[] found = target.GetComponents(typeof(T));
         return found.Length > 0 ? (T)found[0] : null;
+    }
+
+    // ---------------------------------------------------------------- E: inventory
+
+    /// <summary>
+    /// The inventory button of the bottom bar: the inventory comes in beside the equipment panel,
+    /// the quick slot moves up to take items from it, and world taps stop.
+    /// </summary>
+    public void InventoryCall()
+    {
+        isNowObjSelect = false;
+        Single.Instance.soundManager.ChaSoundCall(11, false);
+        isNowInventoryOpen = true;
+        GlobalBottomUIOnOff(false);
+        invenUIWidget.transform.localPosition = uiActiveLeftPos;
+        inventoryAction.SelectIni();
+        inventoryAction.InventoryUIRenew();
+        ui_quickSlot.InvenOpen();
+        ui_PCState.PCStateIni();
+    }
+
+    /// <summary>The inventory's close button: the panels go, the bar comes back and, a moment later, selection.</summary>
+    public void InventoryClose()
+    {
+        invenUIWidget.transform.localPosition = invenUIIdlePos;
+        inventoryAction.DellCancle();
+        inventoryAction.SelectIni();
+        ui_PCState.ItemCompareClose();
+        isNowInventoryOpen = false;
+        inventoryAction.InventoryUIRenew();
+        ui_quickSlot.InvenClose();
+        GlobalBottomUIOnOff(true);
+        ObjSelectDelayTrueCall();
     }
 
     // ---------------------------------------------------------------- F: furnace
@@ -825,14 +891,178 @@ public class GameManager : MonoBehaviour
 
     // ---------------------------------------------------------------- H: talk
 
+    /// Talk panel: the speaker's name and line; the two talkers stand in it, the player on the left.
+    public GameObject talkEventWidgetObj;
+    public UILabel talkNameLabel;
+    public UILabel talkTextLabel;
+    private GameObject talkerNPC;
+    private TalkerAction talkerPCAction;
+    private TalkerAction talkerNPCAction;
+    private string talkerNPCName;
+    private int nowTalkEventNum = -1;
+    private int nowTalkOnceType = -1;
+    private int nowTalkLineNum;
+
+    /// <summary>
+    /// Starts talk event event_num. Its lines are the rows GameData.talkEventInfo[event_num * 100 + n],
+    /// n = 0, 1, ... up to the first empty row: {speaker (0 the player, 1 the other talker), gesture
+    /// (TalkerAction.AniCall), face (TalkerAction.FaceCall), NPC number}, the text in
+    /// talkEventText[language][same row]. The other talker is NPCModelData / npcName of the first
+    /// line's NPC number. TalkNext moves on; after the last line what follows the event runs.
+    /// </summary>
     public void TalkEvent(int event_num)
     {
-        throw new System.NotImplementedException("H — Town");
+        int[] first_line = Single.Instance.gameData.talkEventInfo[event_num * 100];
+        int npc_num = first_line == null ? 0 : first_line[3];
+        TalkStart(event_num, -1, Single.Instance.gameData.NPCModelData[npc_num], Single.Instance.textData.npcName[nowLanguageType][npc_num]);
     }
 
+    /// <summary>
+    /// A one-off talk with the unit the player reached: 0/1 the town's informants
+    /// (TownManager.HoldObjCall), 2 a helper, 3 a pub mercenary (PCAction objects 200/201). It says
+    /// the lines of talk event talkEvent_OnceInfo[talk_type][0], the other talker built from the
+    /// unit's model and named as given.
+    /// </summary>
     public void TalkEvent_OnceStart(int talk_type, int[] model_data, string talker_name)
     {
-        throw new System.NotImplementedException("H — Town");
+        TalkStart(Single.Instance.gameData.talkEvent_OnceInfo[talk_type][0], talk_type, model_data, talker_name);
+    }
+
+    /// <summary>The talk panel's button: the next line, or the end of the talk.</summary>
+    public void TalkNext()
+    {
+        if (nowTalkEventNum < 0)
+        {
+            return;
+        }
+        nowTalkLineNum++;
+        TalkLineOutput();
+    }
+
+    private void TalkStart(int event_num, int once_type, int[] npc_model_data, string npc_name)
+    {
+        TalkerClear();
+        nowTalkEventNum = event_num;
+        nowTalkOnceType = once_type;
+        nowTalkLineNum = 0;
+        isNowObjSelect = false;
+
+        talkEventWidgetObj.SetActive(true);
+        talkerPC = MakeCharacter(PCModelData(), 1);
+        talkerPC.transform.parent = talkEventWidgetObj.transform;
+        talkerPC.transform.localPosition = new Vector3(-294.38f, 1.42f, -2.53f);
+        talkerPC.transform.localRotation = Quaternion.Euler(0f, -30f, 0f);
+        talkerPCAction = talkerPC.AddComponent<TalkerAction>();
+        talkerPCAction.MeSetup();
+
+        talkerNPC = MakeCharacter(npc_model_data, 0);
+        talkerNPC.transform.parent = talkEventWidgetObj.transform;
+        talkerNPC.transform.localPosition = new Vector3(294.38f, 1.42f, -2.53f);
+        talkerNPC.transform.localRotation = Quaternion.Euler(0f, 30f, 0f);
+        talkerNPCAction = talkerNPC.AddComponent<TalkerAction>();
+        talkerNPCAction.MeSetup();
+        talkerNPCName = npc_name;
+
+        TalkLineOutput();
+    }
+
+    private void TalkLineOutput()
+    {
+        int row = nowTalkEventNum * 100 + nowTalkLineNum;
+        int[] line = Single.Instance.gameData.talkEventInfo[row];
+        if (line == null)
+        {
+            TalkEventEnd();
+            return;
+        }
+        TalkerAction speaker = line[0] == 0 ? talkerPCAction : talkerNPCAction;
+        talkNameLabel.text = line[0] == 0 ? SPrefs.GetString("ChaName") : talkerNPCName;
+        talkTextLabel.text = Single.Instance.gameData.talkEventText[nowLanguageType][row];
+        speaker.AniCall(line[1]);
+        speaker.FaceCall(line[2]);
+        Single.Instance.soundManager.MessagePopupSoundOn();
+    }
+
+    private void TalkerClear()
+    {
+        if (talkerPC != null)
+        {
+            Destroy(talkerPC);
+        }
+        if (talkerNPC != null)
+        {
+            Destroy(talkerNPC);
+        }
+        talkerPC = null;
+        talkerNPC = null;
+    }
+
+    /// <summary>The talk is over: what follows each event of the story, or the one-off talk's end.</summary>
+    private void TalkEventEnd()
+    {
+        int event_num = nowTalkEventNum;
+        int once_type = nowTalkOnceType;
+        nowTalkEventNum = -1;
+        nowTalkOnceType = -1;
+        talkEventWidgetObj.SetActive(false);
+        TalkerClear();
+
+        if (once_type >= 0)
+        {
+            TalkEvent_OnceEnd(once_type);
+            return;
+        }
+        switch (event_num)
+        {
+            case 15: // gathered the bark and stone dust: on to the anvil at home
+                TutorialStepChange(6);
+                ObjSelectDelayTrueCall();
+                break;
+            case 20: // farm buffs made: the mentor's door opens to the town
+                Single.Instance.homeManager.faberHome.DoorOn();
+                ObjSelectDelayTrueCall();
+                break;
+            case 22: // in town: heal the wounded with the potion of the quick slot
+                TutorialStepChange(10);
+                SystemMessageOn(22, 88);
+                ui_quickSlot.TutoFingerCall_1();
+                ObjSelectDelayTrueCall();
+                break;
+            case 25: // both healed: the orcs raid
+                SystemMessageOff();
+                SceneChange(7, true);
+                break;
+            case 27: // the raid: the player runs
+                Single.Instance.event_OrcRaid.PCRun();
+                break;
+            default:
+                ObjSelectDelayTrueCall();
+                break;
+        }
+    }
+
+    private void TalkEvent_OnceEnd(int talk_type)
+    {
+        switch (talk_type)
+        {
+            case 0:
+            case 1: // a town informant: the talk is over and it walks on
+                Single.Instance.townManager.OnceTalkCancle();
+                ObjSelectDelayTrueCall();
+                break;
+            case 3: // a pub mercenary: its hire offer opens (UI_SlaveBuy; the hire is GameManager.SlaveBuyConfirm)
+                foreach (PasserbySlaveAction pub in FindObjectsOfType<PasserbySlaveAction>())
+                {
+                    if (pub.myType == 1 && pub.myNum == Single.Instance.resourceManager.nowTalkPubMNum)
+                    {
+                        FindObjectOfType<UI_SlaveBuy>().SlaveBuyCall(pub.myStateData, pub.myModelData, pub.myType, pub.myNameNum, pub.buyType);
+                    }
+                }
+                break;
+            default:
+                ObjSelectDelayTrueCall();
+                break;
+        }
     }
 
     // ---------------------------------------------------------------- J: mercenaries
@@ -854,12 +1084,21 @@ public class GameManager : MonoBehaviour
 
     public int HaveSlaveNum()
     {
-        throw new System.NotImplementedException("J — Mercenaries");
+        int have_num = 0;
+        for (int i = 0; i < isHaveSlave.Length; i++)
+        {
+            if (isHaveSlave[i])
+            {
+                have_num++;
+            }
+        }
+        return have_num;
     }
 
+    /// <summary>The hire limit: the mercenary slots the save keeps.</summary>
     public int MaxSlaveNum()
     {
-        throw new System.NotImplementedException("J — Mercenaries");
+        return isHaveSlave.Length;
     }
 
     public bool IsSlaveMax()

@@ -40,10 +40,12 @@ public class PlayerPrefManager : MonoBehaviour
         Seed("ChaEquipItemID", Repeat("0", 8));
         Seed("NowStayHomeNum", 5);
         Seed("InventoryLevel", 5);
-        Seed("PCInvenItemID", Repeat("-1", 100));
-        Seed("PCInvenItemNum", Repeat("0", 100));
-        Seed("QuickSlotHaveItemID", Repeat("0", 8));
-        Seed("QuickSlotHaveItemNum", Repeat("0", 8));
+        // The starting items: heal potions, a water shield scroll, ashes, an axe and a cap; the
+        // quick slot holds the pickaxe the tutorial's gathering step points at.
+        Seed("PCInvenItemID", "1002,25,2,1013,70," + Repeat("-1", 95));
+        Seed("PCInvenItemNum", "5,4,1,2,1," + Repeat("0", 95));
+        Seed("QuickSlotHaveItemID", "1," + Repeat("0", 7));
+        Seed("QuickSlotHaveItemNum", "1," + Repeat("0", 7));
         Seed("IsHaveSlave", Repeat("0", 12));
         Seed("IsSlaveBreakTime", Repeat("0", 12));
         Seed("SlaveName", Repeat("-1", 12));
@@ -103,6 +105,8 @@ public class PlayerPrefManager : MonoBehaviour
     {
         GameManager gameManager = Single.Instance.gameManager;
         SPrefs.Save();
+        // The quick slot loads its saved items once here; no one uses the tool in hand yet.
+        gameManager.ui_quickSlot.QuickSlotDataIni();
         if (!SPrefs.HasKey("ChaName"))
         {
             gameManager.SceneChange(0, false);

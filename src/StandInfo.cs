@@ -65,9 +65,9 @@ public class StandInfo : MonoBehaviour
 	
 	public	void	DisplayRenew(int item_id, int item_num, int item_price)
 	{
-		// The first three digits of the id give the item code used to look up icon and name; the
+		// A graded id's first three digits give the item code used to look up icon and name; the
 		// grade still comes from the full id.
-		int	code_int = int.Parse(item_id.ToString().Substring(0, 3));
+		int	code_int = item_id > 9999999 ? int.Parse(item_id.ToString().Substring(0, 3)) : item_id;
 		
 		myModelingNameLabel.gameObject.SetActive(false);
 		sellInfoWidgetObj.SetActive(true);

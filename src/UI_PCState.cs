@@ -126,12 +126,16 @@ public class UI_PCState : MonoBehaviour {
 		for (int i = 0; i < 4; i++) {
 			
 			if (equipItemID [i] > 0) {
-				// Column 0 of item data picks the icon atlas and column 1 picks the sprite name.
-				// Column 7 is the grade, and grade 0 shows no frame.
-				equipItemIconSprite [i].atlas = Single.Instance.gameData.itemIconAtlas [Single.Instance.gameData.itemData [equipItemID [i]] [0]];
-				equipItemIconSprite [i].spriteName = Single.Instance.gameData.itemData [equipItemID [i]] [1].ToString ();
+				// Column 0 of item data picks the icon atlas and column 1 picks the sprite name, in
+				// the row of the first three digits of a graded ID. Grade 0 shows no frame.
+				int item_row = equipItemID [i];
+				if (item_row > 9999999) {
+					item_row = int.Parse (item_row.ToString ().Substring (0, 3));
+				}
+				equipItemIconSprite [i].atlas = Single.Instance.gameData.itemIconAtlas [Single.Instance.gameData.itemData [item_row] [0]];
+				equipItemIconSprite [i].spriteName = Single.Instance.gameData.itemData [item_row] [1].ToString ();
 				
-				int grade = Single.Instance.gameData.itemData [equipItemID [i]] [7];
+				int grade = Single.Instance.gameData.GetMItemGrade (equipItemID [i]);
 
 				if (grade == 0) {
 					gradeFrameSprite [i].gameObject.SetActive (false);
@@ -373,9 +377,11 @@ public class UI_PCState : MonoBehaviour {
 		itemTooltipWidget.transform.localPosition = new Vector3(0f, 0f, 0f);
 		PCInfoOff ();
 		int item_id = equipItemID [slot_num];
-		// Equipped items are looked up by their raw ID with no three-digit reduction, unlike the
-		// compare path.
-		itemNameLabel.color = Single.Instance.gameData.gradeColor[Single.Instance.gameData.itemData[item_id][7]];
+		// A graded ID is looked up by its first three digits, as in the compare path.
+		if (item_id > 9999999) {
+			item_id = int.Parse (item_id.ToString ().Substring (0, 3));
+		}
+		itemNameLabel.color = Single.Instance.gameData.gradeColor[Single.Instance.gameData.GetMItemGrade (equipItemID [slot_num])];
 		itemNameLabel.text = Single.Instance.textData.itemName[Single.Instance.gameManager.nowLanguageType][item_id];
 		itemTypeLabel.text = Single.Instance.textData.itemTypeName[Single.Instance.gameManager.nowLanguageType][Single.Instance.gameData.itemData[item_id][2]];
 		itemInfoLabel.text = Single.Instance.textData.itemInfo[Single.Instance.gameManager.nowLanguageType][Single.Instance.gameData.itemData[item_id][5]];

@@ -163,9 +163,8 @@ public class UI_Stand : MonoBehaviour
                 sellItemGradeFrameSprite.spriteName = "ItemGradeFrame" + itemGrade.ToString();
             }
 
-            // The item table index is the first three digits of the id, so ids are expected to
-            // have at least three digits.
-            int itemID = int.Parse(mySellItemID.ToString().Substring(0, 3));
+            // A graded id's first three digits are its item table index.
+            int itemID = mySellItemID > 9999999 ? int.Parse(mySellItemID.ToString().Substring(0, 3)) : mySellItemID;
 
             sellItemIconSprite.gameObject.SetActive(true);
 
@@ -246,7 +245,7 @@ public class UI_Stand : MonoBehaviour
         {
             if (this.mySellItemID == (int)item_list[0])
             {
-                int itemMaxNum = Single.Instance.gameData.itemData[this.mySellItemID][6];
+                int itemMaxNum = Single.Instance.gameData.itemData[this.mySellItemID > 9999999 ? int.Parse(this.mySellItemID.ToString().Substring(0, 3)) : this.mySellItemID][6];
                 if (this.mySellItemNum < itemMaxNum)
                 {
                     // For example, with a limit of 99, 90 on the stand plus 20 added gives 99 kept
@@ -272,10 +271,11 @@ public class UI_Stand : MonoBehaviour
                 nowItemList.Add(this.mySellItemNum);
             }
         }
-        // This also runs on the merge path, where it overwrites the merged count with the incoming
-        // count.
-        this.mySellItemID = (int)item_list[0];
-        this.mySellItemNum = (int)item_list[1];
+        if (this.mySellItemID != (int)item_list[0])
+        {
+            this.mySellItemID = (int)item_list[0];
+            this.mySellItemNum = (int)item_list[1];
+        }
         mySellItemPrice = GetItemPrice(this.mySellItemID);
 
         // The skill level sets the default tier: level 1 gives tier 3, up to level 5 giving tier

@@ -85,7 +85,7 @@ public class WorldControlManager : MonoBehaviour
 			agoMap_Button.gameObject.SetActive (false);
 			nextMap_Button.gameObject.SetActive (true);
 			
-			mapNameText = Single.Instance.textData.textValue [Single.Instance.gameManager.nowLanguageType] [195];
+			mapNameText = Single.Instance.textData.textValue [Single.Instance.gameManager.nowLanguageType] [197];
 			
 			for (int i = 0; i < 10; i++) {
 				kingdom_Buttons [i].gameObject.SetActive (true);
@@ -127,7 +127,7 @@ public class WorldControlManager : MonoBehaviour
 			agoMap_Button.gameObject.SetActive (true);
 			nextMap_Button.gameObject.SetActive (false);
 			
-			mapNameText = Single.Instance.textData.textValue [Single.Instance.gameManager.nowLanguageType] [196];
+			mapNameText = Single.Instance.textData.textValue [Single.Instance.gameManager.nowLanguageType] [198];
 			
 			
 			for (int i = 0; i < 10; i++) {

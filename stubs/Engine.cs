@@ -55,6 +55,24 @@ namespace UnityEngine
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.keepOnLoad = true;
         }
+
+        /// <summary>The components of a type on the live active objects.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> found = new List<T>();
+            foreach (GameObject g in EngineLoop.AllObjects())
+            {
+                if (!g.activeInHierarchy) continue;
+                foreach (Component c in g.GetComponents(typeof(T))) found.Add(c as T);
+            }
+            return found.ToArray();
+        }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            T[] found = FindObjectsOfType<T>();
+            return found.Length > 0 ? found[0] : null;
+        }
     }
 
     public sealed class GameObject : Object

@@ -79,7 +79,8 @@ public static class GameHost
                     Run(seconds);
                     break;
                 case "show": Show(words.Length > 1 ? words[1] : null); break;
-                default: Out.WriteLine("unknown command: " + words[0] + " (tap, type, touch, wait, show)"); break;
+                case "load": Load(words); break;
+                default: Out.WriteLine("unknown command: " + words[0] + " (tap, type, touch, wait, show, load)"); break;
             }
         }
         catch (HostError e)
@@ -198,7 +199,16 @@ public static class GameHost
         Run(EngineLoop.FrameStep);
     }
 
-    /// <summary>show [Type]: the scene's name and the texts of the active labels (of that component).</summary>
+    /// <summary>load scene: loads a scene of the table by name, as the Unity player can.</summary>
+    private static void Load(string[] words)
+    {
+        if (words.Length < 2) throw new HostError("load <scene>");
+        if (SceneManager.LoadSceneAsync(words[1], LoadSceneMode.Single) == null) throw new HostError("no scene named " + words[1]);
+        Run(EngineLoop.FrameStep);
+    }
+
+    /// <summary>show [Type]: the scene's name and the texts of the active labels (of that component, and
+    /// how full its active bars are).</summary>
     private static void Show(string typeName)
     {
         Out.WriteLine("scene: " + string.Join(" + ", SceneManager.loadedScenes));
@@ -214,6 +224,12 @@ public static class GameHost
             if (!label.gameObject.activeInHierarchy || string.IsNullOrEmpty(label.text)) continue;
             if (roots != null && !Under(label.transform, roots)) continue;
             Out.WriteLine("  " + label.name + ": " + label.text);
+        }
+        if (roots == null) return;
+        foreach (UIProgressBar bar in Live<UIProgressBar>())
+        {
+            if (!bar.gameObject.activeInHierarchy || !Under(bar.transform, roots)) continue;
+            Out.WriteLine("  " + bar.transform.parent.name + "/" + bar.name + ": " + Mathf.RoundToInt(bar.value * 100f) + "%");
         }
     }
 

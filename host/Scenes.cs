@@ -6,6 +6,8 @@ using UnityEngine.SceneManagement;
 public static class Scenes
 {
     public const string Boot = "Boot";
+    /// The hero's own scene: no scene of the game holds HeroAction and MonAction.
+    public const string HeroScene = "Scene_Hero";
 
     public static void Register()
     {
@@ -15,6 +17,11 @@ public static class Scenes
         SceneManager.RegisterScene("E_Scene_FaberHome_1", BuildFaberHome);
         SceneManager.RegisterScene("Scene_PCHome0", BuildPCHome);
         SceneManager.RegisterScene("Scene_Town", BuildTown);
+        SceneManager.RegisterScene("E_Scene_OrcRaid", BuildOrcRaid);
+        SceneManager.RegisterScene(HeroScene, BuildHero);
+        SceneManager.RegisterScene("Scene_Camp", BuildCamp);
+        SceneManager.RegisterScene("Scene_PCCamp0", BuildCave);
+        SceneManager.RegisterScene("Scene_ResourceManager", BuildResource);
     }
 
     /// <summary>A world object at a place: what a tap or a script finds in the scene.</summary>
@@ -43,8 +50,21 @@ public static class Scenes
         InspectorFill.LeaveUnset(home, "faberHome", "nowSelectAnvilHitAction");
         home.pcStartTR = Place("PCStartPoint", new Vector3(0f, 0f, -3f)).transform;
         home.furnaceAction = Root<FurnaceAction>("FurnaceAction");
+        // The furnace's notice holds its text, so hiding the notice hides the text.
+        home.furnaceAction.notMakingInfoSprite = Hidden("NotMakingInfo", home.furnaceAction.transform);
+        home.furnaceAction.notMakingInfoLabel = Label("notMakingInfoLabel", home.furnaceAction.notMakingInfoSprite);
         home.lockerAction = Root<LockerAction>("LockerAction");
+        // The locker's tooltip, as the inventory's: layout 0 holds the info label, layout 1 the options.
+        home.lockerAction.tooltipType0Obj = Hidden("TooltipType0", home.lockerAction.transform);
+        home.lockerAction.tooltipItemInfoLabel0 = Label("tooltipItemInfoLabel0", home.lockerAction.tooltipType0Obj);
+        home.lockerAction.tooltipType1Obj = Hidden("TooltipType1", home.lockerAction.transform);
+        for (int i = 0; i < 4; i++)
+        {
+            home.lockerAction.itemOptionLabel[i] = Label("itemOptionLabel" + i, home.lockerAction.tooltipType1Obj);
+        }
         home.ui_AnvilWorkbench = Root<UI_AnvilWorkbench>("UI_AnvilWorkbench");
+        home.skillManageWidgetObj = Hidden("SkillManage", home.transform);
+        home.skillListLabel = Label("skillListLabel", home.skillManageWidgetObj);
         Place("Main Camera", new Vector3(0f, 12f, -10f), "MainCamera").AddComponent<Camera>();
     }
 
@@ -141,6 +161,96 @@ public static class Scenes
         Place("Cart", new Vector3(-15f, 0f, 14f)).AddComponent<BoxMove>();
     }
 
+    /// <summary>Scenes 3 and 9, the camp: its manager, a chair and a standing point for each of the
+    /// twelve mercenary slots, the package box, the door home, the camp's panels and the camera.</summary>
+    private static void BuildCamp()
+    {
+        Place("Ground", Vector3.zero, "Land");
+        Place("Main Camera", new Vector3(0f, 12f, -12f), "MainCamera").AddComponent<Camera>();
+        Station("Door_Home", ObjBaseInfo.ObjType.door, 1, new Vector3(0f, 0f, -10f));
+        Station("PackageBox", ObjBaseInfo.ObjType.packageBox, 0, new Vector3(9f, 0f, -6f));
+
+        PCCampManager camp = Root<PCCampManager>("PCCampManager");
+        InspectorFill.LeaveUnset(camp, "slaveAction");
+        camp.pcStartTR = Place("PCStartPoint", new Vector3(0f, 0f, -7f)).transform;
+        for (int i = 0; i < 12; i++)
+        {
+            camp.chairTR[i] = Place("Chair" + i, new Vector3(-11f + i * 2f, 0f, 8f)).transform;
+            camp.idlePointTR[i] = Place("MercenaryPoint" + i, new Vector3(-11f + i * 2f, 0f, 2f)).transform;
+        }
+    }
+
+    /// <summary>Scene 9, the cave: the camp with the resource nodes the player gathers from.</summary>
+    private static void BuildCave()
+    {
+        BuildCamp();
+        ResourceNodes(new Vector3(-6f, 0f, -3f), new Vector3(6f, 0f, -3f));
+    }
+
+    /// <summary>Scene 6, the pub and trading hall: the resource manager; the pub master, the golden
+    /// bell and the round's path past the six seats that make the pub's mercenaries; the fame shops
+    /// (object types 11-15), relic dealers (16-20), gold change (21) and item shops (22-23); a stone and
+    /// a tree in the yard with the tutorial's pointer; the door home and the camera.</summary>
+    private static void BuildResource()
+    {
+        Place("Ground", Vector3.zero, "Land");
+        Place("Main Camera", new Vector3(0f, 12f, -14f), "MainCamera").AddComponent<Camera>();
+        Station("Door_Home", ObjBaseInfo.ObjType.door, 1, new Vector3(0f, 0f, -12f));
+
+        ResourceManager resource = Root<ResourceManager>("ResourceManager");
+        resource.pcStartTR = Place("PCStartPoint", new Vector3(0f, 0f, -9f)).transform;
+        resource.goldenBellPrice = 100;
+        resource.goldChangeNeedGem = 10;
+        resource.tutoFinger8 = Place("TutoFinger8", new Vector3(-4f, 2f, 12f));
+
+        Station("GoldenBell", ObjBaseInfo.ObjType.goldenBell, 0, new Vector3(0f, 0f, 7f));
+        resource.pubMaster = Place("PubMaster", new Vector3(3f, 0f, 8f)).AddComponent<MoveAndTalkUnit>();
+        resource.pubMaster.myName = 890;
+        float[,] round = { { -5f, 5f }, { -5f, 1.5f }, { 0f, 1.5f }, { 5f, 1.5f }, { 5f, 6f }, { 3f, 8f } };
+        for (int i = 0; i < 6; i++)
+        {
+            resource.pubMaster.movingPoint[i] = Place("PubMasterPoint" + i, new Vector3(round[i, 0], 0f, round[i, 1])).transform;
+        }
+        resource.mercenaryMaker = new MercenaryMaker[6];
+        for (int i = 0; i < 6; i++)
+        {
+            resource.mercenaryMaker[i] = Place("PubSeat" + i, new Vector3(-6f + (i / 2) * 5f + (i % 2) * 2f, 0f, 3f)).AddComponent<MercenaryMaker>();
+            resource.mercenaryMaker[i].myNum = i;
+        }
+
+        string[] fameShops = { "FameShop_Weapon", "FameShop_Clothes", "FameShop_Helmet", "FameShop_Amulet", "FameShop_Scroll" };
+        for (int i = 0; i < 5; i++)
+        {
+            Station(fameShops[i], (ObjBaseInfo.ObjType)(11 + i), 0, new Vector3(-14f, 0f, -8f + i * 4f));
+            Station("RelicDealer" + i, (ObjBaseInfo.ObjType)(16 + i), 0, new Vector3(14f, 0f, -8f + i * 4f));
+        }
+        Station("GoldChange", (ObjBaseInfo.ObjType)21, 0, new Vector3(-8f, 0f, -11f));
+        Station("ItemShop_Gold", (ObjBaseInfo.ObjType)22, 0, new Vector3(6f, 0f, -11f));
+        Station("ItemShop_Gem", (ObjBaseInfo.ObjType)23, 0, new Vector3(10f, 0f, -11f));
+        ResourceNodes(new Vector3(-8f, 0f, 12f), new Vector3(-4f, 0f, 12f));
+    }
+
+    /// <summary>A stone and a tree: ResourceRegenControl makes each node from its prefab at its point
+    /// and grows a used-up one back after regenTime seconds.</summary>
+    private static void ResourceNodes(Vector3 stone_pos, Vector3 tree_pos)
+    {
+        ResourceRegenControl regen = Place("ResourceRegenControl", Vector3.zero).AddComponent<ResourceRegenControl>();
+        regen.resourceOrg = new[] { ResourcePrefab("Stone", ResourAction.ResourceType.stone), ResourcePrefab("Tree", ResourAction.ResourceType.tree_standard) };
+        regen.resourcePoint = new[] { Place("StonePoint", stone_pos).transform, Place("TreePoint", tree_pos).transform };
+        regen.regenTime = 20f;
+    }
+
+    /// <summary>A resource node's prefab: its kind and its hit reaction.</summary>
+    private static GameObject ResourcePrefab(string name, ResourAction.ResourceType type)
+    {
+        GameObject prefab = Prefab("Resource/" + name);
+        ResourAction node = prefab.GetComponent<ResourAction>();
+        node.myResourceType = type;
+        InspectorFill.LeaveUnset(node, "myControler", "myTr");
+        InspectorFill.LeaveUnset(prefab.GetComponent<HitAction>(), "myTr");
+        return prefab;
+    }
+
     /// <summary>A townsperson standing in the town and talking when tapped.</summary>
     private static void Townsperson(string name, int name_type, int talk_type, Vector3 position)
     {
@@ -182,7 +292,23 @@ public static class Scenes
         backEndManager.ui_Question = Root<UI_Question>("UI_Question");
         backEndManager.ui_Question.nowQtype = -1;
 
-        gameManager.npcAniClips = Clips("npcAni", 35);
+        // Clip 37 carries the pub master's bowl; PCAction sets the speed of its swings by the names.
+        gameManager.npcAniClips = Clips("npcAni", 38);
+        gameManager.npcAniClips[9].name = "Chop Tree";
+        gameManager.npcAniClips[19].name = "Take Damage";
+        gameManager.npcAniClips[20].name = "Die";
+        gameManager.npcAniClips[21].name = "Melee Right Attack 01";
+        gameManager.npcAniClips[22].name = "Melee Right Attack 02";
+        // The orcs' attack clips, which their code also plays by name.
+        gameManager.orkAniClips = Clips("orkAni", 19);
+        string[] orkAttacks = { "Melee Right Attack 02", "Melee Right Attack 03", "Left Punch Attack", "Melee Left Attack 01",
+            "TH Sword Melee Attack 01", "TH Sword Melee Attack 02" };
+        for (int i = 0; i < orkAttacks.Length; i++)
+        {
+            gameManager.orkAniClips[4 + i].name = orkAttacks[i];
+        }
+        gameManager.orkAniClips[11].name = "Right Punch Attack";
+        gameManager.bloods = new Sprite[4];
         gameManager.talkFrameOrg = Prefab("UI/UI_TalkFrame");
         gameManager.pcTalkFrameOrg = Prefab("UI/UI_TalkFrame_PC");
         gameManager.slaveInfoUIOrg = Prefab("UI/UI_SlaveInfo");
@@ -282,6 +408,106 @@ public static class Scenes
         for (int i = 0; i < count; i++)
         {
             clips[i] = new AnimationClip { name = prefix + i };
+        }
+        return clips;
+    }
+
+    /// <summary>Scene 7, the orc raid that ends the tutorial: the event with its banner, fades and
+    /// skip button; eight townsfolk (NPCAction) at the square, the carriage with its hooded orc driver
+    /// (OrcNPCAction) and the four orcs (OrcAction) come in it, each going for two of the townsfolk;
+    /// the five points the townsfolk flee to, the player's way out and the camera.</summary>
+    private static void BuildOrcRaid()
+    {
+        Place("Ground", Vector3.zero, "Land");
+        Place("Main Camera", new Vector3(0f, 15f, -15f), "MainCamera").AddComponent<Camera>();
+
+        Event_OrcRaid raid = Root<Event_OrcRaid>("Event_OrcRaid");
+        raid.carriageTr = Place("Carriage", new Vector3(11f, 0f, 8f)).transform;
+        raid.pcRunPoint = Place("PCRunPoint", new Vector3(-20f, 0f, -12f)).transform;
+        float[,] flee = { { -14f, -10f }, { -16f, 6f }, { 2f, -16f }, { -6f, 16f }, { 16f, -14f } };
+        for (int i = 0; i < 5; i++)
+        {
+            raid.runAwayPoint[i] = Place("RunAwayPoint" + i, new Vector3(flee[i, 0], 0f, flee[i, 1])).transform;
+        }
+        float[,] folk = { { 1f, 2f }, { 2.5f, 3f }, { 3.5f, 1.5f }, { 0f, 5f }, { 5f, 4.5f }, { -2f, 3f }, { 6f, 0f }, { -3f, 6f } };
+        NPCAction.IdleType[] idle = { NPCAction.IdleType.hold_talk_1, NPCAction.IdleType.hold_talk_2, NPCAction.IdleType.hold_talk_3,
+            NPCAction.IdleType.hold_idle_1, NPCAction.IdleType.hold_idle_2, NPCAction.IdleType.hold_work_1,
+            NPCAction.IdleType.hold_sitting, NPCAction.IdleType.hold_idle_1 };
+        for (int i = 0; i < 8; i++)
+        {
+            GameObject townsfolk = Unit("Townsfolk" + (i + 1), new Vector3(folk[i, 0], 0f, folk[i, 1]));
+            raid.npcAction[i] = townsfolk.AddComponent<NPCAction>();
+            raid.npcAction[i].myIdleType = idle[i];
+            raid.npcAction[i].holdActionDelayTime = new float[] { 3f, 2f };
+        }
+        Unit("CarriageDriver", new Vector3(11f, 0f, 10f)).AddComponent<OrcNPCAction>().myIdleType = OrcNPCAction.IdleType.hold_sitting;
+
+        OrcAction.WeaponType[] weapons = { OrcAction.WeaponType.meleeWeapon_right, OrcAction.WeaponType.meleeWeapon_twoHand,
+            OrcAction.WeaponType.meleeWeapon_both, OrcAction.WeaponType.meleeWeapon_right };
+        for (int i = 0; i < 4; i++)
+        {
+            OrcAction orc = Unit("Orc" + (i + 1), new Vector3(11f + i % 2, 0f, 7f + i)).AddComponent<OrcAction>();
+            InspectorFill.LeaveUnset(orc, "myTarget_Action", "myNpcAction");
+            orc.myWeaponType = weapons[i];
+            orc.maxTarget = 2;
+            orc.myNpcAction[0] = raid.npcAction[2 * i];
+            orc.myNpcAction[1] = raid.npcAction[2 * i + 1];
+            raid.orcAction[i] = orc;
+        }
+    }
+
+    /// <summary>A character placed in a scene, with its Animation and NavMeshAgent.</summary>
+    private static GameObject Unit(string name, Vector3 position, string tag = "Untagged")
+    {
+        GameObject g = Place(name, position, tag);
+        g.AddComponent<Animation>();
+        g.AddComponent<UnityEngine.AI.NavMeshAgent>();
+        return g;
+    }
+
+    /// <summary>The hero's own scene (HeroScene): the hero with its clips, its search sphere and its
+    /// melee hit trigger, three monsters near it and the crystal the monsters go for.</summary>
+    private static void BuildHero()
+    {
+        Place("Ground", Vector3.zero, "Land");
+        Place("Main Camera", new Vector3(0f, 12f, -10f), "MainCamera").AddComponent<Camera>();
+        Place("Crystal", new Vector3(0f, 0f, -8f), "Crystal");
+
+        GameObject hero = Unit("Hero", Vector3.zero);
+        hero.AddComponent<HeroAnimation>().heroAniClips = Named("idle", "walk", "attack_1", "attack_2", "attack_3", "death");
+        HeroAction heroAction = hero.AddComponent<HeroAction>();
+        InspectorFill.LeaveUnset(heroAction, "targetMon");
+        heroAction.myHeroNum = HeroType.heroMainMan;
+        heroAction.heroMaxTarNum = 2;
+        heroAction.mySearchColl = hero.AddComponent<SphereCollider>();
+        heroAction.mySearchColl.isTrigger = true;
+        GameObject hit = Place("HitColl", Vector3.zero);
+        hit.transform.parent = hero.transform;
+        SphereCollider hitColl = hit.AddComponent<SphereCollider>();
+        hitColl.isTrigger = true;
+        hitColl.radius = 1f;
+        heroAction.myHitObjTr = hit.transform;
+        heroAction.myHitAction = hit.AddComponent<HeroHitColl>();
+
+        float[,] monsters = { { 3f, 2f }, { -2f, 4f }, { 1f, -3f } };
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject monster = Unit("Monster" + (i + 1), new Vector3(monsters[i, 0], 0f, monsters[i, 1]), "Monster");
+            monster.AddComponent<CapsuleCollider>();
+            MonAction mon = monster.AddComponent<MonAction>();
+            mon.maxHP = 100;
+            AnimationClip[] clips = Named("Idle", "Walk", "Attack", "Hit", "Die");
+            mon.anim = new MonAction.Anim { idle = clips[0], walk = clips[1], attack = clips[2], hit = clips[3], die = clips[4] };
+        }
+    }
+
+    /// <summary>Clips with the names the scripts play them by.</summary>
+    private static AnimationClip[] Named(params string[] names)
+    {
+        AnimationClip[] clips = new AnimationClip[names.Length];
+        for (int i = 0; i < names.Length; i++)
+        {
+            clips[i] = new AnimationClip { name = names[i] };
         }
         return clips;
     }

@@ -65,6 +65,14 @@ public class Event_OrcRaid : MonoBehaviour
         faberAction.myName = Single.Instance.textData.npcName[Single.Instance.gameManager.nowLanguageType][0];
         faberAction.MeSetup();
 
+        // The townsfolk of the square wear random passer-by looks.
+        for (int a = 0; a < 8; a++)
+        {
+            Transform look = Single.Instance.gameManager.MakeCharacter(GetPasserbyHumanRandomInfo(), 2).transform;
+            look.parent = npcAction[a].transform;
+            look.localPosition = Vector3.zero;
+        }
+
         // A player character carried over from a previous scene is refreshed rather than rebuilt,
         // which avoids creating a duplicate.
         if (Single.Instance.gameManager.playerCharacter == null) { Single.Instance.gameManager.PCCharacterMake(); }

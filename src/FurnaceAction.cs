@@ -312,8 +312,12 @@ public class FurnaceAction : MonoBehaviour
 		int[] makeAbleNum = new int[2];
 		for( int i = 0; i < 2; i ++ )
 		{
-			// Whole crafts possible per ingredient. Holding 7 with 2 needed gives 3.
-			makeAbleNum[i] = ( tHaveNeedItemNum[i] / tNeedItemNum[i] );
+			// Whole crafts possible per ingredient. Holding 7 with 2 needed gives 3. An unused second
+			// ingredient (ID 0 or less) allows none and is left out below.
+			if( tNeedItemID[i] > 0 )
+			{
+				makeAbleNum[i] = ( tHaveNeedItemNum[i] / tNeedItemNum[i] );
+			}
 		}
 
 		// The smaller of the two counts limits the total when two ingredients are needed.
@@ -716,7 +720,7 @@ public class FurnaceAction : MonoBehaviour
 	/// <summary>
 	/// IDs are left-padded to five digits so that the string sort orders them by number: 7 becomes
 	/// "00007". Longer IDs are left unpadded. Amounts travel with their IDs, and the sorted entries
-	/// fill slots from 0. Slots past the count keep their old values.
+	/// fill slots from 0. Slots past the count are emptied.
 	/// </summary>
 	public void FurnaceSort()
 	{
@@ -748,6 +752,11 @@ public class FurnaceAction : MonoBehaviour
 			string[] tTDataArray = tTData.Split( ',' );
 			this.haveItemID[i] = int.Parse( tTDataArray[0] );
 			this.haveItemNum[i] = int.Parse( tTDataArray[1] );
+		}
+		for( int i = tTempArray.Count; i < 10; i ++ )
+		{
+			this.haveItemID[i] = -1;
+			this.haveItemNum[i] = 0;
 		}
 		
 		this.SelectIni();

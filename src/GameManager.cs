@@ -246,6 +246,8 @@ public class GameManager : MonoBehaviour
         isHaveMerchantTop = ToBools(SPrefs.GetString("IsHaveMerchantTop"), 4);
         isHaveCommanderTop = ToBools(SPrefs.GetString("IsHaveCommanderTop"), 4);
         isHaveSlave = ToBools(SPrefs.GetString("IsHaveSlave"), 12);
+        SlaveDataLoad();
+        FurnaceDataLoad();
     }
 
     private void PlayerDataSave()
@@ -325,6 +327,13 @@ public class GameManager : MonoBehaviour
     public int GetHaveFame()
     {
         return haveFame;
+    }
+
+    /// <summary>Fame spent in the fame shops (ResourceManager.FamePointTradeCall); saved at once.</summary>
+    public void HaveFameChange(int change_value)
+    {
+        haveFame = Mathf.Max(0, haveFame + change_value);
+        SPrefs.SetInt("HaveFame", haveFame);
     }
 
     public int GetPCLevel()
@@ -746,7 +755,8 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// The world tap: while objects may be selected, a released touch moves the player to what it
     /// hit (a station or door, a resource, a treasure box) or to the ground, and a tapped
-    /// townsperson talks; in defense a ground tap moves the selected mercenary instead. Nothing in
+    /// townsperson, pub mercenary or pub master talks; a mercenary in the camp is picked for its management; in defense a ground
+    /// tap moves the selected mercenary instead. Nothing in
     /// the world is tapped while the world map is open.
     /// </summary>
     void Update()
@@ -767,6 +777,9 @@ public class GameManager : MonoBehaviour
         PasserbyAction passerby = Owned<PasserbyAction>(target);
         StandingNPC standing_npc = Owned<StandingNPC>(target);
         NormalNPCAction normal_npc = Owned<NormalNPCAction>(target);
+        SlaveAction_Town camp_slave = Owned<SlaveAction_Town>(target);
+        PasserbySlaveAction pub_mercenary = Owned<PasserbySlaveAction>(target);
+        MoveAndTalkUnit move_talk_unit = Owned<MoveAndTalkUnit>(target);
         bool is_land = target.tag.StartsWith("Land", System.StringComparison.Ordinal);
         if (is_land && isNowMercenaryMoveSelect)
         {
@@ -795,6 +808,18 @@ public class GameManager : MonoBehaviour
         else if (normal_npc != null)
         {
             normal_npc.MeaninglessCall();
+        }
+        else if (camp_slave != null && Single.Instance.pcCampManager != null)
+        {
+            Single.Instance.pcCampManager.MercenarySelect(camp_slave.mySlaveNum);
+        }
+        else if (pub_mercenary != null)
+        {
+            pub_mercenary.MeaninglessCall();
+        }
+        else if (move_talk_unit != null)
+        {
+            move_talk_unit.MeaninglessCall();
         }
         else if (is_land)
         {
@@ -844,49 +869,197 @@ public class GameManager : MonoBehaviour
 
     // ---------------------------------------------------------------- F: furnace
 
+    /// The running fire and making of each furnace while its panel is closed.
+    private IEnumerator[] furnaceFireCoru = new IEnumerator[10];
+    private IEnumerator[] furnaceMakeCoru = new IEnumerator[10];
+
+    /// <summary>Reads the ten furnaces' work kept while their panels were closed, and sets going
+    /// again the fire and the making that were running when the game was left.</summary>
+    private void FurnaceDataLoad()
+    {
+        isFurnaceFire = ToBools(SPrefs.GetString("FurnaceFire"), 10);
+        isFurnaceMake = ToBools(SPrefs.GetString("FurnaceMake"), 10);
+        furnaceFireCount = ToInts(SPrefs.GetString("FurnaceFireCount"), 10);
+        furnaceTimberNum = ToInts(SPrefs.GetString("FurnaceTimberNum"), 10);
+        furnaceAshesNum = ToInts(SPrefs.GetString("FurnaceAshesNum"), 10);
+        furnaceMakeTypeID = ToInts(SPrefs.GetString("FurnaceMakeTypeID"), 10);
+        furnaceMakeReservationNum = ToInts(SPrefs.GetString("FurnaceMakeReservationNum"), 10);
+        furnaceMakeCount = ToInts(SPrefs.GetString("FurnaceMakeCount"), 10);
+        furnaceMakeItemNum = ToInts(SPrefs.GetString("FurnaceMakeItemNum"), 10);
+        for (int i = 0; i < 10; i++)
+        {
+            FurnaceCoruStop(furnaceFireCoru, i);
+            FurnaceCoruStop(furnaceMakeCoru, i);
+            if (isFurnaceFire[i])
+            {
+                furnaceFireCoru[i] = FurnaceFireProcessing(i);
+                StartCoroutine(furnaceFireCoru[i]);
+            }
+            if (isFurnaceMake[i])
+            {
+                furnaceMakeCoru[i] = FurnaceMakeProcessing(i);
+                StartCoroutine(furnaceMakeCoru[i]);
+            }
+        }
+    }
+
+    /// <summary>The furnace panel closed while the fire burned: the fire goes on here with the
+    /// timber it held (FurnaceAction takes it out of its slots) and the fuel left in the burning one.</summary>
     public void FurnaceFireOn(int furnace_num, int remain_timber, int fire_count)
     {
-        throw new System.NotImplementedException("F — Home crafting");
+        isFurnaceFire[furnace_num] = true;
+        furnaceTimberNum[furnace_num] = remain_timber;
+        furnaceFireCount[furnace_num] = fire_count;
+        FurnaceCoruStop(furnaceFireCoru, furnace_num);
+        furnaceFireCoru[furnace_num] = FurnaceFireProcessing(furnace_num);
+        StartCoroutine(furnaceFireCoru[furnace_num]);
+        FurnaceBoolsSave("FurnaceFire", isFurnaceFire);
+        FurnaceTimberNum_Save();
+        FurnaceIntsSave("FurnaceFireCount", furnaceFireCount);
     }
 
+    /// <summary>The panel opened again and takes the fire back; the fuel count stays for it to read.</summary>
     public void FurnaceFireOff(int furnace_num)
     {
-        throw new System.NotImplementedException("F — Home crafting");
+        FurnaceCoruStop(furnaceFireCoru, furnace_num);
+        isFurnaceFire[furnace_num] = false;
+        FurnaceBoolsSave("FurnaceFire", isFurnaceFire);
+        FurnaceIntsSave("FurnaceFireCount", furnaceFireCount);
     }
 
+    /// <summary>The panel closed while smelting: the queue of the recipe goes on here, the items
+    /// made are counted until the panel opens again and puts them in.</summary>
     public void FurnaceMakeOn(int furnace_num, int make_type, int reservation_num, int making_count)
     {
-        throw new System.NotImplementedException("F — Home crafting");
+        isFurnaceMake[furnace_num] = true;
+        furnaceMakeTypeID[furnace_num] = make_type;
+        furnaceMakeReservationNum[furnace_num] = reservation_num;
+        furnaceMakeCount[furnace_num] = making_count;
+        FurnaceCoruStop(furnaceMakeCoru, furnace_num);
+        furnaceMakeCoru[furnace_num] = FurnaceMakeProcessing(furnace_num);
+        StartCoroutine(furnaceMakeCoru[furnace_num]);
+        FurnaceBoolsSave("FurnaceMake", isFurnaceMake);
+        FurnaceIntsSave("FurnaceMakeTypeID", furnaceMakeTypeID);
+        FurnaceMakeReservationNum_Save();
+        FurnaceMakeCount_Save();
     }
 
+    /// <summary>The panel opened again and takes the queue back; recipe, queue and progress stay for
+    /// it to read.</summary>
     public void FurnaceMakeOff(int furnace_num)
     {
-        throw new System.NotImplementedException("F — Home crafting");
+        FurnaceCoruStop(furnaceMakeCoru, furnace_num);
+        isFurnaceMake[furnace_num] = false;
+        FurnaceBoolsSave("FurnaceMake", isFurnaceMake);
     }
 
     public void FurnaceMakeReservationNum_Save()
     {
-        throw new System.NotImplementedException("F — Home crafting");
+        FurnaceIntsSave("FurnaceMakeReservationNum", furnaceMakeReservationNum);
     }
 
     public void FurnaceMakeCount_Save()
     {
-        throw new System.NotImplementedException("F — Home crafting");
+        FurnaceIntsSave("FurnaceMakeCount", furnaceMakeCount);
     }
 
     public void FurnaceTimberNum_Save()
     {
-        throw new System.NotImplementedException("F — Home crafting");
+        FurnaceIntsSave("FurnaceTimberNum", furnaceTimberNum);
     }
 
     public void FurnaceAshesNum_Save()
     {
-        throw new System.NotImplementedException("F — Home crafting");
+        FurnaceIntsSave("FurnaceAshesNum", furnaceAshesNum);
     }
 
     public void FurnaceMakeItemNum_Save()
     {
-        throw new System.NotImplementedException("F — Home crafting");
+        FurnaceIntsSave("FurnaceMakeItemNum", furnaceMakeItemNum);
+    }
+
+    /// <summary>
+    /// As FurnaceAction.FireProcessing: the fuel count drops by 20 a second; when it is spent one
+    /// ash comes out and the next timber burns, and without timber the fire goes out and the making
+    /// stops with it (the items made so far stay counted).
+    /// </summary>
+    IEnumerator FurnaceFireProcessing(int furnace_num)
+    {
+        while (true)
+        {
+            yield return new WaitForSeconds(1f);
+            furnaceFireCount[furnace_num] -= 20;
+            if (furnaceFireCount[furnace_num] <= 0)
+            {
+                furnaceAshesNum[furnace_num]++;
+                FurnaceAshesNum_Save();
+                if (furnaceTimberNum[furnace_num] > 0)
+                {
+                    furnaceTimberNum[furnace_num]--;
+                    furnaceFireCount[furnace_num] = timberContinueCount;
+                    FurnaceTimberNum_Save();
+                }
+                else
+                {
+                    furnaceFireCoru[furnace_num] = null;
+                    isFurnaceFire[furnace_num] = false;
+                    FurnaceBoolsSave("FurnaceFire", isFurnaceFire);
+                    FurnaceMakeOff(furnace_num);
+                    furnaceMakeReservationNum[furnace_num] = 0;
+                    furnaceMakeCount[furnace_num] = 0;
+                    FurnaceMakeReservationNum_Save();
+                    FurnaceMakeCount_Save();
+                    yield break;
+                }
+            }
+            FurnaceIntsSave("FurnaceFireCount", furnaceFireCount);
+        }
+    }
+
+    /// <summary>
+    /// As FurnaceAction.MakingProcessing: a tick every 0.05 s; after the recipe's ticks
+    /// (itemMakeData column 7; the furnace's recipe numbers are the rows 0-3 themselves) one item
+    /// is made and the queue shrinks, until it is empty.
+    /// </summary>
+    IEnumerator FurnaceMakeProcessing(int furnace_num)
+    {
+        int need_count = Single.Instance.gameData.itemMakeData[furnaceMakeTypeID[furnace_num]][7];
+        while (furnaceMakeReservationNum[furnace_num] > 0)
+        {
+            yield return new WaitForSeconds(0.05f);
+            furnaceMakeCount[furnace_num]++;
+            if (furnaceMakeCount[furnace_num] >= need_count)
+            {
+                furnaceMakeReservationNum[furnace_num]--;
+                furnaceMakeCount[furnace_num] = 0;
+                furnaceMakeItemNum[furnace_num]++;
+                FurnaceMakeReservationNum_Save();
+                FurnaceMakeItemNum_Save();
+            }
+            FurnaceMakeCount_Save();
+        }
+        furnaceMakeCoru[furnace_num] = null;
+        isFurnaceMake[furnace_num] = false;
+        FurnaceBoolsSave("FurnaceMake", isFurnaceMake);
+    }
+
+    private void FurnaceCoruStop(IEnumerator[] coru, int furnace_num)
+    {
+        if (coru[furnace_num] != null)
+        {
+            StopCoroutine(coru[furnace_num]);
+            coru[furnace_num] = null;
+        }
+    }
+
+    private static void FurnaceIntsSave(string key, int[] values)
+    {
+        SPrefs.SetString(key, string.Join(",", values));
+    }
+
+    private static void FurnaceBoolsSave(string key, bool[] values)
+    {
+        SPrefs.SetString(key, string.Join(",", System.Array.ConvertAll(values, v => v ? "1" : "0")));
     }
 
     // ---------------------------------------------------------------- H: talk
@@ -1045,7 +1218,9 @@ public class GameManager : MonoBehaviour
     {
         switch (talk_type)
         {
-            case 0:
+            case 0: // a town informant with a helper: the helper's hire offer opens
+                SlaveBuyOpen(Single.Instance.townManager.passerbyHumanAction[Single.Instance.townManager.nowOnceTalkNum].mySlaveAction);
+                break;
             case 1: // a town informant: the talk is over and it walks on
                 Single.Instance.townManager.OnceTalkCancle();
                 ObjSelectDelayTrueCall();
@@ -1055,7 +1230,7 @@ public class GameManager : MonoBehaviour
                 {
                     if (pub.myType == 1 && pub.myNum == Single.Instance.resourceManager.nowTalkPubMNum)
                     {
-                        FindObjectOfType<UI_SlaveBuy>().SlaveBuyCall(pub.myStateData, pub.myModelData, pub.myType, pub.myNameNum, pub.buyType);
+                        SlaveBuyOpen(pub);
                     }
                 }
                 break;
@@ -1067,19 +1242,109 @@ public class GameManager : MonoBehaviour
 
     // ---------------------------------------------------------------- J: mercenaries
 
+    /// <summary>
+    /// Reads the roster: per slot the state row (slaveStateData, 17 ints), the model (27 ints), the
+    /// name, the rest and "new" flags; then the battle values of every slot.
+    /// </summary>
+    private void SlaveDataLoad()
+    {
+        isSlaveBreakTime = ToBools(SPrefs.GetString("IsSlaveBreakTime"), 12);
+        isSlaveNew = ToBools(SPrefs.GetString("IsSlaveNew"), 12);
+        isSlaveGoodCondition = new bool[12];
+        slaveName = ToInts(SPrefs.GetString("SlaveName"), 12);
+        slaveStateData = new int[12][];
+        slaveModelData = new int[12][];
+        for (int i = 0; i < 12; i++)
+        {
+            slaveStateData[i] = ToInts(SPrefs.GetString("SlaveStateData" + i), 17);
+            slaveModelData[i] = ToInts(SPrefs.GetString("SlaveModelData" + i), 27);
+        }
+        MercenaryBattleDataAllRenew();
+    }
+
+    /// <summary>Saves one slot's state row, model and name and the roster's flags.</summary>
+    public void SlaveDataSave(int slave_num)
+    {
+        SlaveStateDataSave(slave_num, slaveStateData[slave_num]);
+        SPrefs.SetString("SlaveModelData" + slave_num, string.Join(",", slaveModelData[slave_num]));
+        SPrefs.SetString("SlaveName", string.Join(",", slaveName));
+        SPrefs.SetString("IsHaveSlave", BoolsSaved(isHaveSlave));
+        SPrefs.SetString("IsSlaveBreakTime", BoolsSaved(isSlaveBreakTime));
+        SPrefs.SetString("IsSlaveNew", BoolsSaved(isSlaveNew));
+    }
+
+    private static string BoolsSaved(bool[] values)
+    {
+        return string.Join(",", System.Array.ConvertAll(values, v => v ? "1" : "0"));
+    }
+
+    /// <summary>
+    /// The battle values of a mercenary's state row: [0] attack, [1] defence, [2..6] str, dex, hea,
+    /// int, wis, [7] max HP, [8] HP (max HP times the condition), [9] attack speed %, [10] critical %,
+    /// [11] heal power. The level (row [1] plus the bonus level [16]) gives the stats
+    /// stateAddPerLevel more each and the base mercenaryLevelBalance; the grade raises attack and
+    /// defence by gradeAddValue[grade][0] % and HP by [1] %; weapon [12] and ring [13] add their
+    /// options (GetStateAtItem: 1 defence, 2 attack, 3..7 the stats); the commander titles 1 and 3
+    /// and skill 23 give +10 % stats each, skill 21 +10 % attack, 22 +10 % HP, 20 +5 % attack speed
+    /// a level (as UI_PCState shows them).
+    /// </summary>
     public int[] GetSlaveBattleValue(int[] slave_state_data)
     {
-        throw new System.NotImplementedException("J — Mercenaries");
+        GameData gameData = Single.Instance.gameData;
+        int level = slave_state_data[1] + slave_state_data[16];
+        if (level >= gameData.mercenaryLevelBalance.Length)
+        {
+            level = gameData.mercenaryLevelBalance.Length - 1;
+        }
+        int[] grade_add = gameData.gradeAddValue[slave_state_data[0]];
+        // The bonuses in tenths: +1 a level of skill 23 and each commander title 1 and 3.
+        int state_rate = 10 + pcSkillLevel[23];
+        if (isHaveCommanderTop[1])
+        {
+            state_rate += 1;
+        }
+        if (isHaveCommanderTop[3])
+        {
+            state_rate += 1;
+        }
+
+        int[] battle_value = new int[12];
+        for (int i = 0; i < 5; i++)
+        {
+            int state = slave_state_data[5 + i] + gameData.stateAddPerLevel[level] + SlaveItemState(slave_state_data, 3 + i);
+            battle_value[2 + i] = state * state_rate / 10;
+        }
+        int balance = gameData.mercenaryLevelBalance[level];
+        battle_value[0] = (balance + battle_value[2] * 2 + SlaveItemState(slave_state_data, 2)) * (100 + grade_add[0]) / 100 * (10 + pcSkillLevel[21]) / 10;
+        battle_value[1] = (balance / 2 + battle_value[4] + SlaveItemState(slave_state_data, 1)) * (100 + grade_add[0]) / 100;
+        battle_value[7] = (balance + battle_value[4]) * 10 * (100 + grade_add[1]) / 100 * (10 + pcSkillLevel[22]) / 10;
+        battle_value[8] = battle_value[7] * slave_state_data[3] / 500;
+        battle_value[9] = 100 + battle_value[3] / 2 + 5 * pcSkillLevel[20];
+        battle_value[10] = battle_value[3] / 4;
+        battle_value[11] = battle_value[5] * 2 + battle_value[6] * 3;
+        return battle_value;
     }
 
+    /// <summary>An option of the mercenary's weapon and ring together.</summary>
+    private static int SlaveItemState(int[] slave_state_data, int state_type)
+    {
+        return Single.Instance.gameData.GetStateAtItem(state_type, slave_state_data[12]) + Single.Instance.gameData.GetStateAtItem(state_type, slave_state_data[13]);
+    }
+
+    /// <summary>The battle values of every slot from their state rows (before a battle builds its units).</summary>
     public void MercenaryBattleDataAllRenew()
     {
-        throw new System.NotImplementedException("J — Mercenaries");
+        slaveBattleData = new int[12][];
+        for (int i = 0; i < 12; i++)
+        {
+            slaveBattleData[i] = GetSlaveBattleValue(slaveStateData[i]);
+        }
     }
 
+    /// <summary>The condition 0..1 (state [3] out of 500).</summary>
     public float GetMercenaryCondition(int slave_num)
     {
-        throw new System.NotImplementedException("J — Mercenaries");
+        return slaveStateData[slave_num][3] / 500f;
     }
 
     public int HaveSlaveNum()
@@ -1103,33 +1368,159 @@ public class GameManager : MonoBehaviour
 
     public bool IsSlaveMax()
     {
-        throw new System.NotImplementedException("J — Mercenaries");
+        return HaveSlaveNum() >= MaxSlaveNum();
     }
 
     public void SlaveStateDataSave(int slave_num, int[] slave_state_data)
     {
-        throw new System.NotImplementedException("J — Mercenaries");
+        SPrefs.SetString("SlaveStateData" + slave_num, string.Join(",", slave_state_data));
     }
 
+    /// <summary>
+    /// A new offer's state row: grade 0, each step up a 3 in 10 chance (up to 5), level 1, a class
+    /// 0..5, full condition (500), the five stats 5..10 plus 2 a grade, no weapon, ring or books.
+    /// </summary>
+    public int[] GetSlaveRandomStateData()
+    {
+        int grade = 0;
+        while (grade < 5 && Random.Range(0, 10) < 3)
+        {
+            grade++;
+        }
+        int[] state = new int[17];
+        state[0] = grade;
+        state[1] = 1;
+        state[2] = Random.Range(0, 6);
+        state[3] = 500;
+        for (int i = 5; i < 10; i++)
+        {
+            state[i] = Random.Range(5, 11) + grade * 2;
+        }
+        return state;
+    }
+
+    /// <summary>Shows the hire offer of the unit the player talked to (a town helper or a pub mercenary).</summary>
+    private void SlaveBuyOpen(PasserbySlaveAction slave)
+    {
+        GlobalBottomUIOnOff(false);
+        QuickSlotUIOnOff(false);
+        FindObjectOfType<UI_SlaveBuy>().SlaveBuyCall(slave.myStateData, slave.myModelData, slave.myType, slave.myNameNum, slave.buyType);
+    }
+
+    /// <summary>
+    /// The hire (UI_SlaveBuy.SlaveBuyConfirm, which has already moved its popup away): refused with
+    /// a message when gold (buy type 1) or gems (2, 3) fall short of the price or the roster is full;
+    /// else paid, put in the first free slot as new and not resting, and saved. A town helper then
+    /// walks off to the slot's hold point and its master goes on.
+    /// </summary>
     public void SlaveBuyConfirm(int[] slave_state_data, int[] slave_model_data, int price, int name_num, int buy_type)
     {
-        throw new System.NotImplementedException("J — Mercenaries");
+        int refuse_text = 0;
+        if (buy_type == 1 && haveGold < price)
+        {
+            refuse_text = 299;
+        }
+        else if ((buy_type == 2 || buy_type == 3) && haveGem < price)
+        {
+            refuse_text = 818;
+        }
+        else if (IsSlaveMax())
+        {
+            refuse_text = 300;
+        }
+        if (refuse_text > 0)
+        {
+            BrieflyMessageCall(739, refuse_text);
+            SlaveBuyCalcle();
+            return;
+        }
+
+        if (buy_type == 1)
+        {
+            HaveGoldChange(-price);
+        }
+        else if (buy_type == 2 || buy_type == 3)
+        {
+            HaveGemChange(-price);
+        }
+
+        int slave_num = System.Array.IndexOf(isHaveSlave, false);
+        isHaveSlave[slave_num] = true;
+        slaveStateData[slave_num] = new int[17];
+        System.Array.Copy(slave_state_data, slaveStateData[slave_num], slave_state_data.Length < 17 ? slave_state_data.Length : 17);
+        slaveModelData[slave_num] = (int[])slave_model_data.Clone();
+        slaveName[slave_num] = name_num;
+        isSlaveNew[slave_num] = true;
+        isSlaveBreakTime[slave_num] = false;
+        isSlaveGoodCondition[slave_num] = false;
+        slaveBattleData[slave_num] = GetSlaveBattleValue(slaveStateData[slave_num]);
+        SlaveDataSave(slave_num);
+        BrieflyMessageCall(739, 790);
+
+        TownManager town = Single.Instance.townManager;
+        if (town != null && town.nowOnceTalkNum >= 0)
+        {
+            PasserbyAction master = town.passerbyHumanAction[town.nowOnceTalkNum];
+            master.mySlave.transform.parent = null;
+            master.GoToTownPosToSlave(town.slaveHoldTR[slave_num].position, slave_num);
+            master.SlaveSelled();
+            master.gameObject.name = "Passerby";
+            town.nowOnceTalkNum = -1;
+        }
+        GlobalBottomUIOnOff(true);
+        QuickSlotUIOnOff(true);
+        ObjSelectDelayTrueCall();
     }
 
+    /// <summary>The hire offer closed without a hire: the HUD comes back, a town helper's master walks on.</summary>
     public void SlaveBuyCalcle()
     {
-        throw new System.NotImplementedException("J — Mercenaries");
+        TownManager town = Single.Instance.townManager;
+        if (town != null && town.nowOnceTalkNum >= 0)
+        {
+            town.OnceTalkCancle();
+        }
+        GlobalBottomUIOnOff(true);
+        QuickSlotUIOnOff(true);
+        ObjSelectDelayTrueCall();
     }
 
+    /// <summary>
+    /// A mercenary is dismissed (UI_SlaveBuy.BanishYes, which then frees the slot): its weapon, ring
+    /// and skill books (state [12]..[15], 0 or 1 none) go back to the inventory, and its name is free
+    /// again.
+    /// </summary>
     public void BanishMercenaryItemReturn(int slave_num)
     {
-        throw new System.NotImplementedException("J — Mercenaries");
+        ArrayList item_list = new ArrayList();
+        for (int i = 12; i <= 15; i++)
+        {
+            if (slaveStateData[slave_num][i] > 1)
+            {
+                item_list.Add(slaveStateData[slave_num][i]);
+                item_list.Add(1);
+            }
+            slaveStateData[slave_num][i] = 0;
+        }
+        if (item_list.Count > 0 && inventoryAction.ItemAddCall(item_list, true).Count > 0)
+        {
+            BrieflyMessageCall(49, 50);
+        }
+        slaveName[slave_num] = -1;
+        isSlaveNew[slave_num] = false;
+        SlaveDataSave(slave_num);
     }
 
-    /// <summary>Stores a package for the camp's package box (src/Defense_BattleUIManager.cs:869).</summary>
+    /// <summary>
+    /// Stores a package for the camp's package box (src/Defense_BattleUIManager.cs:869): the list as
+    /// given ([0] title text, [1] body text, then item id and count pairs, id 0 none), packages kept
+    /// in "PackageList" apart by "/".
+    /// </summary>
     public void PackageAdd(ArrayList package_list)
     {
-        throw new System.NotImplementedException("J — Mercenaries");
+        string package = string.Join(",", package_list.ToArray());
+        string saved = SPrefs.GetString("PackageList");
+        SPrefs.SetString("PackageList", saved.Length == 0 ? package : saved + "/" + package);
     }
 
     // ---------------------------------------------------------------- K: defense battle

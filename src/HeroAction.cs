@@ -149,6 +149,14 @@ public class HeroAction : MonoBehaviour {
 
     public void MyBattleDataRenew()
     {
+        // The hero's row of GameData.heroBattleData: [0] HP, [1] damage of a blow. The hit collider
+        // carries the blow and how many monsters it may strike.
+        int[] battle_data = Single.Instance.gameData.heroBattleData[myHeroNum];
+        maxHP = (ulong)battle_data[0];
+        nowHP = maxHP;
+        nowDamage = (ulong)battle_data[1];
+        myHitAction.myDamage = nowDamage;
+        myHitAction.maxTarNum = heroMaxTarNum;
     }
 
     void HeroDie()

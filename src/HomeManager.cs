@@ -37,6 +37,10 @@ public class HomeManager : MonoBehaviour
     /// Tutorial pointer to the anvil (steps 6-7), hidden when the anvil opens.
     public GameObject tutoFinger10;
 
+    /// Skill stand: its panel and the list of the PC's skills with their levels.
+    public GameObject skillManageWidgetObj;
+    public UILabel skillListLabel;
+
     /// The station open now (ObjBaseInfo.ObjType), -1 none.
     private int nowOpenObjType = -1;
     private readonly Vector3 panelIdlePos = new Vector3(-2000f, 0f, 0f);
@@ -102,14 +106,7 @@ public class HomeManager : MonoBehaviour
     public void HoldObjCall(int obj_type, int obj_num)
     {
         GameManager gameManager = Single.Instance.gameManager;
-        gameManager.isNowObjSelect = false;
-        Single.Instance.soundManager.ChaSoundCall(11, false);
-        gameManager.GlobalBottomUIOnOff(false);
-        gameManager.QuickSlotUIOnOff(false);
-        gameManager.ui_Currency.ResetPosition(2);
-        ItemSwapBtnStateChange(true, false);
-        ItemSwapBtnStateChange(false, false);
-        nowOpenObjType = obj_type;
+        StationOpen(obj_type);
 
         switch ((ObjBaseInfo.ObjType)obj_type)
         {
@@ -139,6 +136,20 @@ public class HomeManager : MonoBehaviour
         }
     }
 
+    /// <summary>A station opens: world taps stop and the HUD makes room for its panel.</summary>
+    private void StationOpen(int obj_type)
+    {
+        GameManager gameManager = Single.Instance.gameManager;
+        gameManager.isNowObjSelect = false;
+        Single.Instance.soundManager.ChaSoundCall(11, false);
+        gameManager.GlobalBottomUIOnOff(false);
+        gameManager.QuickSlotUIOnOff(false);
+        gameManager.ui_Currency.ResetPosition(2);
+        ItemSwapBtnStateChange(true, false);
+        ItemSwapBtnStateChange(false, false);
+        nowOpenObjType = obj_type;
+    }
+
     /// <summary>The HitAction of the anvil numbered obj_num in the home map (tagged "Anvil").</summary>
     private HitAction AnvilHitAction(int obj_num)
     {
@@ -152,14 +163,39 @@ public class HomeManager : MonoBehaviour
         return null;
     }
 
+    /// <summary>
+    /// The forge changes mercenary weapons: the inventory comes in beside it and the player first
+    /// picks the weapon to change (isNowOriginSelect); InventoryAction.SlotTouch then takes only
+    /// mercenary weapons, and after the pick only weapons of the same kind as forgeHaveOrigineItemId.
+    /// </summary>
     private void ForgeOpen(int obj_num)
     {
-        throw new System.NotImplementedException("F — Home crafting");
+        GameManager gameManager = Single.Instance.gameManager;
+        gameManager.isNowForgeOpen = true;
+        isNowOriginSelect = true;
+        forgeHaveOrigineItemId = 0;
+        gameManager.invenUIWidget.transform.localPosition = gameManager.uiActiveLeftPos;
+        gameManager.inventoryAction.SelectIni();
+        gameManager.inventoryAction.InventoryUIRenew();
     }
 
+    /// <summary>The skill stand (PCAction, object type 10): the PC's skills, each named one with its
+    /// level.</summary>
     public void SkillManageOpen()
     {
-        throw new System.NotImplementedException("F — Home crafting");
+        GameManager gameManager = Single.Instance.gameManager;
+        StationOpen((int)ObjBaseInfo.ObjType.skillStand);
+        string[] skill_name = Single.Instance.textData.pcSkillName[gameManager.nowLanguageType];
+        string skill_list = string.Empty;
+        for (int i = 0; i < gameManager.pcSkillLevel.Length && i < skill_name.Length; i++)
+        {
+            if (skill_name[i] != null)
+            {
+                skill_list += skill_name[i] + " Lv " + gameManager.pcSkillLevel[i] + "\n";
+            }
+        }
+        skillListLabel.text = skill_list.TrimEnd('\n');
+        skillManageWidgetObj.SetActive(true);
     }
 
     /// <summary>
@@ -182,6 +218,13 @@ public class HomeManager : MonoBehaviour
             case ObjBaseInfo.ObjType.workbench:
             case ObjBaseInfo.ObjType.alche:
                 ui_AnvilWorkbench.MeClose();
+                break;
+            case ObjBaseInfo.ObjType.forge:
+                gameManager.isNowForgeOpen = false;
+                isNowOriginSelect = false;
+                break;
+            case ObjBaseInfo.ObjType.skillStand:
+                skillManageWidgetObj.SetActive(false);
                 break;
         }
         nowOpenObjType = -1;
@@ -206,6 +249,89 @@ public class HomeManager : MonoBehaviour
         {
             itemSwapRightBtn.SetActive(is_active);
         }
+    }
+
+    /// <summary>The left arrow: the items selected in the open furnace or locker go into the
+    /// inventory; what does not fit stays where it was.</summary>
+    public void ItemSwapToLeft()
+    {
+        InventoryAction inventory = Single.Instance.gameManager.inventoryAction;
+        ArrayList move_items;
+        if (nowOpenObjType == (int)ObjBaseInfo.ObjType.furnace)
+        {
+            move_items = furnaceAction.GetSelectItemList();
+        }
+        else if (nowOpenObjType == (int)ObjBaseInfo.ObjType.locker)
+        {
+            move_items = lockerAction.GetSelectItemList();
+        }
+        else
+        {
+            return;
+        }
+        if (move_items.Count == 0)
+        {
+            return;
+        }
+        Single.Instance.soundManager.ChaSoundCall(13, false);
+        if (nowOpenObjType == (int)ObjBaseInfo.ObjType.furnace)
+        {
+            furnaceAction.MoveItemDel(false);
+        }
+        else
+        {
+            lockerAction.MoveItemDel(false);
+        }
+
+        ArrayList rest_items = inventory.ItemAddCall(move_items, true);
+        if (rest_items.Count > 0)
+        {
+            StationItemAdd(rest_items);
+            Single.Instance.gameManager.BrieflyMessageCall(49, 50);
+        }
+        else if (nowOpenObjType == (int)ObjBaseInfo.ObjType.furnace)
+        {
+            furnaceAction.FurnaceUIRenew();
+        }
+        else
+        {
+            lockerAction.LockerUIRenew();
+        }
+        inventory.SelectIni();
+    }
+
+    /// <summary>The right arrow: the items selected in the inventory go into the open furnace or
+    /// locker; what does not fit goes back into the inventory.</summary>
+    public void ItemSwapToRight()
+    {
+        InventoryAction inventory = Single.Instance.gameManager.inventoryAction;
+        ArrayList move_items = inventory.GetSelectItemList();
+        if (move_items.Count == 0 || (nowOpenObjType != (int)ObjBaseInfo.ObjType.furnace && nowOpenObjType != (int)ObjBaseInfo.ObjType.locker))
+        {
+            return;
+        }
+        Single.Instance.soundManager.ChaSoundCall(13, false);
+        inventory.MoveItemDel(false);
+
+        ArrayList rest_items = StationItemAdd(move_items);
+        if (rest_items.Count > 0)
+        {
+            inventory.ItemAddCall(rest_items, true);
+        }
+        else
+        {
+            inventory.InventoryUIRenew();
+        }
+    }
+
+    /// <summary>Puts items (id, number, ...) into the open furnace or locker; returns what did not fit.</summary>
+    private ArrayList StationItemAdd(ArrayList add_items)
+    {
+        if (nowOpenObjType == (int)ObjBaseInfo.ObjType.furnace)
+        {
+            return furnaceAction.ItemAddCall(add_items);
+        }
+        return lockerAction.ItemAddCall(add_items);
     }
 
     /// <summary>Shows, for two seconds, a crafted item that came out with a bonus grade.</summary>

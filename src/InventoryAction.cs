@@ -387,7 +387,7 @@ public class InventoryAction : MonoBehaviour
 		Single.Instance.soundManager.ChaSoundCall(8);
 		ArrayList item_ary = new ArrayList();
 		// The sort scans all 100 slots, including locked ones, and writes the results back from
-		// slot 0. Slots past the item count keep their old values.
+		// slot 0. Slots past the item count are emptied.
 		for(int i = 0; i < 100; i += 1){
 			if(haveItemID[i] > -1){
 				string item_string = haveItemID[i].ToString();
@@ -411,6 +411,10 @@ public class InventoryAction : MonoBehaviour
 			string[] item_data = item_string.Split(new char[] { ',' });
 			haveItemID[i] = int.Parse(item_data[0]);
 			haveItemNum[i] = int.Parse(item_data[1]);
+		}
+		for(int i = item_ary.Count; i < 100; i += 1){
+			haveItemID[i] = -1;
+			haveItemNum[i] = 0;
 		}
 		
 		SelectIni();

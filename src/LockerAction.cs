@@ -411,14 +411,18 @@ public class LockerAction : MonoBehaviour {
 
         sort_item_list.Sort();
 
-        // Sorted items fill slots from 0 upward. Slots after the last item keep their old values
-        // here.
+        // Sorted items fill slots from 0 upward. Slots after the last item are emptied.
         for (int i = 0; i < sort_item_list.Count; i++)
         {
             string[] sort_item_ary = ((string)sort_item_list[i]).Split(',');
 
             haveItemID[i] = int.Parse(sort_item_ary[0]);
             haveItemNum[i] = int.Parse(sort_item_ary[1]);
+        }
+        for (int i = sort_item_list.Count; i < 20; i++)
+        {
+            haveItemID[i] = -1;
+            haveItemNum[i] = 0;
         }
 
         SelectIni();

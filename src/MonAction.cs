@@ -39,6 +39,7 @@ public class MonAction : MonoBehaviour
 	
 	bool isNowDot;
 	int nowDotCount;
+	[SerializeField]
 	GameObject dotEff;
 	ParticleSystem myDotEff;
 	
@@ -65,7 +66,6 @@ public class MonAction : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		// Renderers are gathered before the object deactivates itself at the end of Start.
 		myRenderer = gameObject.GetComponentsInChildren<SkinnedMeshRenderer>();
 	
 		isHeroAttack = false;
@@ -96,20 +96,54 @@ public class MonAction : MonoBehaviour
 		// Throws if no object tagged "Crystal" exists when this monster starts.
 		targetPoint = GameObject.FindGameObjectWithTag("Crystal").transform.position;
 	
-		// dotEff is never assigned in this class, so it must be set before Start or this line
-		// throws.
 		dotEff.transform.parent = this.transform;
 		
 		myDotEff = dotEff.GetComponent<ParticleSystem>();
 		dotEff.gameObject.SetActive(false);
-		
-		// The monster sets itself inactive once setup is done, so it stays hidden until something
-		// activates it.
-		gameObject.SetActive(false);
 	}
 	
 	// Update is called once per frame
 	void Update () 
 	{
+	}
+	
+	/// <summary>
+	/// A blow of the hero (HeroHitColl): the HP bar shows the HP left and the hit clip plays; at 0 HP
+	/// the monster dies where it stands and the bar goes.
+	/// </summary>
+	public void ImHit(ulong damage)
+	{
+		if (isDie)
+		{
+			return;
+		}
+		
+		nowHP = damage >= nowHP ? 0 : nowHP - damage;
+		myHPBar.gameObject.SetActive(true);
+		myHPBar.value = (float)nowHP / (float)maxHP;
+		
+		if (nowHP == 0)
+		{
+			isDie = true;
+			StopAllCoroutines();
+			nvAgent.Stop();
+			myHPBar.gameObject.SetActive(false);
+			animation.clip = anim.die;
+			animation.Play();
+			return;
+		}
+		
+		StopAllCoroutines();
+		StartCoroutine(HitAction());
+	}
+	
+	/// <summary>The hit clip, then back to idle.</summary>
+	IEnumerator HitAction()
+	{
+		animation.clip = anim.hit;
+		animation.Play();
+		yield return new WaitForSeconds(anim.hit.length);
+		animation.clip = anim.idle;
+		animation.Play();
 	}
 }

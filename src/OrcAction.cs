@@ -304,9 +304,10 @@ public class OrcAction : MonoBehaviour
 	{
 		if (this.isNowDash)
 		{
-			// Dashes move at 20 units per second, ignoring the agent. Arrival is declared within
-			// 0.3 units, and the attack then starts from that point.
-			this.tr.position += (this.dashPos - this.tr.position).normalized * Time.deltaTime * 20f;
+			// Dashes move at 20 units per second, ignoring the agent, and stop on the dash point (at
+			// 30 fps a step of 0.67 units could jump back and forth over it and never come within
+			// the 0.3 units that declare arrival). The attack then starts from that point.
+			this.tr.position += (this.dashPos - this.tr.position).normalized * Mathf.Min(Time.deltaTime * 20f, Vector3.Distance(this.dashPos, this.tr.position));
 			this.tr.LookAt(this.dashPos);
 			float distance = Vector3.Distance(this.dashPos, this.tr.position);
 			if (distance < 0.3f)

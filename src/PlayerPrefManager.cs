@@ -61,8 +61,9 @@ public class PlayerPrefManager : MonoBehaviour
         }
         for (int row = 0; row < 20; row++)
         {
-            // Slot 0 of the first anvil and workbench rows is open for the tutorial's totem and farm buff.
-            Seed("AnvilWorkbenchListLock" + row, (row < 2 ? "2," : "3,") + Repeat("3", 49));
+            // Slot 0 of the anvil's first list (row 0) and of the workbench's second (row 7) is open
+            // for the tutorial's totem and farm buff (UI_AnvilWorkbench.ListChange and SlotSelect).
+            Seed("AnvilWorkbenchListLock" + row, (row == 0 || row == 7 ? "2," : "3,") + Repeat("3", 49));
         }
         for (int i = 0; i < 8; i++)
         {

@@ -10,6 +10,221 @@ public partial class TextData
 		TextDataSetup();
 		InventoryTextSetup();
 		TownTextSetup();
+		CraftTextSetup();
+		ResourceTextSetup();
+		MercenaryTextSetup();
+		RaidTextSetup();
+	}
+
+	/// <summary>Gathering and the resource scene: the gathering refusals, the trades' and the golden
+	/// bell's messages, the tutorial's gathering task, the pub's lines (passerbyMeaninglessTalk) and
+	/// the names of the traded items.</summary>
+	void ResourceTextSetup()
+	{
+		string[] texts = textValue[0];
+		texts[53] = "Cannot gather";
+		texts[54] = "Take a pickaxe or an axe in hand from the quick slot first.";
+		texts[55] = "A sickle cannot gather stone, ore or wood.";
+		texts[56] = "A two-handed axe cannot cut trees.";
+		texts[840] = "You do not have enough fame for this trade.";
+		texts[841] = "You do not have the relics this exchange asks for.";
+		texts[842] = "Trade";
+		texts[843] = "The trade is done.";
+		texts[844] = "Golden bell";
+		texts[845] = "The pub master pours a round for everyone!";
+		texts[846] = "Take the pickaxe from your quick slot and gather five bark from a tree and five stone dust from a stone.";
+
+		string[] talk = passerbyMeaninglessTalk[0] ?? new string[175];
+		string[] lines = {
+			// 123-125: the pub master pours; 126-128: a mercenary gets its drink
+			"A round for everyone!", "Drinks for all, paid by our guest!", "Raise your mugs!",
+			"Cheers! I could work for someone this generous.", "Now that is a fine ale.", "Ha! Ask me, and my sword is yours.",
+		};
+		for (int i = 0; i < lines.Length; i++)
+		{
+			talk[123 + i] = lines[i];
+		}
+		// 139-141: the pub master back behind the bar
+		talk[139] = "Who wants another?";
+		talk[140] = "The mugs are empty again.";
+		talk[141] = "Ring the bell any time.";
+		for (int lang = 0; lang < passerbyMeaninglessTalk.Length; lang++)
+		{
+			passerbyMeaninglessTalk[lang] = talk;
+		}
+
+		string[] names = SharedTable(itemName);
+		names[75] = "Helm of Honour";
+		names[150] = "Tunic of Honour";
+		names[210] = "Blade of Honour";
+		names[380] = "Ancient Coin";
+		names[381] = "Old Seal";
+		names[382] = "Broken Idol";
+		names[383] = "Dragon Scale";
+		names[384] = "Lost Crown";
+		names[803] = "Amulet of Learning";
+		names[1020] = "Scroll of Might";
+
+		string[] infos = SharedTable(itemInfo);
+		infos[122] = "In battle: strengthens your whole army for a while.";
+		infos[300] = "A fine one-handed sword for a mercenary, given for fame.";
+		infos[301] = "A tunic worn by the honoured.";
+		infos[302] = "A helm worn by the honoured.";
+		infos[303] = "Worn as an amulet: 20% more experience.";
+		string[] relicInfos = { "A coin of a lost kingdom.", "A seal of an old house.", "What is left of an old god.",
+			"A scale of a dragon long dead.", "The crown of a forgotten king." };
+		for (int i = 0; i < relicInfos.Length; i++)
+		{
+			infos[304 + i] = relicInfos[i] + " The relic dealer pays gems for it.";
+		}
+
+		SharedTable(itemTypeName)[12] = "Amulet";
+	}
+
+	/// <summary>The mercenaries' texts: the hire offer and its refusals, the camp's messages and the
+	/// package of the first boss kill, the names a mercenary gets (mercenaryName), the grade names
+	/// (gradeTextName), the camp mercenaries' lines (passerbyMeaninglessTalk) and the skill book of
+	/// the package.</summary>
+	void MercenaryTextSetup()
+	{
+		string[] texts = textValue[0];
+		texts[105] = "Helper";
+		texts[299] = "Not enough gold.";
+		texts[300] = "No room for another mercenary.";
+		texts[790] = "A new mercenary joined you. It waits in the camp.";
+		texts[791] = "The package box is empty.";
+		texts[794] = "Package";
+		texts[795] = "A reward for your first victory over the fourth boss.";
+		texts[797] = "Only items of the kind of the mercenary's weapon can be combined.";
+		texts[805] = "Mercenary";
+		texts[818] = "Not enough gems.";
+		string[] grades = { "Common", "Skilled", "Veteran", "Elite", "Heroic", "Legendary" };
+		string[] gradeNames = gradeTextName[0] ?? new string[10];
+		for (int grade = 0; grade < grades.Length; grade++)
+		{
+			texts[809 + grade] = grades[grade] + " Mercenary";
+			gradeNames[grade] = grades[grade];
+		}
+
+		string[] names = mercenaryName[0] ?? new string[50];
+		string[] mercenaryNames = { "Aldric", "Brenna", "Cedric", "Dagny", "Edmund", "Freya", "Gunnar", "Hilda", "Ivar", "Jorunn",
+			"Kjell", "Liv", "Magnus", "Nora", "Osric", "Petra", "Quentin", "Runa", "Sigurd", "Thyra",
+			"Ulf", "Vigdis", "Wulfric", "Yrsa", "Alaric", "Bodil", "Corwin", "Dalla", "Eirik", "Fenna",
+			"Godric", "Halla", "Ingram", "Jarla", "Kolbeinn", "Lothar", "Marta", "Njal", "Odile", "Ragna",
+			"Sten", "Tove", "Uther", "Valka", "Werner", "Ylva", "Arne", "Britt", "Canute", "Disa" };
+		for (int i = 0; i < mercenaryNames.Length; i++)
+		{
+			names[i] = mercenaryNames[i];
+		}
+		for (int lang = 0; lang < mercenaryName.Length; lang++)
+		{
+			mercenaryName[lang] = names;
+			gradeTextName[lang] = gradeNames;
+		}
+
+		string[] talk = passerbyMeaninglessTalk[0] ?? new string[175];
+		string[] lines = {
+			// 20-22: back to its point; 26-28: up from the chair (and a hired helper on its way)
+			"Ready when you are.", "Back to my post.", "What are my orders?", null, null, null,
+			"I feel rested.", "That did me good.", "Off I go.",
+		};
+		for (int i = 0; i < lines.Length; i++)
+		{
+			if (lines[i] != null)
+			{
+				talk[20 + i] = lines[i];
+			}
+		}
+		string[] campLines = {
+			// 99-103: dismissed; 104-107: a jewel given; 108-111: a weapon given; 112-115: another item given
+			"So this is farewell.", "I will find another master.", "You will miss me.", "Fine, I am off.", "Goodbye, then.",
+			"How it sparkles!", "For me? Thank you!", "I will wear it with pride.", "Beautiful!",
+			"A fine blade!", "Let me try it out.", "Now we talk!", "This will serve me well.",
+			"Thank you.", "I will put it to good use.", "Much obliged.", "Good, I can use this.",
+		};
+		for (int i = 0; i < campLines.Length; i++)
+		{
+			talk[99 + i] = campLines[i];
+		}
+		for (int lang = 0; lang < passerbyMeaninglessTalk.Length; lang++)
+		{
+			passerbyMeaninglessTalk[lang] = talk;
+		}
+
+		SharedTable(itemName)[1136] = "Skill Book: Volley";
+		SharedTable(itemInfo)[17] = "A mercenary with a bow who holds this book learns Volley.";
+		SharedTable(itemTypeName)[10] = "Mercenary item";
+	}
+
+	/// <summary>The home's crafting: the furnace's states and buttons, the titles and lists of the
+	/// anvil, workbench and alchemy table, the forge's refusals, the crafting messages, the names of
+	/// the materials, bars and products, and the PC skills of the skill stand (pcSkillName).</summary>
+	void CraftTextSetup()
+	{
+		string[] texts = textValue[0];
+		texts[57] = "Inventory full";
+		texts[58] = "There is no room in the inventory for more items.";
+		texts[63] = "Anvil";
+		texts[67] = "Workbench";
+		string[] lists = { "Basics", "Swords", "Greatswords", "Healer Staves", "Shields", "Armour",
+			"Tools", "Potions", "Scrolls", "Bows", "Helmets", "Clothes" };
+		for (int i = 0; i < lists.Length; i++)
+		{
+			texts[68 + i] = lists[i];
+		}
+		texts[280] = "Light the fire to smelt.";
+		texts[281] = "The furnace is busy with another recipe.";
+		texts[282] = "The fire burns.";
+		texts[283] = "The fire is out.";
+		texts[284] = "Light";
+		texts[285] = "Put out";
+		texts[286] = "Can make";
+		texts[637] = "Alchemy Table";
+		string[] alcheLists = { "Elixirs", "Tonics", "Powders", "Oils", "Essences", "Relics" };
+		for (int i = 0; i < alcheLists.Length; i++)
+		{
+			texts[638 + i] = alcheLists[i];
+		}
+		texts[727] = "Only mercenary weapons can be forged.";
+		texts[728] = "Pick a weapon of the same kind as the first one.";
+		texts[824] = "This weapon cannot be forged.";
+
+		string[] names = SharedTable(itemName);
+		names[20] = "Copper Ore";
+		names[21] = "Iron Ore";
+		names[26] = "Copper Bar";
+		names[27] = "Iron Bar";
+		names[28] = "Glass";
+		names[29] = "Steel";
+		names[44] = "Totem";
+		names[200] = "Copper Sword";
+
+		string[] infos = SharedTable(itemInfo);
+		infos[9] = "Ore to smelt into copper bars.";
+		infos[10] = "Ore to smelt into iron bars.";
+		infos[11] = "Copper for the anvil.";
+		infos[12] = "Iron for the anvil.";
+		infos[13] = "Clear glass for bottles.";
+		infos[14] = "Hardened iron for fine blades.";
+		infos[15] = "A carved totem that holds a blessing.";
+		infos[16] = "A plain one-handed sword for a mercenary.";
+
+		SharedTable(itemTypeName)[4] = "Mercenary weapon";
+		SharedTable(itemOptionName)[2] = "Attack";
+
+		string[] skills = pcSkillName[0] ?? new string[50];
+		string[] skillNames = { "Master Smith", "Quick Hands", null, null, "Persuasion", "Haggling", "Workbench Speed", "Thrift",
+			"Weapon Making", "Shield Making", "Helmet Making", "Robe Making", "Arm Guard Making", "Boot Making", "Armless Set Making",
+			"Hel Set Making", "Stormpeak Set Making", "Nixcrevasse Set Making", "Dash", "Dash Strike", "Swiftness", "Might", "Vitality",
+			"Leadership", "Rest" };
+		for (int i = 0; i < skillNames.Length; i++)
+		{
+			skills[i] = skillNames[i];
+		}
+		for (int lang = 0; lang < pcSkillName.Length; lang++)
+		{
+			pcSkillName[lang] = skills;
+		}
 	}
 
 	void TextDataSetup()
@@ -249,6 +464,37 @@ public partial class TextData
 			{
 				talk[142 + i] = standingLines[i];
 			}
+		}
+		for (int lang = 0; lang < passerbyMeaninglessTalk.Length; lang++)
+		{
+			passerbyMeaninglessTalk[lang] = talk;
+		}
+	}
+
+	/// <summary>The orc raid's bubbles (passerbyMeaninglessTalk 60-92, Event_OrcRaid.TalkProcessing):
+	/// the townsfolk at the square, the player and the mentor, the orcs.</summary>
+	void RaidTextSetup()
+	{
+		string[] talk = passerbyMeaninglessTalk[0] ?? new string[175];
+		string[] lines = {
+			// 60-62, 65-66: the townsfolk wait for the carriage; 63: they look at it; 64, 67-68: the player; 69: the mentor
+			"Look, the carriage from the capital!", "Is it the cloth merchant again?", "What a fine day for the market!",
+			"Who is in that carriage?", "Master, there is something odd about that carriage.",
+			"The driver wears a deep hood.", "He has not moved at all...",
+			"The doors are opening...", "Are those... orcs?", "Stay behind me!",
+			// 70: an orc steps out; 71-76: the townsfolk flee
+			"Hahaha! A square full of humans!", "Orcs! Orcs in the town!", "Run for your lives!",
+			"Help! Somebody help us!", "The guards! Where are the guards?", "My children are at home!", "Don't let them catch you!",
+			// 77-85: the orcs go at the townsfolk (81 their war cry)
+			"Take everything!", "Leave no one standing!", "Smash it all!", "Where is the old smith?", "Waaagh!",
+			"Get them, boys!", "Kill! Kill!", "Too slow, human!", "Burn it down!",
+			// 86-92: the orcs turn to the mentor
+			"That was too easy.", "There he is! The old smith!", "Faber, the master smith. We have looked for you.",
+			"Our chief wants your hammer.", "Come with us, or this town burns.", "And the young one? Kill it?", "The old man first!",
+		};
+		for (int i = 0; i < lines.Length; i++)
+		{
+			talk[60 + i] = lines[i];
 		}
 		for (int lang = 0; lang < passerbyMeaninglessTalk.Length; lang++)
 		{

@@ -505,9 +505,40 @@ public class TownManager : MonoBehaviour
 				passerbyHumanAction [i].MeSetup ();
 				passerbyHumanAction [i].MyNameSetup ();
 				
+				// One passer-by in three brings a helper to hire out.
+				if (Random.Range (0, 3) == 0) {
+					PasserbySlaveMake (i);
+				}
+				
 				return;
 			}
 		}
+	}
+	
+	/// <summary>
+	/// Gives a passer-by a helper walking at its side, with a random look and hire offer (for gold);
+	/// the passer-by tells of it when tapped (PasserbyAction.isHaveSlave).
+	/// </summary>
+	private void PasserbySlaveMake (int passerby_num)
+	{
+		int[] sModelData = GetPasserbyHumanRandomInfo ();
+		GameObject slave = Single.Instance.gameManager.MakeCharacter (sModelData, 0);
+		slave.name = "Helper";
+		slave.transform.parent = passerbyHuman [passerby_num].transform;
+		slave.transform.localPosition = new Vector3 (1.0f, 0.0f, -1.0f);
+		PasserbySlaveAction slaveAction = slave.AddComponent<PasserbySlaveAction> ();
+		slaveAction.myStateData = Single.Instance.gameManager.GetSlaveRandomStateData ();
+		slaveAction.myModelData = sModelData;
+		slaveAction.MeSetup (slaveAction.myStateData [0], 0, 1, passerby_num);
+		slaveAction.myMasterTR = passerbyHuman [passerby_num].transform;
+		slaveAction.myMasterNum = passerby_num;
+		
+		passerbyHuman [passerby_num].name = "PasserbyWithHelper";
+		passerbyHumanAction [passerby_num].isHaveSlave = true;
+		passerbyHumanAction [passerby_num].mySlave = slave;
+		passerbyHumanAction [passerby_num].mySlaveAction = slaveAction;
+		passerbyHumanAction [passerby_num].haveSlaveModelData = sModelData;
+		passerbyHumanAction [passerby_num].haveSlaveStateData = slaveAction.myStateData;
 	}
 	
 	/// <summary>

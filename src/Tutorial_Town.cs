@@ -21,7 +21,9 @@ public class Tutorial_Town : MonoBehaviour
 
     /// <summary>
     /// Spawns the mentor and player face to face, then branches on tutorial step. Step 9 starts the
-    /// talk, while steps 10 and 11 show system messages 88 and 89. Any other step gets no prompt.
+    /// talk, while steps 10 and 11 show system messages 88 and 89; a game resumed at step 11 hears
+    /// the heal lesson's closing talk 25 again, whose end starts the raid. Any other step gets no
+    /// prompt.
     /// </summary>
     public void TutorialStart()
     {
@@ -48,7 +50,7 @@ public class Tutorial_Town : MonoBehaviour
 
         if (Single.Instance.gameManager.tutorialStepNum == 9)
         {
-            StartCoroutine(EventTalk_0());
+            StartCoroutine(EventTalk_0(22));
         }
         else if (Single.Instance.gameManager.tutorialStepNum == 10)
         {
@@ -57,16 +59,17 @@ public class Tutorial_Town : MonoBehaviour
         else if (Single.Instance.gameManager.tutorialStepNum == 11)
         {
             Single.Instance.gameManager.SystemMessageOn(22, 89);
+            StartCoroutine(EventTalk_0(25));
         }
     }
 
     /// <summary>
-    /// A 1 s delay lets the scene settle before talk event 22 starts.
+    /// A 1 s delay lets the scene settle before the talk event starts.
     /// </summary>
-    IEnumerator EventTalk_0()
+    IEnumerator EventTalk_0(int talk_event_num)
     {
         yield return new WaitForSeconds(1f);
-        Single.Instance.gameManager.TalkEvent(22);
+        Single.Instance.gameManager.TalkEvent(talk_event_num);
 
         yield return null;
     }

@@ -272,7 +272,8 @@ public class UI_SlaveBuy : MonoBehaviour
     public void SlaveCompareCall()
     {
         mCompareUITr.localPosition = Vector3.zero;
-        Single.Instance.resourceManager.MercenaryUIModelOut();
+        if (Single.Instance.resourceManager != null)
+            Single.Instance.resourceManager.MercenaryUIModelOut();
         SlaveCompareRenew();
     }
 
@@ -462,7 +463,8 @@ public class UI_SlaveBuy : MonoBehaviour
     {
         mCompareUITr.localPosition = mCompareUIIdlePos;
 
-        Single.Instance.resourceManager.MercenaryUIModelIn();
+        if (Single.Instance.resourceManager != null)
+            Single.Instance.resourceManager.MercenaryUIModelIn();
     }
 
     /// <summary>

@@ -53,7 +53,8 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.keepOnLoad = true;
+            // Unity keeps only root objects; for a child the call does nothing.
+            if (go != null && go.transform.parent == null) go.keepOnLoad = true;
         }
 
         /// <summary>The components of a type on the live active objects.</summary>

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's player loop: each Frame advances Time by a fixed step, runs pending
-// scene loads, Start, Update, NavMeshAgent movement, Invoke and coroutines, then the Destroys of the
-// frame. Awake runs when a component comes alive on an active object. Exceptions in the game's code are
-// logged and the loop goes on, as in Unity; they are kept in Errors.
+// scene loads, Start, trigger contacts (EnginePhysics.cs), Update, NavMeshAgent movement, Invoke and
+// coroutines, then the Destroys of the frame. Awake runs when a component comes alive on an active
+// object. Exceptions in the game's code are logged and the loop goes on, as in Unity; they are kept in
+// Errors.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -55,6 +56,7 @@ namespace UnityEngine
             frameCount = 0;
             Time.Reset();
             Input.Clear();
+            TriggerContacts.Clear();
             Resources.Clear();
             PlayerPrefs.Forget();
             UnityEngine.SceneManagement.SceneManager.Reset();
@@ -268,6 +270,7 @@ namespace UnityEngine
                     Send(b, 1);
                 }
             }
+            TriggerContacts.Step();
             foreach (MonoBehaviour b in behaviours.ToArray())
                 if (b.started && Runs(b)) Send(b, 2);
 

@@ -1467,6 +1467,11 @@ public class GameManager : MonoBehaviour
             master.gameObject.name = "Passerby";
             town.nowOnceTalkNum = -1;
         }
+        ResourceManager pub = Single.Instance.resourceManager;
+        if (pub != null && pub.isNowPub)
+        {
+            pub.PubMercenaryHired();
+        }
         GlobalBottomUIOnOff(true);
         QuickSlotUIOnOff(true);
         ObjSelectDelayTrueCall();
@@ -1479,6 +1484,10 @@ public class GameManager : MonoBehaviour
         if (town != null && town.nowOnceTalkNum >= 0)
         {
             town.OnceTalkCancle();
+        }
+        if (Single.Instance.resourceManager != null)
+        {
+            Single.Instance.resourceManager.isNowPub = false;
         }
         GlobalBottomUIOnOff(true);
         QuickSlotUIOnOff(true);

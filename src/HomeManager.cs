@@ -5,7 +5,8 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// Manager of the home scene (sceneName[4]): loads the home map of NowStayHomeNum over it (the
 /// mentor's home during the tutorial, the player's own after the raid), places the player, and
-/// opens the station the player reached: furnace, locker, anvil, workbench, alchemy table, forge.
+/// opens the station the player reached: furnace, locker, anvil, workbench, alchemy table, forge,
+/// skill stand; the arrows move items between the inventory and the furnace or locker.
 /// </summary>
 public class HomeManager : MonoBehaviour
 {
@@ -255,26 +256,18 @@ public class HomeManager : MonoBehaviour
     /// inventory; what does not fit stays where it was.</summary>
     public void ItemSwapToLeft()
     {
-        InventoryAction inventory = Single.Instance.gameManager.inventoryAction;
-        ArrayList move_items;
-        if (nowOpenObjType == (int)ObjBaseInfo.ObjType.furnace)
-        {
-            move_items = furnaceAction.GetSelectItemList();
-        }
-        else if (nowOpenObjType == (int)ObjBaseInfo.ObjType.locker)
-        {
-            move_items = lockerAction.GetSelectItemList();
-        }
-        else
+        bool is_furnace = nowOpenObjType == (int)ObjBaseInfo.ObjType.furnace;
+        if (!is_furnace && nowOpenObjType != (int)ObjBaseInfo.ObjType.locker)
         {
             return;
         }
+        ArrayList move_items = is_furnace ? furnaceAction.GetSelectItemList() : lockerAction.GetSelectItemList();
         if (move_items.Count == 0)
         {
             return;
         }
         Single.Instance.soundManager.ChaSoundCall(13, false);
-        if (nowOpenObjType == (int)ObjBaseInfo.ObjType.furnace)
+        if (is_furnace)
         {
             furnaceAction.MoveItemDel(false);
         }
@@ -283,13 +276,14 @@ public class HomeManager : MonoBehaviour
             lockerAction.MoveItemDel(false);
         }
 
+        InventoryAction inventory = Single.Instance.gameManager.inventoryAction;
         ArrayList rest_items = inventory.ItemAddCall(move_items, true);
         if (rest_items.Count > 0)
         {
             StationItemAdd(rest_items);
             Single.Instance.gameManager.BrieflyMessageCall(49, 50);
         }
-        else if (nowOpenObjType == (int)ObjBaseInfo.ObjType.furnace)
+        else if (is_furnace)
         {
             furnaceAction.FurnaceUIRenew();
         }

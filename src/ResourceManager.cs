@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Manager of the resource scenes: the pub and trading hall (sceneName[6] "Scene_ResourceManager")
-/// and the cave where the player gathers (sceneName[9]). It places the player, runs the pub (its
-/// mercenaries made at the MercenaryMakers, the golden bell after which they may be hired) and the
-/// trades PCAction reaches on arrival (object types 9 and 11-23), and points the tutorial's
-/// gathering (step 4) at a resource node.
+/// Manager of the resource scene (sceneName[6] "Scene_ResourceManager"): the pub, the trading hall
+/// and a yard with resource nodes. It places the player, runs the pub (its mercenaries made at the
+/// MercenaryMakers, the golden bell after which they may be hired) and the trades PCAction reaches
+/// on arrival (object types 9 and 11-23), and points the tutorial's gathering (step 4) at a node.
 /// </summary>
 public class ResourceManager : MonoBehaviour
 {
@@ -28,6 +27,8 @@ public class ResourceManager : MonoBehaviour
     public int nowTalkPubMNum;
     /// A recruit talk is pending (src/PasserbySlaveAction.cs:240).
     public bool isNowPub;
+    /// Where a hired pub mercenary walks off to.
+    public Transform pubExitTR;
     /// The 3-D preview of the mercenary on offer, beside the hire panel.
     public Transform mercenaryUIModelTr;
     private Vector3 mercenaryUIModelPos;
@@ -140,6 +141,23 @@ public class ResourceManager : MonoBehaviour
         mercenary_action.myModelData = model_data;
         mercenary_action.MeSetup(mercenary_action.myStateData[0], 1, 2, pubMercenary.Count);
         pubMercenary.Add(mercenary_action);
+    }
+
+    /// <summary>The pub mercenary talked to was hired: it leaves the pub and can be hired no more.</summary>
+    public void PubMercenaryHired()
+    {
+        PasserbySlaveAction hired = pubMercenary[nowTalkPubMNum];
+        pubMercenary[nowTalkPubMNum] = null;
+        isNowPub = false;
+        nowTalkPubMNum = -1;
+        hired.MeHired(pubExitTR.position);
+        StartCoroutine(HiredMercenaryLeave(hired.gameObject));
+    }
+
+    IEnumerator HiredMercenaryLeave(GameObject hired)
+    {
+        yield return new WaitForSeconds(3f);
+        Destroy(hired);
     }
 
     /// <summary>Pub mercenary pub_num says line talk_num (the golden bell's round reaching it).</summary>

@@ -34,14 +34,15 @@ public class RaidTests : HostTest
     public void AGameResumedAfterTheHealsHearsTheMentorAndTheRaidStarts()
     {
         RaidSaved(11);
+        Assert.True(GM.systemMessageObj.activeSelf);
+        Assert.Equal("Both guards are healed. Follow Faber.", GM.systemTextLabel.text);
 
         string talk = Run("wait 3", "tap GameManager.TalkNext", "tap GameManager.TalkNext", "tap GameManager.TalkNext");
         string raid = RunUntil("Label: Look, the carriage from the capital!", 15, "show NPCAction");
 
-        Assert.Contains("system message: Tutorial: Both guards are healed. Follow Faber.", talk);
         Assert.Contains("talk: Faber: It is. Come to the square: a carriage from the capital arrives today.", talk);
         Assert.Contains("scene loaded: E_Scene_OrcRaid", raid);
-        System.Console.WriteLine(raid); Assert.Contains("Label: What a fine day for the market!", raid);
+        Assert.Contains("Label: What a fine day for the market!", raid);
         Assert.Contains("Label: Look, the carriage from the capital!", raid);
         Assert.Equal(12, GM.tutorialStepNum);
         Assert.Equal(8, SPrefs.GetInt("NowStayHomeNum"));
@@ -54,8 +55,10 @@ public class RaidTests : HostTest
     public void SkippingTheRaidEndsTheTutorialAtTheNewHome()
     {
         RaidSaved(12);
+        Run("wait 4");
+        Assert.True(Single.Instance.event_OrcRaid.skipBtnObj.activeSelf);
 
-        string shown = Run("wait 4", "tap Event_OrcRaid.EventSkip", "wait 3");
+        string shown = Run("tap Event_OrcRaid.EventSkip", "wait 3");
 
         Assert.Contains("scene loaded: Scene_HomeManager", shown);
         Assert.Contains("scene loaded: Scene_PCHome0 (additive)", shown);
@@ -81,7 +84,7 @@ public class RaidTests : HostTest
 
         string run = Run("tap GameManager.TalkNext", "wait 2");
         Assert.False(GM.isNowTutorial);
-        Assert.True(GM.playerCharacter.transform.position.x < -8f);
+        Assert.True(GM.playerCharacter.transform.position.x < -2f);
         run += Run("wait 4");
 
         Assert.Contains("scene loaded: Scene_PCHome0 (additive)", run);

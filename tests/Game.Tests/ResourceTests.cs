@@ -109,8 +109,9 @@ public class ResourceTests : HostTest
             InPub("PCInvenItemID", key + "," + Repeat("-1", 99), "PCInvenItemNum", value + "," + Repeat("0", 99));
         }
 
-        string first = Run("touch " + shop, "wait 25");
-        string second = Run("touch " + shop, "wait 12");
+        // The golden bell's round takes about 19 s; the bell rings again only after it.
+        string first = Run("touch " + shop, shop == "GoldenBell" ? "wait 25" : "wait 10");
+        string second = Run("touch " + shop, "wait 10");
 
         Assert.Equal(0, key == "HaveGold" ? GM.GetHaveGold() : key == "HaveFame" ? GM.GetHaveFame() : key == "HaveGem" ? GM.GetHaveGem() : Held(int.Parse(key)));
         string[] got = gets.Split(' ');
@@ -135,9 +136,9 @@ public class ResourceTests : HostTest
     }
 
     [Fact]
-    public void AfterTheGoldenBellAPubMercenaryOffersItsHire()
+    public void AfterTheGoldenBellAPubMercenaryIsHiredAndLeavesThePub()
     {
-        InPub("HaveGold", "100");
+        InPub("HaveGold", "100", "HaveGem", "20");
         Assert.Equal(6, Enumerable.Range(0, 6).Count(i => Live("PubMercenary" + i)));
 
         string shown = Run("touch GoldenBell", "wait 25", "touch PubMercenary0", "wait 10", "tap GameManager.TalkNext", "tap GameManager.TalkNext", "show UI_SlaveBuy");
@@ -147,5 +148,10 @@ public class ResourceTests : HostTest
         Assert.True(Single.Instance.resourceManager.isNowPub);
         Assert.Contains("talk: ", shown);
         Assert.Contains("priceLabel: 20", shown);
+
+        Run("tap UI_SlaveBuy.SlaveBuyConfirm", "wait 4");
+        Assert.Equal(1, GM.HaveSlaveNum());
+        Assert.False(Live("PubMercenary0"));
+        Assert.False(Single.Instance.resourceManager.isNowPub);
     }
 }

@@ -22,6 +22,11 @@ public static class Scenes
         SceneManager.RegisterScene("Scene_Camp", BuildCamp);
         SceneManager.RegisterScene("Scene_PCCamp0", BuildCave);
         SceneManager.RegisterScene("Scene_ResourceManager", BuildResource);
+        SceneManager.RegisterScene("Scene_D_BattleManager", BuildDefense);
+        for (int n = 1; n <= 20; n++)
+        {
+            SceneManager.RegisterScene("Defense" + n, BuildDefenseMap);
+        }
     }
 
     /// <summary>A world object at a place: what a tap or a script finds in the scene.</summary>
@@ -510,6 +515,51 @@ public static class Scenes
             clips[i] = new AnimationClip { name = names[i] };
         }
         return clips;
+    }
+
+    /// <summary>Scene 10, the defense battle: its manager with the crystal it guards (the maps mark
+    /// where it stands), the battle UI with the end-of-battle countdown and the wave, boss and loot
+    /// panels, and the camera; the map "Defense" + n comes additively.</summary>
+    private static void BuildDefense()
+    {
+        Place("Main Camera", new Vector3(0f, 15f, -14f), "MainCamera").AddComponent<Camera>();
+
+        Defense_BattleManager battle = Root<Defense_BattleManager>("Defense_BattleManager");
+        InspectorFill.LeaveUnset(battle, "mercenaryObj", "mercenaryAction");
+        battle.cristalAction = Place("Cristal", Vector3.zero).AddComponent<CristalAction>();
+
+        Defense_BattleUIManager ui = Root<Defense_BattleUIManager>("Defense_BattleUIManager");
+        ui.gotoHomeCountWidgetObj = Hidden("GotoHomeCount", ui.transform);
+        ui.countMessageLabel = Label("countMessageLabel", ui.gotoHomeCountWidgetObj);
+        ui.gotoHomeCountLabel = Label("gotoHomeCountLabel", ui.gotoHomeCountWidgetObj);
+        ui.ui_BattleInfo = Place("UI_BattleInfo", Vector3.zero).AddComponent<UI_BattleInfo>();
+        ui.ui_BattleInfo.transform.parent = ui.transform;
+        ui.ui_BattleInfo.myTr = ui.ui_BattleInfo.transform;
+        ui.ui_BattleInfo.mainDpsLabel = Label("mainDpsLabel", ui.ui_BattleInfo.gameObject);
+        ui.ui_BattleInfo.hightDpsLabel = Label("hightDpsLabel", ui.ui_BattleInfo.gameObject);
+        ui.ui_BattleInfo.everageHpsLabel = Label("everageHpsLabel", ui.ui_BattleInfo.gameObject);
+        ui.equipGetBackObj = Hidden("EquipGetBack", ui.transform);
+        ui.equipItemSlotGroupObj = Hidden("EquipItemSlotGroup", ui.equipGetBackObj.transform);
+        ui.equipItemNameLabel = Label("equipItemNameLabel", ui.equipItemSlotGroupObj);
+    }
+
+    /// <summary>A defense map ("Defense" + n): the ground, the layout tagged MapInfo with the crystal's
+    /// stand, the boss prefabs, the player's and the twelve mercenaries' start points in a line before
+    /// the crystal and the three points the waves enter by, and the camera's view.</summary>
+    private static void BuildDefenseMap()
+    {
+        Place("Ground", Vector3.zero, "Land");
+        MapInfo_D map = Place("MapInfo", Vector3.zero, "MapInfo").AddComponent<MapInfo_D>();
+        map.cristal = Place("CristalStand", Vector3.zero).transform;
+        map.Npcs = new GameObject[12];
+        map.npcMakePos = Place("NpcMakePoint", new Vector3(0f, 0f, 30f)).transform;
+        map.PCStartPoint = Place("PCStartPoint", new Vector3(0f, 0f, -3f)).transform;
+        map.mercenaryStarPoint = new Transform[12];
+        for (int i = 0; i < 12; i++)
+        {
+            map.mercenaryStarPoint[i] = Place("MercenaryStartPoint" + i, new Vector3(-11f + i * 2f, 0f, 4f)).transform;
+        }
+        map.waveStartPoint = new[] { new Vector3(-10f, 0f, 22f), new Vector3(0f, 0f, 24f), new Vector3(10f, 0f, 22f) };
     }
 
     /// <summary>Scene 0, character creation.</summary>

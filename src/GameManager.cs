@@ -1187,6 +1187,10 @@ public class GameManager : MonoBehaviour
         }
         switch (event_num)
         {
+            case 10: // the mentor's greeting: out to the yard to gather
+                TutorialStepChange(4);
+                SceneChange(6, true);
+                break;
             case 15: // gathered the bark and stone dust: on to the anvil at home
                 TutorialStepChange(6);
                 ObjSelectDelayTrueCall();

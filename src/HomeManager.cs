@@ -101,6 +101,12 @@ public class HomeManager : MonoBehaviour
         }
         blackBack.alpha = 0f;
         blackBack.gameObject.SetActive(false);
+
+        // The tutorial begins in the mentor's home: his greeting sends the player out to gather.
+        if (Single.Instance.gameManager.isNowTutorial && Single.Instance.gameManager.tutorialStepNum <= 3)
+        {
+            Single.Instance.gameManager.TalkEvent(10);
+        }
     }
 
     /// <summary>Opens the station the player reached (PCAction's arrival in scene 4).</summary>

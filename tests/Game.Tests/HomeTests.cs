@@ -78,4 +78,17 @@ public class HomeTests : HostTest
         Assert.True(Live("AlcheTable").activeSelf);
         Assert.False(Live("Door").activeSelf);
     }
+
+    [Fact]
+    public void TheMentorsGreetingSendsANewPlayerOutToGather()
+    {
+        SavedPlayer("TutorialStepNum", "1", "IsNowTutorial", "1");
+        GameHost.Boot();
+
+        string shown = Run("wait 2", "tap GameManager.TalkNext", "tap GameManager.TalkNext", "tap GameManager.TalkNext", "wait 3");
+
+        Assert.Contains("talk: ", shown);
+        Assert.Contains("scene loaded: Scene_ResourceManager", shown);
+        Assert.Equal(4, GM.tutorialStepNum);
+    }
 }

@@ -207,8 +207,8 @@ public static class GameHost
         Run(EngineLoop.FrameStep);
     }
 
-    /// <summary>show [Type]: the scene's name and the texts of the active labels (of that component, and
-    /// how full its active bars are).</summary>
+    /// <summary>show [Type]: the scene's name, the texts of the active labels and the pictures the active
+    /// 2D sprites show (of that component, and how full its active bars are).</summary>
     private static void Show(string typeName)
     {
         Out.WriteLine("scene: " + string.Join(" + ", SceneManager.loadedScenes));
@@ -224,6 +224,12 @@ public static class GameHost
             if (!label.gameObject.activeInHierarchy || string.IsNullOrEmpty(label.text)) continue;
             if (roots != null && !Under(label.transform, roots)) continue;
             Out.WriteLine("  " + label.name + ": " + label.text);
+        }
+        foreach (UI2DSprite picture in Live<UI2DSprite>())
+        {
+            if (!picture.gameObject.activeInHierarchy || picture.sprite2D == null) continue;
+            if (roots != null && !Under(picture.transform, roots)) continue;
+            Out.WriteLine("  " + picture.name + ": " + picture.sprite2D.name);
         }
         if (roots == null) return;
         foreach (UIProgressBar bar in Live<UIProgressBar>())

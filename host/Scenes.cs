@@ -304,8 +304,15 @@ public static class Scenes
         gameManager.npcAniClips[20].name = "Die";
         gameManager.npcAniClips[21].name = "Melee Right Attack 01";
         gameManager.npcAniClips[22].name = "Melee Right Attack 02";
+        // The defense's enemies swing, shoot and cast by these (NPCAction: 21-23, 24-25, 26-27, 28, 29-31).
+        string[] npcAttacks = { "Melee Right Attack 03", "Left Punch Attack", "Melee Left Attack 01", "TH Sword Melee Attack 01",
+            "TH Sword Melee Attack 02", "Crossbow Shoot Attack", "Fly Melee Right Attack 01", "Fly Melee Right Attack 02", "Fly Melee Right Attack 03" };
+        for (int i = 0; i < npcAttacks.Length; i++)
+        {
+            gameManager.npcAniClips[23 + i].name = npcAttacks[i];
+        }
         // The orcs' attack clips, which their code also plays by name.
-        gameManager.orkAniClips = Clips("orkAni", 19);
+        gameManager.orkAniClips = Clips("orkAni", 27);
         string[] orkAttacks = { "Melee Right Attack 02", "Melee Right Attack 03", "Left Punch Attack", "Melee Left Attack 01",
             "TH Sword Melee Attack 01", "TH Sword Melee Attack 02" };
         for (int i = 0; i < orkAttacks.Length; i++)
@@ -313,6 +320,13 @@ public static class Scenes
             gameManager.orkAniClips[4 + i].name = orkAttacks[i];
         }
         gameManager.orkAniClips[11].name = "Right Punch Attack";
+        // The defense's mercenaries use the same clips (MercenaryAction: up to 25), and these by name.
+        string[] mercenaryAttacks = { "Melee Right Attack 01", "Crossbow Attack", "Longbow Shoot Attack 01", "Fly Cast Spell 02",
+            "Fly Melee Right Attack 01", "Fly Melee Right Attack 02", "Fly Melee Right Attack 03", "Die" };
+        for (int i = 0; i < mercenaryAttacks.Length; i++)
+        {
+            gameManager.orkAniClips[19 + i].name = mercenaryAttacks[i];
+        }
         gameManager.bloods = new Sprite[4];
         gameManager.talkFrameOrg = Prefab("UI/UI_TalkFrame");
         gameManager.pcTalkFrameOrg = Prefab("UI/UI_TalkFrame_PC");
@@ -335,6 +349,7 @@ public static class Scenes
         gameManager.talkNameLabel = Label("Name_Label", gameManager.talkEventWidgetObj);
         gameManager.talkTextLabel = Label("Text_Label", gameManager.talkEventWidgetObj);
         gameManager.pcSkillEff_O = new GameObject[8];
+        DefensePrefabs(gameManager);
 
         foreach (GameObject g in EngineLoop.AllObjects())
         {
@@ -342,6 +357,33 @@ public static class Scenes
             {
                 Object.DontDestroyOnLoad(g);
             }
+        }
+    }
+
+    /// <summary>The prefabs the defense battle builds its units, shots, effects and loot from: the
+    /// enemies' HP bar (found by its name), the bolt and the two magic shots, the melee hit effects,
+    /// the mercenaries' sixteen skill effects, the pools of the player's scroll effects (heals 0-2,
+    /// the area heal one per mercenary; the mercenaries make their own buff effects 3-7) and a
+    /// treasure box for each grade; and the HUD's four buff icons with their time left.</summary>
+    private static void DefensePrefabs(GameManager gameManager)
+    {
+        gameManager.buffIconBackObj = new GameObject[4];
+        gameManager.buffTimeLabel = new UILabel[4];
+        gameManager.monHPSlider = Prefab("UI/UI_MonHPSlider");
+        gameManager.bulletObj = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            gameManager.bulletObj[i] = Prefab("Battle/Bullet" + i);
+            gameManager.bulletObj[i].GetComponent<BulletAction>().myBulletType = i < 2 ? BulletAction.BulletType.crossbow : BulletAction.BulletType.magic;
+        }
+        gameManager.meleeHitEffObj = new GameObject[4];
+        gameManager.skillEffOrigne = new GameObject[16];
+        gameManager.pcSkillEffMakeNum = new[] { 2, 2, -1, 0, 0, 0, 0, 0 };
+        gameManager.treasureBox = new GameObject[6];
+        for (int i = 0; i < 6; i++)
+        {
+            gameManager.treasureBox[i] = Prefab("Battle/TreasureBox" + i);
+            gameManager.treasureBox[i].GetComponent<TreasureBoxAction>().myGrade = i;
         }
     }
 
@@ -538,6 +580,17 @@ public static class Scenes
         ui.ui_BattleInfo.mainDpsLabel = Label("mainDpsLabel", ui.ui_BattleInfo.gameObject);
         ui.ui_BattleInfo.hightDpsLabel = Label("hightDpsLabel", ui.ui_BattleInfo.gameObject);
         ui.ui_BattleInfo.everageHpsLabel = Label("everageHpsLabel", ui.ui_BattleInfo.gameObject);
+        ui.bossHPSliderObj = Hidden("BossHP", ui.transform);
+        ui.bossHPSlider = new GameObject("bossHPSlider").AddComponent<UISlider>();
+        ui.bossHPSlider.transform.parent = ui.bossHPSliderObj.transform;
+        ui.needItemGetBackObj = Hidden("NeedItemGetBack", ui.transform);
+        ui.needItemSlotGroupObj = Hidden("NeedItemSlotGroup", ui.needItemGetBackObj.transform);
+        for (int i = 0; i < 3; i++)
+        {
+            ui.needItemGetSlotTr[i] = new GameObject("NeedItemSlot" + i).transform;
+            ui.needItemGetSlotTr[i].parent = ui.needItemSlotGroupObj.transform;
+            ui.needItemGetNumLabel[i] = Label("needItemGetNumLabel" + i, ui.needItemGetSlotTr[i].gameObject);
+        }
         ui.equipGetBackObj = Hidden("EquipGetBack", ui.transform);
         ui.equipItemSlotGroupObj = Hidden("EquipItemSlotGroup", ui.equipGetBackObj.transform);
         ui.equipItemNameLabel = Label("equipItemNameLabel", ui.equipItemSlotGroupObj);

@@ -1552,8 +1552,8 @@ public class Defense_BattleManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Crystal loss: stops spawning and freezes every unit, then calls GotoCampScene 5 seconds
-    /// later.
+    /// Crystal loss: stops spawning and freezes every unit, then 5 seconds later GotoCampScene ends
+    /// the battle as lost (unless it has already ended) and goes home.
     /// </summary>
     public void CristalDestroy()
     {
@@ -1593,7 +1593,13 @@ public class Defense_BattleManager : MonoBehaviour
     }
     void GotoCampScene()
     {
-
+        if (isNowBattleEnd)
+        {
+            return;
+        }
+        isNowBattleEnd = true;
+        Single.Instance.defense_BattleUIManager.BattleEnd_Defeat();
+        Single.Instance.defense_BattleUIManager.GoToHomeStart();
     }
     public int nowMoveSelectMercenaryNum;
 

@@ -347,6 +347,7 @@ public class Defense_BattleUIManager : MonoBehaviour
                 AutoBattlOnOff();
                 WaveStartCall();
             }
+            Single.Instance.gameManager.isNowDefenseRestart = false;
         }
 
         if (Single.Instance.gameManager.isStoryStep[2])
@@ -1051,6 +1052,7 @@ public class Defense_BattleUIManager : MonoBehaviour
                     // base 123 with buff 120 gives 12312000.
                     str_buff_rate = get_equip_item_id.ToString() + buff_rate.ToString() + "00";
                     break;
+                case 5:
                 case 6:
                     buff_rate = Random.Range(100, dropTable[13]);
                     str_buff_rate = get_equip_item_id.ToString() + buff_rate.ToString() + "00";

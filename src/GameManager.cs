@@ -71,7 +71,7 @@ public class GameManager : MonoBehaviour
     public bool isNowDefenseRestart;
     public bool isBattleEnding;
     /// Mercenary hold positions kept across a defense restart (src/MercenaryAction.cs:674).
-    public Vector3[] defenseMHoldPos;
+    public Vector3[] defenseMHoldPos = new Vector3[12];
     /// Arena table: row = arena; [3] enemy count, [4..9] grades, [10..15] classes (src/ArenaManager.cs:145-162).
     public int[][] battleInfo;
 
@@ -246,6 +246,7 @@ public class GameManager : MonoBehaviour
         isHaveMerchantTop = ToBools(SPrefs.GetString("IsHaveMerchantTop"), 4);
         isHaveCommanderTop = ToBools(SPrefs.GetString("IsHaveCommanderTop"), 4);
         isHaveSlave = ToBools(SPrefs.GetString("IsHaveSlave"), 12);
+        bestWaveAtArea = ToInts(SPrefs.GetString("BestWaveAtArea"), 300);
         SlaveDataLoad();
         FurnaceDataLoad();
     }
@@ -755,8 +756,8 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// The world tap: while objects may be selected, a released touch moves the player to what it
     /// hit (a station or door, a resource, a treasure box) or to the ground, and a tapped
-    /// townsperson, pub mercenary or pub master talks; a mercenary in the camp is picked for its management; in defense a ground
-    /// tap moves the selected mercenary instead. Nothing in
+    /// townsperson, pub mercenary or pub master talks; a mercenary in the camp is picked for its management; in defense a
+    /// mercenary is picked (or let go) and a ground tap then moves it instead. Nothing in
     /// the world is tapped while the world map is open.
     /// </summary>
     void Update()
@@ -780,6 +781,7 @@ public class GameManager : MonoBehaviour
         SlaveAction_Town camp_slave = Owned<SlaveAction_Town>(target);
         PasserbySlaveAction pub_mercenary = Owned<PasserbySlaveAction>(target);
         MoveAndTalkUnit move_talk_unit = Owned<MoveAndTalkUnit>(target);
+        MercenaryAction defense_mercenary = Owned<MercenaryAction>(target);
         bool is_land = target.tag.StartsWith("Land", System.StringComparison.Ordinal);
         if (is_land && isNowMercenaryMoveSelect)
         {
@@ -796,6 +798,10 @@ public class GameManager : MonoBehaviour
         else if (box != null)
         {
             pcAction.MoveToTreasureBox(box);
+        }
+        else if (defense_mercenary != null && Single.Instance.defense_BattleManager != null)
+        {
+            Single.Instance.defense_BattleManager.MerncenarySelect(defense_mercenary.myMecenaryNum);
         }
         else if (passerby != null)
         {
@@ -1538,19 +1544,60 @@ public class GameManager : MonoBehaviour
 
     // ---------------------------------------------------------------- K: defense battle
 
+    /// <summary>
+    /// A mercenary's model for battle: its look with the weapon it holds (state [12], a graded id
+    /// by its first three digits) as weaponItemModelData gives it; without a weapon it fights with
+    /// bare hands, so none is shown.
+    /// </summary>
     public int[] GetMercenaryEquipModelData(int slave_num)
     {
-        throw new System.NotImplementedException("K — Defense battle");
+        int[] model_data = (int[])slaveModelData[slave_num].Clone();
+        model_data[8] = -1;
+        ItemModelPut(model_data, 8, Single.Instance.gameData.weaponItemModelData, slaveStateData[slave_num][12]);
+        return model_data;
     }
 
+    /// <summary>
+    /// A random look for a defense enemy of a class 1..6 (NPCAction: 1 sword and shield, 2 two
+    /// blades, 3 two-handed sword, 4 crossbow, 5 and 6 staff): gender, body, hair, a helmet or none
+    /// and a beard or none; the weapon of the class (model types 2-7 as the mercenaries' weapons),
+    /// of a better material every 50 stage levels.
+    /// </summary>
     public int[] GetEnemyModelRandomInfo(int level, int class_type)
     {
-        throw new System.NotImplementedException("K — Defense battle");
+        int[] class_weapon = { -1, 2, 3, 4, 5, 6, 7 };
+        int gender = Random.Range(1, 3);
+        int[] model_data = new int[27];
+        model_data[0] = gender;
+        model_data[1] = Random.Range(0, 18);
+        model_data[2] = Random.Range(1, 3);
+        model_data[3] = Random.Range(1, 4);
+        model_data[4] = gender;
+        model_data[5] = Random.Range(1, 17);
+        model_data[6] = Random.Range(1, 8);
+        model_data[7] = 1;
+        model_data[8] = class_weapon[class_type];
+        model_data[9] = 1 + level / 50;
+        model_data[10] = 1;
+        model_data[11] = Random.Range(-1, 12);
+        model_data[12] = 1;
+        model_data[13] = 1;
+        model_data[14] = -1;
+        model_data[17] = 1;
+        model_data[18] = gender == 1 ? Random.Range(-1, 2) : -1;
+        model_data[19] = 1;
+        model_data[20] = 1;
+        model_data[21] = class_type == 1 ? 0 : -1;
+        model_data[22] = 1;
+        model_data[23] = 1;
+        model_data[24] = -1;
+        return model_data;
     }
 
+    /// <summary>Saves the best wave reached on each defense stage (bestWaveAtArea).</summary>
     public void DefenseBestWaveSave()
     {
-        throw new System.NotImplementedException("K — Defense battle");
+        SPrefs.SetString("BestWaveAtArea", string.Join(",", bestWaveAtArea));
     }
 
     // ---------------------------------------------------------------- L: arena and plunder

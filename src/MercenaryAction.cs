@@ -314,6 +314,7 @@ public class MercenaryAction : MonoBehaviour
 		myShadow = myUnitBaseInfo.myShadow.GetComponent<SpriteRenderer>();
 
 		gameObject.tag = "Mercenary_Defense";
+		gameObject.name = "Mercenary" + slave_num;
 		my_coll = gameObject.AddComponent<CapsuleCollider>();
 		my_coll.isTrigger = true;
 		my_coll.center = new Vector3(0, 1, 0);

@@ -14,6 +14,39 @@ public partial class TextData
 		ResourceTextSetup();
 		MercenaryTextSetup();
 		RaidTextSetup();
+		DefenseTextSetup();
+	}
+
+	/// <summary>The defense battle's messages: no mercenary fit to fight, auto battle refused on a
+	/// stage whose boss is not yet beaten, the treasure boxes' names and the lost box, the
+	/// countdowns home and to the next round; the story guides shown on entering a battle
+	/// (playTip 2-4); the names of the gear a box holds.</summary>
+	void DefenseTextSetup()
+	{
+		string[] tips = playTip[0] ?? new string[10];
+		tips[2] = "Call the first wave when your mercenaries stand ready around the crystal.";
+		tips[3] = "Tap a mercenary, then the ground, to send it to hold that place.";
+		tips[4] = "Pick up the boxes the enemies leave: they hold materials, scrolls and gear.";
+		for (int lang = 0; lang < playTip.Length; lang++)
+		{
+			playTip[lang] = tips;
+		}
+
+		string[] texts = textValue[0];
+		texts[631] = "No mercenary";
+		texts[632] = "No mercenary is fit to fight. Hire one, or let them rest in the camp.";
+		texts[663] = "Treasure box";
+		texts[664] = "Locked box";
+		texts[665] = "Box lost";
+		texts[666] = "Too many boxes lie on the field: this one was lost.";
+		texts[751] = "Auto battle works only on a stage whose boss you have beaten.";
+		texts[774] = "Going home in";
+		texts[775] = "The next round starts in";
+
+		string[] names = SharedTable(itemName);
+		names[230] = "Oak Staff";
+		names[240] = "Bone Wand";
+		names[250] = "Iron Blade";
 	}
 
 	/// <summary>Gathering and the resource scene: the gathering refusals, the trades' and the golden

@@ -107,9 +107,9 @@ namespace UnityEngine
             }
         }
 
-        private static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
+        internal static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
 
-        private static string Unescape(string s)
+        internal static string Unescape(string s)
         {
             StringBuilder b = new StringBuilder();
             for (int i = 0; i < s.Length; i++)

@@ -56,7 +56,7 @@ public static class SaveServer
 		StringBuilder b = new StringBuilder();
 		foreach (KeyValuePair<string, object> p in save)
 		{
-			b.Append(Escape(p.Key)).Append('\t').Append(p.Value is int ? 'i' : 's').Append('\t').Append(Escape(p.Value.ToString())).Append('\n');
+			b.Append(PlayerPrefs.Escape(p.Key)).Append('\t').Append(p.Value is int ? 'i' : 's').Append('\t').Append(PlayerPrefs.Escape(p.Value.ToString())).Append('\n');
 		}
 		Directory.CreateDirectory(Folder);
 		File.WriteAllText(SavePath(playerId), b.ToString(), Encoding.UTF8);
@@ -72,8 +72,8 @@ public static class SaveServer
 		{
 			string[] parts = line.Split('\t');
 			if (parts.Length != 3) throw new IOException("damaged save line: " + line);
-			string value = Unescape(parts[2]);
-			save[Unescape(parts[0])] = parts[1] == "i" ? (object)int.Parse(value) : value;
+			string value = PlayerPrefs.Unescape(parts[2]);
+			save[PlayerPrefs.Unescape(parts[0])] = parts[1] == "i" ? (object)int.Parse(value) : value;
 		}
 		return save;
 	}
@@ -81,19 +81,5 @@ public static class SaveServer
 	private static void Check(string playerId)
 	{
 		if (playerId != LocalPlayer) throw new IOException("not signed in");
-	}
-
-	private static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
-
-	private static string Unescape(string s)
-	{
-		StringBuilder b = new StringBuilder();
-		for (int i = 0; i < s.Length; i++)
-		{
-			if (s[i] != '\\' || i + 1 == s.Length) { b.Append(s[i]); continue; }
-			char n = s[++i];
-			b.Append(n == 't' ? '\t' : n == 'n' ? '\n' : n == 'r' ? '\r' : n);
-		}
-		return b.ToString();
 	}
 }

@@ -8,6 +8,8 @@ public static class Scenes
     public const string Boot = "Boot";
     /// The hero's own scene: no scene of the game holds HeroAction and MonAction.
     public const string HeroScene = "Scene_Hero";
+    /// The plunder battle's scene: it has no scene number (GameData.sceneName), nothing loads it by one.
+    public const string PlunderScene = "Scene_P_BattleManager";
 
     public static void Register()
     {
@@ -27,6 +29,10 @@ public static class Scenes
         {
             SceneManager.RegisterScene("Defense" + n, BuildDefenseMap);
         }
+        SceneManager.RegisterScene("Scene_ArenaManager", BuildArena);
+        SceneManager.RegisterScene("Map_Arena0", BuildArenaMap);
+        SceneManager.RegisterScene(PlunderScene, BuildPlunder);
+        SceneManager.RegisterScene("Plunder001", BuildPlunderMap);
     }
 
     /// <summary>A world object at a place: what a tap or a script finds in the scene.</summary>
@@ -320,6 +326,8 @@ public static class Scenes
             gameManager.orkAniClips[4 + i].name = orkAttacks[i];
         }
         gameManager.orkAniClips[11].name = "Right Punch Attack";
+        // The arena's fighters flinch with clip 17, whose speed they set by its name.
+        gameManager.orkAniClips[17].name = "Take Damage";
         // The defense's mercenaries use the same clips (MercenaryAction: up to 25), and these by name.
         string[] mercenaryAttacks = { "Melee Right Attack 01", "Crossbow Attack", "Longbow Shoot Attack 01", "Fly Cast Spell 02",
             "Fly Melee Right Attack 01", "Fly Melee Right Attack 02", "Fly Melee Right Attack 03", "Die" };
@@ -350,6 +358,7 @@ public static class Scenes
         gameManager.talkTextLabel = Label("Text_Label", gameManager.talkEventWidgetObj);
         gameManager.pcSkillEff_O = new GameObject[8];
         DefensePrefabs(gameManager);
+        PlunderPrefabs(gameManager);
 
         foreach (GameObject g in EngineLoop.AllObjects())
         {
@@ -384,6 +393,25 @@ public static class Scenes
         {
             gameManager.treasureBox[i] = Prefab("Battle/TreasureBox" + i);
             gameManager.treasureBox[i].GetComponent<TreasureBoxAction>().myGrade = i;
+        }
+    }
+
+    /// <summary>The plunder battle's orcs by orc number (GameManager.Orcs; orcData gives their class and
+    /// skills): each with the Animation and agent its script takes and the weapon it carries.</summary>
+    private static void PlunderPrefabs(GameManager gameManager)
+    {
+        OrcAction.WeaponType[] weapons = { OrcAction.WeaponType.meleeWeapon_right, OrcAction.WeaponType.meleeWeapon_right,
+            OrcAction.WeaponType.meleeWeapon_twoHand, OrcAction.WeaponType.crossbow, OrcAction.WeaponType.meleeWeapon_both,
+            OrcAction.WeaponType.meleeWeapon_twoHand, OrcAction.WeaponType.staff, OrcAction.WeaponType.meleeWeapon_both };
+        gameManager.Orcs = new GameObject[8];
+        for (int i = 0; i < 8; i++)
+        {
+            gameManager.Orcs[i] = Prefab("Battle/Orc" + i);
+            gameManager.Orcs[i].GetComponent<Animation>();
+            gameManager.Orcs[i].GetComponent<UnityEngine.AI.NavMeshAgent>();
+            OrcAction orc = gameManager.Orcs[i].GetComponent<OrcAction>();
+            InspectorFill.LeaveUnset(orc, "myTarget_Action", "myNpcAction");
+            orc.myWeaponType = weapons[i];
         }
     }
 
@@ -613,6 +641,109 @@ public static class Scenes
             map.mercenaryStarPoint[i] = Place("MercenaryStartPoint" + i, new Vector3(-11f + i * 2f, 0f, 4f)).transform;
         }
         map.waveStartPoint = new[] { new Vector3(-10f, 0f, 22f), new Vector3(0f, 0f, 24f), new Vector3(10f, 0f, 22f) };
+    }
+
+    /// <summary>Scene 2, the arena: its manager with the end-of-battle panels, the battle manager and the
+    /// camera; the map "Map_Arena" + n comes additively.</summary>
+    private static void BuildArena()
+    {
+        Place("Main Camera", new Vector3(0f, 12f, -12f), "MainCamera").AddComponent<Camera>();
+        ArenaManager arena = Root<ArenaManager>("ArenaManager");
+        Root<BattleManager>("BattleManager");
+        // Each fighter's slot on the result and statistics panels holds its parts, so an empty slot
+        // hides them.
+        for (int i = 0; i < 6; i++)
+        {
+            GameObject slot = arena.geSlaveInfoObj[i] = new GameObject("geSlaveInfoObj" + i);
+            slot.transform.parent = arena.transform;
+            arena.geSlaveClassIconSprite[i] = Widget<UISprite>("geSlaveClassIconSprite" + i, slot);
+            arena.geSlaveNameLabel[i] = Label("geSlaveNameLabel" + i, slot);
+            arena.geSlaveLevelLabel[i] = Label("geSlaveLevelLabel" + i, slot);
+            arena.geSlaveLVUpLabel[i] = Label("geSlaveLVUpLabel" + i, slot);
+            arena.geSlaveNowHPSlider[i] = Widget<UISlider>("geSlaveNowHPSlider" + i, slot);
+            arena.geSlaveAgoHPSlider[i] = Widget<UISlider>("geSlaveAgoHPSlider" + i, slot);
+            arena.geSlaveDieIconObj[i] = Widget<UISprite>("geSlaveDieIcon" + i, slot).gameObject;
+            GameObject statistics = arena.geSTSlotObj[i] = new GameObject("geSTSlotObj" + i);
+            statistics.transform.parent = arena.transform;
+            arena.geSTClassIconSprite[i] = Widget<UISprite>("geSTClassIconSprite" + i, statistics);
+            arena.geSTNameLevelLabel[i] = Label("geSTNameLevelLabel" + i, statistics);
+            arena.geSTDamageSlider[i] = Widget<UISlider>("geSTDamageSlider" + i, statistics);
+            arena.geSTDamageLabel[i] = Label("geSTDamageLabel" + i, statistics);
+            arena.geSTHealSlider[i] = Widget<UISlider>("geSTHealSlider" + i, statistics);
+            arena.geSTHealLabel[i] = Label("geSTHealLabel" + i, statistics);
+            arena.geSTDieIconSpriteObj[i] = Widget<UISprite>("geSTDieIconSprite" + i, statistics).gameObject;
+        }
+    }
+
+    /// <summary>An arena map: the ground and the layout tagged MapInfo with the six start points of each
+    /// side, the mercenaries' on the west, the enemies' on the east.</summary>
+    private static void BuildArenaMap()
+    {
+        Place("Ground", Vector3.zero, "Land");
+        MapInfo map = Place("MapInfo", Vector3.zero, "MapInfo").AddComponent<MapInfo>();
+        map.slaveStartPoint = new Transform[6];
+        map.enemyStartPoint = new Transform[6];
+        for (int i = 0; i < 6; i++)
+        {
+            map.slaveStartPoint[i] = Place("SlaveStartPoint" + i, new Vector3(-6f, 0f, -5f + i * 2f)).transform;
+            map.enemyStartPoint[i] = Place("EnemyStartPoint" + i, new Vector3(6f, 0f, -5f + i * 2f)).transform;
+        }
+    }
+
+    /// <summary>The plunder battle (PlunderScene): its manager, the camera and the battle UI with the eight
+    /// summon buttons of the lineup, each holding its orc's icon, grade frame, selection mark, fame, class
+    /// and level; the map "Plunder001" comes additively.</summary>
+    private static void BuildPlunder()
+    {
+        Place("Main Camera", new Vector3(0f, 15f, -15f), "MainCamera").AddComponent<Camera>();
+        Root<Plunder_BattleManager>("Plunder_BattleManager");
+        Plunder_BattleUIManager ui = Root<Plunder_BattleUIManager>("Plunder_BattleUIManager");
+        ui.summon_Buttons = new UIButton[8];
+        ui.summonOrcIcon_Sprites = new UISprite[8];
+        ui.summonOrcGradeFrame_Sprites = new UISprite[8];
+        ui.summonSelect_Sprites = new UISprite[8];
+        ui.summonFame_Labels = new UILabel[8];
+        ui.summonClassIcon_Sprits = new UISprite[8];
+        ui.summonLevel_Labels = new UILabel[8];
+        for (int i = 0; i < 8; i++)
+        {
+            GameObject button = new GameObject("SummonButton" + i);
+            button.transform.parent = ui.transform;
+            ui.summon_Buttons[i] = button.AddComponent<UIButton>();
+            ui.summonOrcIcon_Sprites[i] = Widget<UISprite>("summonOrcIcon_Sprite" + i, button);
+            ui.summonOrcGradeFrame_Sprites[i] = Widget<UISprite>("summonOrcGradeFrame_Sprite" + i, button);
+            ui.summonSelect_Sprites[i] = Widget<UISprite>("summonSelect_Sprite" + i, button);
+            ui.summonFame_Labels[i] = Label("summonFame_Label" + i, button);
+            ui.summonClassIcon_Sprits[i] = Widget<UISprite>("summonClassIcon_Sprite" + i, button);
+            ui.summonLevel_Labels[i] = Label("summonLevel_Label" + i, button);
+        }
+    }
+
+    private static T Widget<T>(string name, GameObject parent) where T : Component
+    {
+        GameObject g = new GameObject(name);
+        g.transform.parent = parent.transform;
+        return g.AddComponent<T>();
+    }
+
+    /// <summary>The plunder map "Plunder001": the ground, the summon area shown while an orc is chosen,
+    /// the four corners the villagers flee to and six villagers (NPCAction, tagged NPC) about the
+    /// square.</summary>
+    private static void BuildPlunderMap()
+    {
+        Place("Ground", Vector3.zero, "Land");
+        Place("SummonArea", new Vector3(0f, 0f, -10f), "SummonArea");
+        float[,] corners = { { -14f, 14f }, { 14f, 14f }, { -14f, 2f }, { 14f, 2f } };
+        for (int i = 0; i < 4; i++)
+        {
+            Place("RunPoint" + i, new Vector3(corners[i, 0], 0f, corners[i, 1]), "RunPoint");
+        }
+        float[,] folk = { { -3f, 6f }, { 0f, 8f }, { 3f, 6f }, { -5f, 10f }, { 5f, 10f }, { 0f, 12f } };
+        for (int i = 0; i < 6; i++)
+        {
+            NPCAction villager = Unit("Villager" + (i + 1), new Vector3(folk[i, 0], 0f, folk[i, 1]), "NPC").AddComponent<NPCAction>();
+            villager.myIdleType = i % 2 == 0 ? NPCAction.IdleType.hold_idle_1 : NPCAction.IdleType.hold_idle_2;
+        }
     }
 
     /// <summary>Scene 0, character creation.</summary>

@@ -66,7 +66,7 @@ public class ArenaManager : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		Single.Instance.gameManager.nowBattleType = 0;
+		Single.Instance.gameManager.nowBattleType = PlayerData.Enum.BattleStyle.ARENA;
 		endUIBack_spriteObj.SetActive (false);
 		slaveLVUpEffPos = new Vector3[6];
 		slaveLVUpEffPos [0] = new Vector3 (-3.47f, 0.0f, 10.0f);
@@ -152,6 +152,7 @@ public class ArenaManager : MonoBehaviour
 				slaveObj.transform.localRotation = Quaternion.Euler(0, -90.0f, 0);
 
 				Single.Instance.battleManager.slaveBattleAction [i] = slaveObj.AddComponent<UnitBattleAction> ();
+				Single.Instance.battleManager.slaveBattleAction [i].myName = Single.Instance.textData.mercenaryName [Single.Instance.gameManager.nowLanguageType] [Single.Instance.gameManager.slaveName [model_kinds]];
 				Single.Instance.battleManager.slaveBattleAction [i].MeSetup (true, model_kinds, 0, 0, i);
 			} else {
 				Single.Instance.battleManager.slaveBattleAction [i] = null;
@@ -159,14 +160,20 @@ public class ArenaManager : MonoBehaviour
 			
 			if (i < Single.Instance.battleManager.maxEnemyNum) {
 				int enemyClass = Single.Instance.gameManager.battleInfo [nowBattleArenaNum] [i+10];
-				int enemyGrade = Single.Instance.gameManager.battleInfo [nowBattleArenaNum] [i+4];
+				int enemyLevel = Single.Instance.gameManager.battleInfo [nowBattleArenaNum] [i+4];
+				// Columns 4-9 hold the enemies' levels and 10-15 their classes as UnitBattleAction
+				// numbers them (0 sword and shield, 1 dagger, 2 two-handed sword, 3 two-handed axe,
+				// 4 crossbow, 5 mage, 6 healer). The look takes the level and the class in the
+				// defense's numbering (1 sword and shield, 2 two blades, 3 two-handed, 4 crossbow,
+				// 5 and 6 staff).
+				int[] modelClass = { 1, 2, 3, 3, 4, 5, 6 };
 				GameObject enemyObj = Single.Instance.gameManager.MakeCharacter
-					(Single.Instance.gameManager.GetEnemyModelRandomInfo(enemyClass, enemyGrade), 0);
+					(Single.Instance.gameManager.GetEnemyModelRandomInfo(enemyLevel, modelClass [enemyClass]), 0);
 				enemyObj.transform.position = enemyStartPointTR [i].position;
 				enemyObj.transform.localRotation = Quaternion.Euler(0, 90.0f, 0);
 
 				Single.Instance.battleManager.enemyBattleAction [i] = enemyObj.AddComponent<UnitBattleAction> ();
-				Single.Instance.battleManager.enemyBattleAction [i].MeSetup (false, i, enemyClass, enemyGrade, i);
+				Single.Instance.battleManager.enemyBattleAction [i].MeSetup (false, i, enemyLevel, enemyClass, i);
 			} else {
 				Single.Instance.battleManager.enemyBattleAction [i] = null;
 			}

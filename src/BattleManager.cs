@@ -175,11 +175,11 @@ public class BattleManager : MonoBehaviour
             grades[i] = unit.myGrade;
             levels[i] = unit.myLevel;
             levelChanges[i] = GetBattleEndLevelChange(levels[i]);
-            // Slot 7 of myBattleData goes to battleDataA and slot 6 to battleDataB; the arena
-            // manager reads them in that order.
-            battleDataA[i] = unit.myBattleData[7];
+            // Slot 8 of myBattleData (HP) goes to battleDataA and slot 7 (max HP) to battleDataB;
+            // the arena manager reads them in that order.
+            battleDataA[i] = unit.myBattleData[8];
             startHPs[i] = unit.myStartHP;
-            battleDataB[i] = unit.myBattleData[6];
+            battleDataB[i] = unit.myBattleData[7];
         }
         Single.Instance.arenaManager.BattleEnd_Victory(names, grades, classes, levels, levelChanges, battleDataA, startHPs, battleDataB);
     }
@@ -221,9 +221,9 @@ public class BattleManager : MonoBehaviour
             grades[i] = unit.myGrade;
             levels[i] = unit.myLevel;
             levelChanges[i] = GetBattleEndLevelChange(levels[i]);
-            battleDataA[i] = unit.myBattleData[7];
+            battleDataA[i] = unit.myBattleData[8];
             startHPs[i] = unit.myStartHP;
-            battleDataB[i] = unit.myBattleData[6];
+            battleDataB[i] = unit.myBattleData[7];
         }
         Single.Instance.arenaManager.BattleEnd_Defeat(names, grades, classes, levels, levelChanges, battleDataA, startHPs, battleDataB);
     }

@@ -57,7 +57,8 @@ public class GameManager : MonoBehaviour
 
     /// Best wave reached per defense stage (src/Defense_BattleManager.cs:1258-1261).
     public int[] bestWaveAtArea;
-    /// 0 arena and plunder, 1 defense (src/ArenaManager.cs:69, src/Defense_BattleManager.cs:95).
+    /// 0 plunder, 1 defense, PlayerData.Enum.BattleStyle.ARENA the arena (src/ArenaManager.cs:69,
+    /// src/Defense_BattleManager.cs:95, src/Plunder_BattleManager.cs:102).
     public int nowBattleType;
     /// Arena map number ("Map_Arena" + n, src/ArenaManager.cs:96).
     public int nowCallBattleArenaNum;
@@ -72,8 +73,12 @@ public class GameManager : MonoBehaviour
     public bool isBattleEnding;
     /// Mercenary hold positions kept across a defense restart (src/MercenaryAction.cs:674).
     public Vector3[] defenseMHoldPos = new Vector3[12];
-    /// Arena table: row = arena; [3] enemy count, [4..9] grades, [10..15] classes (src/ArenaManager.cs:145-162).
-    public int[][] battleInfo;
+    /// Arena table: row = arena; [3] enemy count, [4..9] the enemies' levels, [10..15] their classes
+    /// (UnitBattleAction's: 0 sword and shield, 1 dagger, 2 two-handed sword, 3 two-handed axe,
+    /// 4 crossbow, 5 mage; src/ArenaManager.cs:145-163).
+    public int[][] battleInfo = {
+        new int[] { 0, 0, 0, 4, 3, 3, 4, 4, 0, 0, 0, 2, 4, 5, 0, 0 },
+    };
 
     // ---------------------------------------------------------------- furnace work while closed
 
@@ -1602,14 +1607,42 @@ public class GameManager : MonoBehaviour
 
     // ---------------------------------------------------------------- L: arena and plunder
 
+    /// <summary>
+    /// An arena enemy's battle values, laid out as a mercenary's (GetSlaveBattleValue): [0] attack,
+    /// [1] defence, [7] max HP, [8] HP. An enemy of a level is as strong as the defense's enemies of
+    /// that level (monBaseBattleData: [0] HP, [1] damage, no defence); as there, the class changes
+    /// the weapon, not the values. A new row each call, as the unit writes its HP into it.
+    /// </summary>
     public int[] GetEnemyBattleValue(int level, int class_type)
     {
-        throw new System.NotImplementedException("L — Arena and plunder");
+        int[] base_data = Single.Instance.gameData.monBaseBattleData[level];
+        int[] battle_value = new int[12];
+        battle_value[0] = base_data[1];
+        battle_value[7] = base_data[0];
+        battle_value[8] = base_data[0];
+        return battle_value;
     }
 
-    /// <summary>Called by every unit left without a target in a type-0 battle (src/MercenaryAction.cs:2192, src/OrcAction.cs:1910).</summary>
+    /// <summary>
+    /// Called by every unit left without a target in a type-0 battle (src/MercenaryAction.cs:2192,
+    /// src/OrcAction.cs:1910): no defender is left, the plunder is won. The first call ends it (the
+    /// others' are ignored until WorldControlManager.WorldControlSetting clears the flag): the win
+    /// is told and, a moment later, the world map opens for the way on.
+    /// </summary>
     public void BattleEnd()
     {
-        throw new System.NotImplementedException("L — Arena and plunder");
+        if (isBattleEnding)
+        {
+            return;
+        }
+        isBattleEnding = true;
+        BrieflyMessageCall(680, 681);
+        StartCoroutine(BattleEndWorldMapOpen());
+    }
+
+    IEnumerator BattleEndWorldMapOpen()
+    {
+        yield return new WaitForSeconds(3f);
+        worldMapAction.WorldMapCall();
     }
 }

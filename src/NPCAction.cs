@@ -125,8 +125,8 @@ public class NPCAction : MonoBehaviour
 	
 	/// <summary>
 	/// Sets up the unit. Dynamic units build their own effects, agent, HP bar and fear face from
-	/// the shared prefabs. Placed units map their preset weapon to a class type. Outside the
-	/// tutorial the unit stays inactive until DefenseActive is called.
+	/// the shared prefabs. Placed units map their preset weapon to a class type. In the defense,
+	/// outside the tutorial, the unit stays inactive until DefenseActive is called.
 	/// </summary>
 	private void Start()
 	{
@@ -277,7 +277,7 @@ public class NPCAction : MonoBehaviour
 		
 		nowBattleType = (int)(Single.Instance.gameManager.nowBattleType);
 		
-		if(!Single.Instance.gameManager.isNowTutorial)
+		if(!Single.Instance.gameManager.isNowTutorial && nowBattleType == 1)
 		{
 			isLive = false;
 			
@@ -332,8 +332,10 @@ public class NPCAction : MonoBehaviour
 		}
 		else
 		{
-			// Tutorial and town units get a flat 100 HP and start their idle routine immediately.
+			// Tutorial, town and plunder units get a flat 100 HP and start their idle routine
+			// immediately.
 			nowHP = 100;
+			maxHP = nowHP;
 			isLive = true;
 			IdleActionCall(myIdleType);
 		}
@@ -1808,15 +1810,12 @@ public class NPCAction : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Death grants experience for the current battle level, stops every behaviour, and swaps the
-	/// shadow for a random blood sprite from index 0 or 1. The unit deactivates after 3 s so it can
-	/// be pooled again.
+	/// Death grants experience for the current battle level in the defense, stops every behaviour,
+	/// and swaps the shadow for a random blood sprite from index 0 or 1. The unit deactivates after
+	/// 3 s so it can be pooled again.
 	/// </summary>
 	private void ImDie()
 	{
-		
-		Single.Instance.gameManager.GetExp(Single.Instance.gameData.monGetExp[Single.Instance.defense_BattleManager.nowDefenseBattleLevel], false);
-		
 		isNowHiting = false;
 		
 		if(isFearFace)
@@ -1856,9 +1855,11 @@ public class NPCAction : MonoBehaviour
 		
 		myShadow.transform.localPosition = new Vector3(0, 0, 0.7f);
 		
-		// Only battle type 1 reports wave progress, boss death and gold.
+		// Only battle type 1 gives experience and reports wave progress, boss death and gold.
 		if(nowBattleType == 1)
 		{
+			Single.Instance.gameManager.GetExp(Single.Instance.gameData.monGetExp[Single.Instance.defense_BattleManager.nowDefenseBattleLevel], false);
+			
 			if(myGrade >= 2)
 			{
 				Single.Instance.defense_BattleManager.isBossDie = true;

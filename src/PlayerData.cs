@@ -1,7 +1,9 @@
 /// <summary>
 /// Holder of PlayerData.Enum.BattleStyle (src/BattleManager.cs:33). BattleStyle values are case
-/// labels in a switch on gameManager.nowBattleType, an int, so they are int constants.
-/// ArenaManager sets nowBattleType = 0 before BattleManager reads it (src/ArenaManager.cs:69).
+/// labels in a switch on gameManager.nowBattleType, an int, so they are int constants. The plunder
+/// battle is 0 and the defense 1 (OrcAction, LiveArrowAction and MercenaryAction read those two), so
+/// the arena takes a value of its own, which ArenaManager sets before BattleManager reads it
+/// (src/ArenaManager.cs:69).
 /// </summary>
 public static class PlayerData
 {
@@ -9,7 +11,7 @@ public static class PlayerData
     {
         public static class BattleStyle
         {
-            public const int ARENA = 0;
+            public const int ARENA = 2;
         }
     }
 }

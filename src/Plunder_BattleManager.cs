@@ -98,6 +98,8 @@ public class Plunder_BattleManager : MonoBehaviour
     private void Start()
     {
 
+        // Plunder is battle type 0, which the units and shots read to reach this manager.
+        Single.Instance.gameManager.nowBattleType = 0;
         isFirstBattleStart = true;
         orcMakePos = new Vector3(20f, 0.14f, 20f);
         // Eight slots, one per saved lineup entry "BattleLineUP0".."BattleLineUP7"; an empty entry

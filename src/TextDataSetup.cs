@@ -15,6 +15,15 @@ public partial class TextData
 		MercenaryTextSetup();
 		RaidTextSetup();
 		DefenseTextSetup();
+		PlunderTextSetup();
+	}
+
+	/// <summary>The plunder battle's end: no defender is left standing.</summary>
+	void PlunderTextSetup()
+	{
+		string[] texts = textValue[0];
+		texts[680] = "Plunder";
+		texts[681] = "Victory! No defender is left standing.";
 	}
 
 	/// <summary>The defense battle's messages: no mercenary fit to fight, auto battle refused on a

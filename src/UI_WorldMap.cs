@@ -159,11 +159,15 @@ public class UI_WorldMap : MonoBehaviour
     }
 
     /// <summary>
-    /// Leaves a battle for home (give up, or the end of a first boss clear). Called again every
-    /// second by the battle's countdown; the scene change ignores the repeats.
+    /// Leaves a battle for home (give up, the end of a first boss clear, or the map opened at the
+    /// end of a plunder), the map closed. Called again every second by the battle's countdown; the
+    /// scene change ignores the repeats.
     /// </summary>
     public void GotoHome()
     {
+        transform.localPosition = idlePos;
+        areaInfoWidgetObj.SetActive(false);
+        Single.Instance.gameManager.isNowWorldMapOpen = false;
         Single.Instance.gameManager.isNowBattle = false;
         Single.Instance.gameManager.isNowAutoBattle = false;
         Single.Instance.gameManager.SceneChange(4, true);

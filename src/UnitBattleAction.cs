@@ -135,7 +135,7 @@ public class UnitBattleAction : MonoBehaviour
             // straight into slaveBattleData and lasts after this unit is gone. myStartHP keeps the
             // HP value the unit started with.
             myBattleData = Single.Instance.gameManager.slaveBattleData[myNum];
-            myStartHP = myBattleData[7];
+            myStartHP = myBattleData[8];
             myGrade = Single.Instance.gameManager.slaveStateData[myNum][0];
             myLevel = Single.Instance.gameManager.slaveStateData[myNum][1];
             myClass = Single.Instance.gameManager.slaveStateData[myNum][2];
@@ -299,9 +299,9 @@ public class UnitBattleAction : MonoBehaviour
     #endregion
     void HPBarRenew()
     {
-        // Index 7 is current HP and index 6 is max HP. For example, 30 / 120 sets the slider to
-        // 0.25. Index 6 must not be 0.
-        float sliderValue = (float)myBattleData[7] / (float)myBattleData[6];
+        // Index 8 is current HP and index 7 is max HP, as in the mercenaries' battle values. For
+        // example, 30 / 120 sets the slider to 0.25. Index 7 must not be 0.
+        float sliderValue = (float)myBattleData[8] / (float)myBattleData[7];
         myHP_Slider.value = sliderValue;
     }
 
@@ -799,13 +799,13 @@ public class UnitBattleAction : MonoBehaviour
         // 10 damage against 15 defense takes 1 HP, and 40 against 15 takes 25.
         damage = damage - myBattleData[1];
         if (damage <= 0) { damage = 1; }
-        myBattleData[7] -= damage;
+        myBattleData[8] -= damage;
 
         // HP stops at 0. The unit only ends up here, and ImDie runs later from HitAction, once the
         // flinch has played.
-        if (myBattleData[7] <= 0)
+        if (myBattleData[8] <= 0)
         {
-            myBattleData[7] = 0;
+            myBattleData[8] = 0;
             isLive = false;
         }
 
@@ -894,7 +894,7 @@ public class UnitBattleAction : MonoBehaviour
         // With zero radius and speed the dead agent stays where it fell.
         nvAgent.radius = 0;
         nvAgent.angularSpeed = 0f;
-        myBattleData[7] = 0;
+        myBattleData[8] = 0;
         myAnimation["Die"].speed = 2f;
         AniChange(16, 0.2f);
         if (isCrit)

@@ -152,7 +152,8 @@ public class ArenaManager : MonoBehaviour
 				slaveObj.transform.localRotation = Quaternion.Euler(0, -90.0f, 0);
 
 				Single.Instance.battleManager.slaveBattleAction [i] = slaveObj.AddComponent<UnitBattleAction> ();
-				Single.Instance.battleManager.slaveBattleAction [i].myName = Single.Instance.textData.mercenaryName [Single.Instance.gameManager.nowLanguageType] [Single.Instance.gameManager.slaveName [model_kinds]];
+				if (Single.Instance.gameManager.slaveName [model_kinds] >= 0)
+					Single.Instance.battleManager.slaveBattleAction [i].myName = Single.Instance.textData.mercenaryName [Single.Instance.gameManager.nowLanguageType] [Single.Instance.gameManager.slaveName [model_kinds]];
 				Single.Instance.battleManager.slaveBattleAction [i].MeSetup (true, model_kinds, 0, 0, i);
 			} else {
 				Single.Instance.battleManager.slaveBattleAction [i] = null;

@@ -100,7 +100,8 @@ public class PlayerPrefManager : MonoBehaviour
 
     /// <summary>
     /// The single entry into the game: a player without a character goes to character creation
-    /// (scene 0); one with a character comes back where the tutorial stood, else home (scene 4).
+    /// (scene 0); one with a character comes back where the tutorial stood (the yard for gathering,
+    /// the town, the raid), else home (scene 4).
     /// </summary>
     public void GameStart()
     {
@@ -115,7 +116,11 @@ public class PlayerPrefManager : MonoBehaviour
         }
         gameManager.PlayerDataLoad();
         gameManager.CurrencyUIRenew(0, 0);
-        if (gameManager.isNowTutorial && gameManager.tutorialStepNum >= 8 && gameManager.tutorialStepNum <= 11)
+        if (gameManager.isNowTutorial && (gameManager.tutorialStepNum == 4 || gameManager.tutorialStepNum == 5))
+        {
+            gameManager.SceneChange(6, true);
+        }
+        else if (gameManager.isNowTutorial && gameManager.tutorialStepNum >= 8 && gameManager.tutorialStepNum <= 11)
         {
             gameManager.SceneChange(1, false);
         }

@@ -118,6 +118,13 @@ public class ResourceManager : MonoBehaviour
         }
         blackBack.alpha = 0f;
         blackBack.gameObject.SetActive(false);
+
+        // A game saved at step 5 stopped in the middle of the mentor's talk on the gathering: it is
+        // heard again, and its end sends the player home to the anvil.
+        if (Single.Instance.gameManager.isNowTutorial && Single.Instance.gameManager.tutorialStepNum == 5)
+        {
+            Single.Instance.gameManager.TalkEvent(15);
+        }
     }
 
     // ---------------------------------------------------------------- the pub

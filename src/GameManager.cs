@@ -403,6 +403,14 @@ public class GameManager : MonoBehaviour
         Time.timeScale = 1f;
         isNowObjSelect = false;
         isNowCamp = scene_num == 3 || scene_num == 9;
+        if (nowTalkEventNum >= 0)
+        {
+            // A talk left open (a skipped cut-scene) closes without what follows it.
+            nowTalkEventNum = -1;
+            nowTalkOnceType = -1;
+            talkEventWidgetObj.SetActive(false);
+            TalkerClear();
+        }
         if (scene_num != 10)
         {
             isNowDefenseRestart = false;

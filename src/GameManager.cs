@@ -467,6 +467,49 @@ public class GameManager : MonoBehaviour
         }
     }
 
+    /// <summary>A world scene's manager sets up: its camera, the HUD with the bottom bar of its kind,
+    /// and the player character (made once, else re-bound to the scene) standing at pc_pos.</summary>
+    public void SceneEnter(Vector3 pc_pos, int bottom_state)
+    {
+        MainCameraRenew();
+        GlobalBottomUIOnOff(true);
+        QuickSlotUIOnOff(true);
+        ui_Currency.ResetPosition(0);
+        BottomBtuttonStateChange(bottom_state);
+
+        if (playerCharacter == null)
+        {
+            PCCharacterMake();
+        }
+        else
+        {
+            pcAction.PC_SceneChangeRenew();
+        }
+        pcAction.AniChange(0, 0.2f);
+        pcAction.transform.position = pc_pos;
+        pcAction.nvAgent.destination = pc_pos;
+    }
+
+    /// <summary>A scene's black overlay held for 0.1 s, then the scene is announced ready and the
+    /// black fades (the managers run it from their own Start).</summary>
+    public IEnumerator SceneFadeOut(UIWidget black_back, UISprite black_back_sprite)
+    {
+        black_back.gameObject.SetActive(true);
+        black_back_sprite.depth = 10000;
+        black_back.alpha = 1f;
+        yield return new WaitForSeconds(0.1f);
+
+        SceneSwapComplete();
+
+        while (black_back.alpha > 0f)
+        {
+            black_back.alpha -= 0.05f;
+            yield return new WaitForSeconds(0.05f);
+        }
+        black_back.alpha = 0f;
+        black_back.gameObject.SetActive(false);
+    }
+
     /// <summary>A notice (textValue title and body) that hides itself after two seconds.</summary>
     public void BrieflyMessageCall(int title_text_num, int text_num)
     {

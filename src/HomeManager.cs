@@ -62,45 +62,16 @@ public class HomeManager : MonoBehaviour
 
         SceneManager.LoadSceneAsync(Single.Instance.gameData.sceneName[SPrefs.GetInt("NowStayHomeNum")], LoadSceneMode.Additive);
 
-        gameManager.MainCameraRenew();
-        gameManager.GlobalBottomUIOnOff(true);
-        gameManager.QuickSlotUIOnOff(true);
-        gameManager.ui_Currency.ResetPosition(0);
-        gameManager.BottomBtuttonStateChange(0);
-
-        if (gameManager.playerCharacter == null)
-        {
-            gameManager.PCCharacterMake();
-        }
-        else
-        {
-            gameManager.pcAction.PC_SceneChangeRenew();
-        }
-        gameManager.pcAction.AniChange(0, 0.2f);
-        gameManager.pcAction.transform.position = pcStartTR.position;
-        gameManager.pcAction.nvAgent.destination = pcStartTR.position;
+        gameManager.SceneEnter(pcStartTR.position, 0);
         gameManager.CurrencyUIRenew(0, 0);
 
         StartCoroutine(FadeOut());
     }
 
-    /// <summary>Held black for 0.1 s, then the scene is announced ready and the black fades.</summary>
+    /// <summary>The scene's fade (GameManager.SceneFadeOut), then the mentor's greeting at the start of the tutorial.</summary>
     IEnumerator FadeOut()
     {
-        blackBack.gameObject.SetActive(true);
-        blackBack_Sprite.depth = 10000;
-        blackBack.alpha = 1f;
-        yield return new WaitForSeconds(0.1f);
-
-        Single.Instance.gameManager.SceneSwapComplete();
-
-        while (blackBack.alpha > 0f)
-        {
-            blackBack.alpha -= 0.05f;
-            yield return new WaitForSeconds(0.05f);
-        }
-        blackBack.alpha = 0f;
-        blackBack.gameObject.SetActive(false);
+        yield return StartCoroutine(Single.Instance.gameManager.SceneFadeOut(blackBack, blackBack_Sprite));
 
         // The tutorial begins in the mentor's home: his greeting sends the player out to gather.
         if (Single.Instance.gameManager.isNowTutorial && Single.Instance.gameManager.tutorialStepNum <= 3)

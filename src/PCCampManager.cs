@@ -77,28 +77,12 @@ public class PCCampManager : MonoBehaviour
         itemCompareTR.localPosition = panelIdlePos;
         combineTR.localPosition = panelIdlePos;
 
-        gameManager.MainCameraRenew();
-        gameManager.GlobalBottomUIOnOff(true);
-        gameManager.QuickSlotUIOnOff(true);
-        gameManager.ui_Currency.ResetPosition(0);
-        gameManager.BottomBtuttonStateChange(2);
-
-        if (gameManager.playerCharacter == null)
-        {
-            gameManager.PCCharacterMake();
-        }
-        else
-        {
-            gameManager.pcAction.PC_SceneChangeRenew();
-        }
-        gameManager.pcAction.AniChange(0, 0.2f);
-        gameManager.pcAction.transform.position = pcStartTR.position;
-        gameManager.pcAction.nvAgent.destination = pcStartTR.position;
+        gameManager.SceneEnter(pcStartTR.position, 2);
 
         SlaveSetup();
         gameManager.CurrencyUIRenew(0, 0);
 
-        StartCoroutine(FadeOut());
+        StartCoroutine(gameManager.SceneFadeOut(blackBack, blackBack_Sprite));
     }
 
     /// <summary>While a mercenary is managed its condition is shown as it changes (it rises while it rests).</summary>
@@ -108,25 +92,6 @@ public class PCCampManager : MonoBehaviour
         {
             mConditionLabel.text = Single.Instance.gameManager.slaveStateData[nowSelectSlaveNum][3].ToString() + " / 500";
         }
-    }
-
-    /// <summary>Held black for 0.1 s, then the scene is announced ready and the black fades.</summary>
-    IEnumerator FadeOut()
-    {
-        blackBack.gameObject.SetActive(true);
-        blackBack_Sprite.depth = 10000;
-        blackBack.alpha = 1f;
-        yield return new WaitForSeconds(0.1f);
-
-        Single.Instance.gameManager.SceneSwapComplete();
-
-        while (blackBack.alpha > 0f)
-        {
-            blackBack.alpha -= 0.05f;
-            yield return new WaitForSeconds(0.05f);
-        }
-        blackBack.alpha = 0f;
-        blackBack.gameObject.SetActive(false);
     }
 
     /// <summary>Makes each hired mercenary ("Mercenary" + slot) at its point; one resting goes to its chair.</summary>

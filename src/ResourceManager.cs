@@ -60,23 +60,7 @@ public class ResourceManager : MonoBehaviour
         mercenaryUIModelPos = mercenaryUIModelTr.localPosition;
         tutoFinger8.SetActive(false);
 
-        gameManager.MainCameraRenew();
-        gameManager.GlobalBottomUIOnOff(true);
-        gameManager.QuickSlotUIOnOff(true);
-        gameManager.ui_Currency.ResetPosition(0);
-        gameManager.BottomBtuttonStateChange(0);
-
-        if (gameManager.playerCharacter == null)
-        {
-            gameManager.PCCharacterMake();
-        }
-        else
-        {
-            gameManager.pcAction.PC_SceneChangeRenew();
-        }
-        gameManager.pcAction.AniChange(0, 0.2f);
-        gameManager.pcAction.transform.position = pcStartTR.position;
-        gameManager.pcAction.nvAgent.destination = pcStartTR.position;
+        gameManager.SceneEnter(pcStartTR.position, 0);
 
         // The pub's hire offer, as the town loads it (TownManager.CommonUILoad).
         if (mercenaryMaker.Length > 0)
@@ -101,23 +85,10 @@ public class ResourceManager : MonoBehaviour
         StartCoroutine(FadeOut());
     }
 
-    /// <summary>Held black for 0.1 s, then the scene is announced ready and the black fades.</summary>
+    /// <summary>The scene's fade (GameManager.SceneFadeOut), then the mentor's gathering talk again for a game saved at step 5.</summary>
     IEnumerator FadeOut()
     {
-        blackBack.gameObject.SetActive(true);
-        blackBack_Sprite.depth = 10000;
-        blackBack.alpha = 1f;
-        yield return new WaitForSeconds(0.1f);
-
-        Single.Instance.gameManager.SceneSwapComplete();
-
-        while (blackBack.alpha > 0f)
-        {
-            blackBack.alpha -= 0.05f;
-            yield return new WaitForSeconds(0.05f);
-        }
-        blackBack.alpha = 0f;
-        blackBack.gameObject.SetActive(false);
+        yield return StartCoroutine(Single.Instance.gameManager.SceneFadeOut(blackBack, blackBack_Sprite));
 
         // A game saved at step 5 stopped in the middle of the mentor's talk on the gathering: it is
         // heard again, and its end sends the player home to the anvil.

@@ -635,6 +635,16 @@ public partial class GameData : MonoBehaviour {
 
 	}
 
+	/// <summary>The itemData row of an item id: a graded 8-digit id starts with its row.</summary>
+	public int GetItemDataRow(int item_id)
+	{
+		if(item_id > 9999999)
+		{
+			return int.Parse(item_id.ToString().Substring(0,3));
+		}
+		return item_id;
+	}
+
 	public int GetMItemGrade(int item_id)
 	{
 		// Ids at or below 9999999 read their grade from itemData column 7. Only larger ids are

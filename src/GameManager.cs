@@ -774,10 +774,7 @@ public class GameManager : MonoBehaviour
 
     private static void ItemModelPut(int[] model_data, int index, int[][] item_model_data, int item_id)
     {
-        if (item_id > 9999999)
-        {
-            item_id = int.Parse(item_id.ToString().Substring(0, 3));
-        }
+        item_id = Single.Instance.gameData.GetItemDataRow(item_id);
         if (item_id <= 0 || item_id >= item_model_data.Length || item_model_data[item_id] == null)
         {
             return;

@@ -309,7 +309,7 @@ public class HomeManager : MonoBehaviour
     public void RareItemMakeUIOutput(int item_id, int item_num)
     {
         GameData gameData = Single.Instance.gameData;
-        int base_id = int.Parse(item_id.ToString().Substring(0, 3));
+        int base_id = gameData.GetItemDataRow(item_id);
         rareItemIconSprite.atlas = gameData.itemIconAtlas[gameData.itemData[base_id][0]];
         rareItemIconSprite.spriteName = gameData.itemData[base_id][1].ToString();
         rareItemNameLabel.text = Single.Instance.textData.itemName[Single.Instance.gameManager.nowLanguageType][base_id]

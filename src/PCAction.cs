@@ -263,8 +263,7 @@ public class PCAction : MonoBehaviour {
                 // The tool type is column 3 of the item data row of the item in the active weapon
                 // slot (a graded ID's row is its first three digits).
                 int tool_id = Single.Instance.gameManager.ui_quickSlot.haveItemID[ Single.Instance.gameManager.ui_quickSlot.nowUsingWeaponSlotNum ];
-                if( tool_id > 9999999 ) { tool_id = int.Parse( tool_id.ToString().Substring( 0, 3 ) ); }
-                nowUseToolType = Single.Instance.gameData.itemData[ tool_id ][ 3 ];
+                nowUseToolType = Single.Instance.gameData.itemData[ Single.Instance.gameData.GetItemDataRow( tool_id ) ][ 3 ];
             }
         } else {    //벌목 재료
             nowUseToolType = 0;
@@ -911,7 +910,7 @@ public class PCAction : MonoBehaviour {
     /// not listed leaves the strength at 0 and the skill still runs.
     /// </summary>
     public void ScrollUseCall( int item_id ) {
-        if( item_id > 9999999 ) { item_id = int.Parse( item_id.ToString().Substring( 0, 3 ) ); }
+        item_id = Single.Instance.gameData.GetItemDataRow( item_id );
         int main_type = Single.Instance.gameData.itemData[ item_id ][ 3 ];
 		int less_type = Single.Instance.gameData.itemData[ item_id ][ 5 ];
         // Shields start their own effect and sound, so the shared start-up only plays for the

@@ -235,16 +235,6 @@ public class PCCampManager : MonoBehaviour
         }
     }
 
-    /// <summary>The itemData row of an item id (a graded id of 8 digits starts with its row).</summary>
-    static int ItemRow(int item_id)
-    {
-        if (item_id > 9999999)
-        {
-            return int.Parse(item_id.ToString().Substring(0, 3));
-        }
-        return item_id;
-    }
-
     /// <summary>The item's name, with " +n" for an enchanted graded id (digits 6-7).</summary>
     static string ItemNameString(int item_id)
     {
@@ -257,7 +247,7 @@ public class PCCampManager : MonoBehaviour
                 plus_string = " +" + plus_value.ToString();
             }
         }
-        return Single.Instance.textData.itemName[Single.Instance.gameManager.nowLanguageType][ItemRow(item_id)] + plus_string;
+        return Single.Instance.textData.itemName[Single.Instance.gameManager.nowLanguageType][Single.Instance.gameData.GetItemDataRow(item_id)] + plus_string;
     }
 
     /// <summary>
@@ -270,7 +260,7 @@ public class PCCampManager : MonoBehaviour
     public void ItemCompareCall(int item_id)
     {
         GameManager gameManager = Single.Instance.gameManager;
-        int[] item_data = Single.Instance.gameData.itemData[ItemRow(item_id)];
+        int[] item_data = Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow(item_id)];
         int[] state = gameManager.slaveStateData[nowSelectSlaveNum];
         int slave_sex = gameManager.slaveModelData[nowSelectSlaveNum][0];
 
@@ -317,7 +307,7 @@ public class PCCampManager : MonoBehaviour
 
     void CompareSideRenew(int item_id, UILabel name_label, UILabel type_label, UILabel info_label)
     {
-        int[] item_data = Single.Instance.gameData.itemData[ItemRow(item_id)];
+        int[] item_data = Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow(item_id)];
         int lang = Single.Instance.gameManager.nowLanguageType;
         name_label.text = ItemNameString(item_id);
         name_label.color = Single.Instance.gameData.gradeColor[Single.Instance.gameData.GetMItemGrade(item_id)];

@@ -67,7 +67,7 @@ public class StandInfo : MonoBehaviour
 	{
 		// A graded id's first three digits give the item code used to look up icon and name; the
 		// grade still comes from the full id.
-		int	code_int = item_id > 9999999 ? int.Parse(item_id.ToString().Substring(0, 3)) : item_id;
+		int	code_int = Single.Instance.gameData.GetItemDataRow(item_id);
 		
 		myModelingNameLabel.gameObject.SetActive(false);
 		sellInfoWidgetObj.SetActive(true);

@@ -128,10 +128,7 @@ public class UI_PCState : MonoBehaviour {
 			if (equipItemID [i] > 0) {
 				// Column 0 of item data picks the icon atlas and column 1 picks the sprite name, in
 				// the row of the first three digits of a graded ID. Grade 0 shows no frame.
-				int item_row = equipItemID [i];
-				if (item_row > 9999999) {
-					item_row = int.Parse (item_row.ToString ().Substring (0, 3));
-				}
+				int item_row = Single.Instance.gameData.GetItemDataRow (equipItemID [i]);
 				equipItemIconSprite [i].atlas = Single.Instance.gameData.itemIconAtlas [Single.Instance.gameData.itemData [item_row] [0]];
 				equipItemIconSprite [i].spriteName = Single.Instance.gameData.itemData [item_row] [1].ToString ();
 				
@@ -376,11 +373,8 @@ public class UI_PCState : MonoBehaviour {
 		SelectRenew ();
 		itemTooltipWidget.transform.localPosition = new Vector3(0f, 0f, 0f);
 		PCInfoOff ();
-		int item_id = equipItemID [slot_num];
 		// A graded ID is looked up by its first three digits, as in the compare path.
-		if (item_id > 9999999) {
-			item_id = int.Parse (item_id.ToString ().Substring (0, 3));
-		}
+		int item_id = Single.Instance.gameData.GetItemDataRow (equipItemID [slot_num]);
 		itemNameLabel.color = Single.Instance.gameData.gradeColor[Single.Instance.gameData.GetMItemGrade (equipItemID [slot_num])];
 		itemNameLabel.text = Single.Instance.textData.itemName[Single.Instance.gameManager.nowLanguageType][item_id];
 		itemTypeLabel.text = Single.Instance.textData.itemTypeName[Single.Instance.gameManager.nowLanguageType][Single.Instance.gameData.itemData[item_id][2]];

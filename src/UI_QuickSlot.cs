@@ -216,8 +216,8 @@ public class UI_QuickSlot : MonoBehaviour
             if ( haveItemID[loop] > 0 )
             {
                 quickSlotItemIconSprite[loop].gameObject.SetActive( true );
-                quickSlotItemIconSprite[loop].atlas = Single.Instance.gameData.itemIconAtlas[ Single.Instance.gameData.itemData[ItemDataRow( haveItemID[loop] )][(int)Define.E_ItemData.IconAtlasNum] ];
-                quickSlotItemIconSprite[loop].spriteName = Single.Instance.gameData.itemData[ItemDataRow( haveItemID[loop] )][(int)Define.E_ItemData.IconSpriteNum].ToString();
+                quickSlotItemIconSprite[loop].atlas = Single.Instance.gameData.itemIconAtlas[ Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( haveItemID[loop] )][(int)Define.E_ItemData.IconAtlasNum] ];
+                quickSlotItemIconSprite[loop].spriteName = Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( haveItemID[loop] )][(int)Define.E_ItemData.IconSpriteNum].ToString();
 
                 if ( haveItemNum[loop] > 1 )
                 {
@@ -236,17 +236,6 @@ public class UI_QuickSlot : MonoBehaviour
         }
 
         UsingSlotFrameRenew();
-    }
-
-    // The itemData row of an item ID: a graded ID above 9999999 uses its first three digits, as the
-    // inventory does.
-    int ItemDataRow( int item_id )
-    {
-        if ( item_id > 9999999 )
-        {
-            return int.Parse( item_id.ToString().Substring( 0, 3 ) );
-        }
-        return item_id;
     }
 
     public void SlotTouch( int touch_num )
@@ -357,7 +346,7 @@ public class UI_QuickSlot : MonoBehaviour
                 }
                 else // 해당슬롯도 쿨아니면
                 {
-                    if ( Single.Instance.gameData.itemData[ItemDataRow( touchItemID )][(int)Define.E_ItemData.ItemType] == 7 ) // 사용시템이면
+                    if ( Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( touchItemID )][(int)Define.E_ItemData.ItemType] == 7 ) // 사용시템이면
                     {
                         if ( Single.Instance.gameManager.isNowTutorial && Single.Instance.gameManager.tutorialStepNum == 10 ) // 튜토면
                         {
@@ -375,7 +364,7 @@ public class UI_QuickSlot : MonoBehaviour
                                 // Every slot in the same cool group as the used slot is locked,
                                 // not just the slot that was touched.
                                 int globalCoolSlotNum = slotCoolTimeEffNum[touch_num];
-                                int cool_time = Single.Instance.gameData.itemData[ItemDataRow( haveItemID[touch_num] )][(int)Define.E_ItemData.Variance7];
+                                int cool_time = Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( haveItemID[touch_num] )][(int)Define.E_ItemData.Variance7];
 
                                 for ( int loop = 0; loop < 8; ++loop ) // 퀵슬롯 쿨적용
                                 {
@@ -430,7 +419,7 @@ public class UI_QuickSlot : MonoBehaviour
                                 else // 갯수가 있는경우
                                 {
                                     int globalCoolSlotNum = slotCoolTimeEffNum[touch_num];
-                                    int cool_time = Single.Instance.gameData.itemData[ItemDataRow( haveItemID[touch_num] )][(int)Define.E_ItemData.Variance7];
+                                    int cool_time = Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( haveItemID[touch_num] )][(int)Define.E_ItemData.Variance7];
 
                                     for ( int loop = 0; loop < 8; ++loop ) // 퀵슬롯 쿨적용
                                     {
@@ -464,7 +453,7 @@ public class UI_QuickSlot : MonoBehaviour
                         }
                         else // 사용중인 무기 슬롯 X이면
                         {
-                            if ( Single.Instance.gameData.itemData[ItemDataRow( touchItemID )][(int)Define.E_ItemData.ItemType] == 1 ) // 무기 아이템 고르면
+                            if ( Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( touchItemID )][(int)Define.E_ItemData.ItemType] == 1 ) // 무기 아이템 고르면
                             {
                                 Single.Instance.gameManager.pcNowUsingWeaponID = touchItemID;
                                 nowUsingWeaponSlotNum = touch_num;
@@ -543,7 +532,7 @@ public class UI_QuickSlot : MonoBehaviour
     // 퀵슬롯 아이템 -> 인벤토리 아이템
     public void QuickSlotItemToInven( int quick_slot_num )
     {
-        switch (Single.Instance.gameData.itemData[ItemDataRow( haveItemID[quick_slot_num] )][(int)Define.E_ItemData.ItemType])
+        switch (Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( haveItemID[quick_slot_num] )][(int)Define.E_ItemData.ItemType])
         {
             case (int)Define.E_ItemType.Weapon:
                 Single.Instance.soundManager.ChaSoundCall(18, false);
@@ -598,7 +587,7 @@ public class UI_QuickSlot : MonoBehaviour
             if ( haveItemID[quick_slot_num] == item_id ) // 슬롯중에 동일아이템 있을경우
             {
                 int resultItemNum = item_num + haveItemNum[quick_slot_num]; // 교환하려는 전체개수의 합
-                int maxItemNum = Single.Instance.gameData.itemData[ItemDataRow( haveItemID[quick_slot_num] )][(int)Define.E_ItemData.Variance4]; // 아이템 1개당 최대 개수
+                int maxItemNum = Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( haveItemID[quick_slot_num] )][(int)Define.E_ItemData.Variance4]; // 아이템 1개당 최대 개수
 
                 if ( resultItemNum > maxItemNum ) // 합계수 > 최대치
                 {
@@ -634,7 +623,7 @@ public class UI_QuickSlot : MonoBehaviour
 
         HaveItemTypeRenew();
 
-        switch (Single.Instance.gameData.itemData[ItemDataRow( item_id )][(int)Define.E_ItemData.ItemType])
+        switch (Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( item_id )][(int)Define.E_ItemData.ItemType])
         {
             case (int)Define.E_ItemType.Weapon:
                 Single.Instance.soundManager.ChaSoundCall(18, false);
@@ -698,7 +687,7 @@ public class UI_QuickSlot : MonoBehaviour
         }
 
         // Example: ItemGroupID 103 uses cool group 3.
-        int cool_time_num = Single.Instance.gameData.itemData[ItemDataRow( haveItemID[slot_num] )][(int)Define.E_ItemData.ItemGroupID] - 100;
+        int cool_time_num = Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( haveItemID[slot_num] )][(int)Define.E_ItemData.ItemGroupID] - 100;
 
         // The upper bound admits 50, but coolTimeEffNum has 50 entries (0 to 49), so the index
         // must stay below 50 for the lookup on the next lines.
@@ -737,11 +726,11 @@ public class UI_QuickSlot : MonoBehaviour
             rate += 0.10f;
         }
 
-        int cool_time_num = Single.Instance.gameData.itemData[ItemDataRow( item_id )][(int)Define.E_ItemData.ItemGroupID] - 100;
+        int cool_time_num = Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( item_id )][(int)Define.E_ItemData.ItemGroupID] - 100;
 
         if ( 0 <= cool_time_num && cool_time_num < 51 )
         {
-            int cool_time = Single.Instance.gameData.itemData[ItemDataRow( item_id )][(int)Define.E_ItemData.Variance7];
+            int cool_time = Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( item_id )][(int)Define.E_ItemData.Variance7];
 
             // The cool time is added to what remains, so repeated use stacks. Example: a base of
             // 30 with both commander bonuses (rate 0.2) adds 30 - 6 = 24 seconds to the group.
@@ -858,7 +847,7 @@ public class UI_QuickSlot : MonoBehaviour
 
             if ( hid > 0 )
             {
-                if ( Single.Instance.gameData.itemData[ItemDataRow( hid )][(int)Define.E_ItemData.ItemType] == (int)Define.E_ItemType.Use ) // 사용 아이템이면
+                if ( Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( hid )][(int)Define.E_ItemData.ItemType] == (int)Define.E_ItemType.Use ) // 사용 아이템이면
                 {
                     // The automatic-battle type depends only on fixed item ID ranges. IDs 1033 to
                     // 1036 and any ID outside the ranges are given -1 and ignored.
@@ -1080,7 +1069,7 @@ public class UI_QuickSlot : MonoBehaviour
             {
                 // Weapons stay in the bar. All other items are removed, and every group cool time
                 // is reset, with the countdown stopped.
-                if ( Single.Instance.gameData.itemData[ItemDataRow( haveItemID[loop] )][(int)Define.E_ItemData.ItemType] != (int)Define.E_ItemType.Weapon ) // 무기가 아니면
+                if ( Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( haveItemID[loop] )][(int)Define.E_ItemData.ItemType] != (int)Define.E_ItemType.Weapon ) // 무기가 아니면
                 {
                     haveItemID[loop] = 0;
                     haveItemNum[loop] = 0;

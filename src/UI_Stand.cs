@@ -164,7 +164,7 @@ public class UI_Stand : MonoBehaviour
             }
 
             // A graded id's first three digits are its item table index.
-            int itemID = mySellItemID > 9999999 ? int.Parse(mySellItemID.ToString().Substring(0, 3)) : mySellItemID;
+            int itemID = Single.Instance.gameData.GetItemDataRow(mySellItemID);
 
             sellItemIconSprite.gameObject.SetActive(true);
 
@@ -245,7 +245,7 @@ public class UI_Stand : MonoBehaviour
         {
             if (this.mySellItemID == (int)item_list[0])
             {
-                int itemMaxNum = Single.Instance.gameData.itemData[this.mySellItemID > 9999999 ? int.Parse(this.mySellItemID.ToString().Substring(0, 3)) : this.mySellItemID][6];
+                int itemMaxNum = Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow(this.mySellItemID)][6];
                 if (this.mySellItemNum < itemMaxNum)
                 {
                     // For example, with a limit of 99, 90 on the stand plus 20 added gives 99 kept

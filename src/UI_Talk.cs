@@ -34,7 +34,7 @@ public class UI_Talk : MonoBehaviour
         for (int i = 0; i + 1 < items.Count; i += 2)
         {
             int item_id = (int)items[i];
-            int base_id = item_id > 9999999 ? int.Parse(item_id.ToString().Substring(0, 3)) : item_id;
+            int base_id = Single.Instance.gameData.GetItemDataRow(item_id);
             text += (text.Length > 0 ? ", " : "") + Single.Instance.textData.itemName[Single.Instance.gameManager.nowLanguageType][base_id] + " x" + (int)items[i + 1];
         }
         getItemLabel.text = text;

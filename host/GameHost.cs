@@ -80,7 +80,8 @@ public static class GameHost
                     break;
                 case "show": Show(words.Length > 1 ? words[1] : null); break;
                 case "load": Load(words); break;
-                default: Out.WriteLine("unknown command: " + words[0] + " (tap, type, touch, wait, show, load)"); break;
+                case "key": Key(words); break;
+                default: Out.WriteLine("unknown command: " + words[0] + " (tap, type, touch, wait, show, load, key)"); break;
             }
         }
         catch (HostError e)
@@ -204,6 +205,15 @@ public static class GameHost
     {
         if (words.Length < 2) throw new HostError("load <scene>");
         if (SceneManager.LoadSceneAsync(words[1], LoadSceneMode.Single) == null) throw new HostError("no scene named " + words[1]);
+        Run(EngineLoop.FrameStep);
+    }
+
+    /// <summary>key name: presses a key of the device (Escape, the back key) for one frame.</summary>
+    private static void Key(string[] words)
+    {
+        if (words.Length < 2 || !Enum.TryParse(words[1], out KeyCode key)) throw new HostError("key Escape");
+        Input.PressKey(key);
+        Out.WriteLine("key " + key);
         Run(EngineLoop.FrameStep);
     }
 

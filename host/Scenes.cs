@@ -124,7 +124,7 @@ public static class Scenes
         Station("Door_Home", ObjBaseInfo.ObjType.door, 1, new Vector3(-20f, 0f, -12f));
 
         TownManager town = Root<TownManager>("TownManager");
-        InspectorFill.LeaveUnset(town, "passerbyHuman", "passerbyHumanAction", "passerbyOrc", "passerbyOrcAction", "slaveAction", "tutoHealEff", "tutoHealEffPS");
+        InspectorFill.LeaveUnset(town, "passerbyHuman", "passerbyHumanAction", "passerbyOrc", "passerbyOrcAction", "slaveAction", "tutoHealEff", "tutoHealEffPS", "uiWorldMap");
         // Gates 0-5 and 9-12 (west, east, north), stand fronts 6-8 and 16-21, crossings 13-15.
         float[,] points = { { -25f, -8f }, { -25f, 0f }, { -25f, 8f }, { 25f, -8f }, { 25f, 0f }, { 25f, 8f },
             { -9f, 0f }, { 3f, 0f }, { 7f, 0f }, { -5f, 20f }, { 0f, 20f }, { 5f, 20f }, { 0f, -20f },
@@ -150,7 +150,6 @@ public static class Scenes
         }
         town.sellItemNPCObj = Station("Merchant", (ObjBaseInfo.ObjType)24, 0, new Vector3(-12f, 0f, -6f));
         town.ui_stand = Root<UI_Stand>("UI_Stand");
-        town.uiWorldMap = Single.Instance.gameManager.worldMapAction;
         town.tutorial_Town = Root<Tutorial_Town>("Tutorial_Town");
         for (int i = 0; i < 2; i++)
         {
@@ -451,8 +450,8 @@ public static class Scenes
         return g.AddComponent<UILabel>();
     }
 
-    /// <summary>The world map: its kingdom pages, each kingdom button holding its name, and the panel
-    /// of the chosen area with its stages.</summary>
+    /// <summary>The world map: its kingdom pages, each kingdom button holding its name, the panel of the
+    /// chosen area with its stages, and the button to the resource yard (GotoResource).</summary>
     private static UI_WorldMap WorldMap()
     {
         UI_WorldMap worldMap = Root<UI_WorldMap>("UI_WorldMap");
@@ -474,6 +473,9 @@ public static class Scenes
             worldMap.stageLevelLabel[i] = Label("stageLevelLabel" + i, worldMap.areaInfoWidgetObj);
         }
         worldMap.selectStageLabel = Label("selectStageLabel", worldMap.areaInfoWidgetObj);
+        GameObject yard = new GameObject("ResourceYardButton");
+        yard.transform.parent = worldMap.transform;
+        yard.AddComponent<UIButton>();
         return worldMap;
     }
 
@@ -565,14 +567,29 @@ public static class Scenes
         heroAction.myHitAction = hit.AddComponent<HeroHitColl>();
 
         float[,] monsters = { { 3f, 2f }, { -2f, 4f }, { 1f, -3f } };
+        MonsterRelease release = Root<MonsterRelease>("MonsterRelease");
+        release.monsters = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {
-            GameObject monster = Unit("Monster" + (i + 1), new Vector3(monsters[i, 0], 0f, monsters[i, 1]), "Monster");
+            GameObject monster = release.monsters[i] = Unit("Monster" + (i + 1), new Vector3(monsters[i, 0], 0f, monsters[i, 1]), "Monster");
             monster.AddComponent<CapsuleCollider>();
             MonAction mon = monster.AddComponent<MonAction>();
             mon.maxHP = 100;
             AnimationClip[] clips = Named("Idle", "Walk", "Attack", "Hit", "Die");
             mon.anim = new MonAction.Anim { idle = clips[0], walk = clips[1], attack = clips[2], hit = clips[3], die = clips[4] };
+        }
+    }
+
+    /// <summary>Switches the hero scene's monsters on once they have started (MonAction hides itself at
+    /// the end of its Start), as the scene's own spawning would.</summary>
+    private class MonsterRelease : MonoBehaviour
+    {
+        public GameObject[] monsters;
+
+        void Update()
+        {
+            foreach (GameObject monster in monsters) monster.SetActive(true);
+            Destroy(this);
         }
     }
 

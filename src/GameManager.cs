@@ -488,6 +488,7 @@ public class GameManager : MonoBehaviour
         pcAction.AniChange(0, 0.2f);
         pcAction.transform.position = pc_pos;
         pcAction.nvAgent.destination = pc_pos;
+        pcAction.nvAgent.Resume();
     }
 
     /// <summary>A scene's black overlay held for 0.1 s, then the scene is announced ready and the
@@ -815,6 +816,11 @@ public class GameManager : MonoBehaviour
     /// </summary>
     void Update()
     {
+        // The back key: in a defense battle it asks to give up and go home, elsewhere to quit.
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            Single.Instance.backEndManager.ui_Question.Q_Call(Single.Instance.defense_BattleManager != null ? 0 : 7, string.Empty);
+        }
         if (!isNowObjSelect || isNowWorldMapOpen || mainCamera == null || pcAction == null || !Input.GetMouseButtonUp(0))
         {
             return;

@@ -66,6 +66,7 @@ public class MonAction : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
+		// Renderers are gathered before the object deactivates itself at the end of Start.
 		myRenderer = gameObject.GetComponentsInChildren<SkinnedMeshRenderer>();
 	
 		isHeroAttack = false;
@@ -100,6 +101,10 @@ public class MonAction : MonoBehaviour
 		
 		myDotEff = dotEff.GetComponent<ParticleSystem>();
 		dotEff.gameObject.SetActive(false);
+		
+		// The monster sets itself inactive once setup is done, so it stays hidden until something
+		// activates it.
+		gameObject.SetActive(false);
 	}
 	
 	// Update is called once per frame

@@ -316,6 +316,7 @@ public partial class TextData
 		texts[959] = "360 gems were added.";
 		texts[960] = "The purchase did not go through. ";
 		texts[961] = "Connecting to the store...";
+		texts[964] = "Items of this grade cannot be sold.";
 		texts[965] = "Quit the game?";
 
 		for (int lang = 0; lang < textValue.Length; lang++)

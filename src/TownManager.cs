@@ -84,7 +84,7 @@ public class TownManager : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		
+		uiWorldMap = Single.Instance.gameManager.worldMapAction;
 		
 		// 트랜스폼 체크 후, 초기화
 		// sellWidgetTransform Trans check code
@@ -845,9 +845,9 @@ public class TownManager : MonoBehaviour
 		}
 		
 		
-		// Shows half the total price and leaves out sellPriceAddRate, so after ItemSellNow adds
-		// the bonus the gold received can be above this label.
-		sellTotalPriceLabel.text = string.Format ("{0:N0}", (int)(float)nowSellItemPirce * 0.5f);
+		// Shows the gold ItemSellNow pays: half the total price with the sellPriceAddRate bonus.
+		int sellSumPrice = (int)(nowSellItemPirce * 0.5f);
+		sellTotalPriceLabel.text = string.Format ("{0:N0}", sellSumPrice + (int)(sellSumPrice * sellPriceAddRate));
 		
 	}
 	

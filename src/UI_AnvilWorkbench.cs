@@ -564,7 +564,7 @@ public class UI_AnvilWorkbench : MonoBehaviour
     {
         int item_id = Single.Instance.gameData.itemMakeData_AnvilWorkbench[nowSelectListNum + listAddNum][slot_num][10];
 
-        if (item_id < 0) return; // 만들 수 있는 아이템이 없다면
+        if (item_id <= 0) return; // 만들 수 있는 아이템이 없다면
 
         Single.Instance.soundManager.ChaSoundCall(13, false);
 

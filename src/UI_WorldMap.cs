@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The world map: stage choice for the defense battle, and the way home from a battle.
+/// The world map: stage choice for the defense battle, the way to the resource yard, and the way
+/// home from a battle.
 /// TownManager.uiWorldMap opens it (src/TownManager.cs:592); gameManager.worldMapAction is the
 /// persistent one the battle scenes read. The kingdom pages are WorldControlManager's; each
 /// kingdom is a defense area whose stages are GameData.stageAtArea[area] = {defense map number,
@@ -149,6 +150,17 @@ public class UI_WorldMap : MonoBehaviour
         {
             return;
         }
+        // As a wave is refused (Defense_BattleUIManager.WaveStartCall): no mercenary fit to fight.
+        bool has_fighter = false;
+        for (int i = 0; i < 12; i++)
+        {
+            has_fighter |= Single.Instance.gameManager.isHaveSlave[i] && Single.Instance.gameManager.GetMercenaryCondition(i) >= 0.3f;
+        }
+        if (!has_fighter)
+        {
+            Single.Instance.gameManager.BrieflyMessageCall(631, 632);
+            return;
+        }
         Single.Instance.gameManager.nowDefenceMapNum = Single.Instance.gameData.stageAtArea[nowSelectArea][0];
         Single.Instance.gameManager.nowDefenseBattlelevel = nowSelectLevel;
 
@@ -171,6 +183,15 @@ public class UI_WorldMap : MonoBehaviour
         Single.Instance.gameManager.isNowBattle = false;
         Single.Instance.gameManager.isNowAutoBattle = false;
         Single.Instance.gameManager.SceneChange(4, true);
+    }
+
+    /// <summary>Goes to the resource yard (scene 6): the pub, the golden bell and the shops.</summary>
+    public void GotoResource()
+    {
+        transform.localPosition = idlePos;
+        areaInfoWidgetObj.SetActive(false);
+        Single.Instance.gameManager.isNowWorldMapOpen = false;
+        Single.Instance.gameManager.SceneChange(6, true);
     }
 
     /// <summary>

@@ -294,15 +294,23 @@ namespace UnityEngine
     }
 
     /// <summary>The host's touch: what was tapped this frame (a world object or the ground) and where.</summary>
+    public enum KeyCode { Escape = 27 }
+
     public static class Input
     {
         private static GameObject touched;
         private static Vector3 touchPoint;
         private static bool released;
+        private static KeyCode? pressedKey;
 
         public static Vector3 mousePosition { get { return touchPoint; } }
 
         public static bool GetMouseButtonUp(int button) { return button == 0 && released; }
+
+        public static bool GetKeyDown(KeyCode key) { return pressedKey == key; }
+
+        /// <summary>Presses a key for the next frame.</summary>
+        public static void PressKey(KeyCode key) { pressedKey = key; }
 
         /// <summary>Sets the tap of the next frame: the object under the finger and the world point.</summary>
         public static void Touch(GameObject target, Vector3 point)
@@ -325,6 +333,7 @@ namespace UnityEngine
         {
             touched = null;
             released = false;
+            pressedKey = null;
         }
     }
 

@@ -116,7 +116,9 @@ public class CraftingTests : HostTest
     {
         AtHome(Inven(31, 3, 37, 2, 2, 1));
 
-        Run("touch Anvil", "wait 4", "tap UI_AnvilWorkbench.SlotSelect 0", "tap UI_AnvilWorkbench.MakeMax", "tap UI_AnvilWorkbench.MakeStart", "wait 3");
+        // An empty recipe row is tapped first: it opens nothing.
+        Run("touch Anvil", "wait 4", "tap UI_AnvilWorkbench.SlotSelect 5", "tap UI_AnvilWorkbench.SlotSelect 0", "tap UI_AnvilWorkbench.MakeMax",
+            "tap UI_AnvilWorkbench.MakeStart", "wait 3");
 
         Assert.Equal(2, Inventory.GetHaveItemNum(44));
         Assert.Equal(1, Inventory.GetHaveItemNum(31));
@@ -158,7 +160,7 @@ public class CraftingTests : HostTest
 
         string shown = Run("touch Anvil", "wait 4", "tap UI_AnvilWorkbench.SlotSelect 0", "tap UI_AnvilWorkbench.MakeMax", "tap UI_AnvilWorkbench.MakeStart", "wait 8");
         Assert.Equal(7, GM.tutorialStepNum);
-        Assert.Contains("talk: Faber: Fine totems! Now the workbench: make five farm buffs.", shown);
+        Assert.Contains("talk: Faber: Fine totems! Now the workbench: make five small heal potions.", shown);
 
         shown = Run("tap GameManager.TalkNext", "tap GameManager.TalkNext", "wait 0.5", "touch Workbench", "wait 4",
             "tap UI_AnvilWorkbench.ListChange 1", "tap UI_AnvilWorkbench.SlotSelect 0", "tap UI_AnvilWorkbench.MakeMax", "tap UI_AnvilWorkbench.MakeStart", "wait 8");

@@ -153,16 +153,23 @@ public class DefenseTests : HostTest
     [Theory]
     [InlineData(0)]
     [InlineData(1)]
-    public void WithoutAMercenaryFitToFightNoWaveStarts(int hired)
+    public void WithoutAMercenaryFitToFightNoBattleStarts(int hired)
     {
-        ToBattle(Enumerable.Repeat("1,3,0,140,0,9,9,9,9,9,0,0,240,0,0,0,0", hired).ToArray(), "BossFirstKillNum", "1");
-
-        string refused = Run("tap Defense_BattleUIManager.WaveStartCall", "wait 4");
+        string refused = ToBattle(Enumerable.Repeat("1,3,0,140,0,9,9,9,9,9,0,0,240,0,0,0,0", hired).ToArray(), "BossFirstKillNum", "1");
 
         Assert.Contains("message: No mercenary: No mercenary is fit to fight. Hire one, or let them rest in the camp.", refused);
-        Assert.Null(Battle.mercenaryObj[0]);
-        Assert.False(Battle.isNowBattle);
-        Assert.Equal(0, Battle.waveNum);
+        Assert.DoesNotContain("Scene_D_BattleManager", refused);
+        Assert.Equal(1, GM.nowSceneNum);
+    }
+
+    [Fact]
+    public void TheBackKeyInABattleAsksToGiveUpAndYesGoesHome()
+    {
+        ToBattle(new[] { Mage }, "BossFirstKillNum", "1");
+
+        Assert.Contains("question: Give up this battle and go home?", Run("key Escape", "wait 1"));
+        Assert.Contains("scene loaded: Scene_HomeManager", Run("tap UI_Question.Q_Yes", "wait 4"));
+        Assert.False(GM.isNowBattle);
     }
 
     [Fact]

@@ -25,6 +25,63 @@ public class OptionsTests : HostTest
     }
 
     [Fact]
+    public void SoundAndRotationChosenInTheOptionsAreKeptWhenTheBackKeyQuits()
+    {
+        SavedPlayer("IsNowTutorial", "0");
+        GameHost.Boot();
+        Run("tap UI_GameOption.GameOptionOpen", "tap UI_GameOption.SfxOnOff", "tap UI_GameOption.ScreenRotateChangeCall", "tap UI_GameOption.GameOptionClose");
+
+        Assert.Contains("question: Quit the game?", Run("key Escape", "tap UI_Question.Q_Yes"));
+        Assert.True(Application.quitRequested);
+
+        GameHost.Boot();
+        Assert.False(Single.Instance.soundManager.isSfx);
+        Assert.True(Single.Instance.soundManager.isBgm);
+        Assert.True(Screen.autorotateToLandscapeLeft);
+    }
+
+    [Fact]
+    public void TheBackKeysQuitQuestionAnsweredNoKeepsPlaying()
+    {
+        SavedPlayer("IsNowTutorial", "0", "NowStayHomeNum", "8");
+        GameHost.Boot();
+
+        Assert.Contains("question: Quit the game?", Run("key Escape"));
+        Run("tap UI_Question.Q_Close", "wait 1", "touch 3 3", "wait 3");
+
+        Assert.False(Application.quitRequested);
+        Assert.True(Vector3.Distance(GM.playerCharacter.transform.position, new Vector3(3f, 0f, 3f)) < 2f);
+    }
+
+    [Fact]
+    public void ANewLanguageAsksToRestartAndIsUsedFromTheNextStart()
+    {
+        SavedPlayer("IsNowTutorial", "0");
+        GameHost.Boot();
+
+        string shown = Run("tap UI_GameOption.GameOptionOpen", "tap UI_GameOption.LanguageSelect 1", "show UI_GameOption");
+        Assert.Contains("reStartMessageLabel: The new language is used from the next start. Quit the game now?", shown);
+        Run("tap UI_GameOption.GameOptionMessage_Yes");
+        Assert.True(Application.quitRequested);
+
+        GameHost.Boot();
+        Assert.Equal(1, GM.nowLanguageType);
+    }
+
+    [Fact]
+    public void ReincarnationIsRefusedBelowLevelTwenty()
+    {
+        SavedPlayer("IsNowTutorial", "0", "PCLevel", "19", "PCExp", "5");
+        GameHost.Boot();
+
+        Run("tap UI_Currenty.LevelInfoCall", "tap UI_Currenty.DetailInfoCall");
+
+        Assert.Equal(19, GM.GetPCLevel());
+        Assert.Equal(0, GM.GetHaveFame());
+        Assert.Equal(19, SPrefs.GetInt("PCLevel"));
+    }
+
+    [Fact]
     public void SaveAndLoadBeforeLoginAreRefused()
     {
         GameHost.Boot();

@@ -52,7 +52,7 @@ public class RaidTests : HostTest
     }
 
     [Fact]
-    public void SkippingTheRaidEndsTheTutorialAtTheNewHome()
+    public void SkippingTheRaidEndsTheTutorialAtTheNewHomeWhereThePlayerWalks()
     {
         RaidSaved(12);
         Run("wait 4");
@@ -65,6 +65,8 @@ public class RaidTests : HostTest
         Assert.False(GM.isNowTutorial);
         Assert.Contains("IsNowTutorial\t0", SavedFile());
         Assert.True(GM.ui_Currency.gameObject.activeSelf);
+        Run("touch 3 3", "wait 3");
+        Assert.True(Vector3.Distance(GM.playerCharacter.transform.position, new Vector3(3f, 0f, 3f)) < 2f);
         Assert.Empty(EngineLoop.Errors);
     }
 

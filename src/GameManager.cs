@@ -1260,7 +1260,7 @@ public class GameManager : MonoBehaviour
                 TutorialStepChange(6);
                 ObjSelectDelayTrueCall();
                 break;
-            case 20: // farm buffs made: the mentor's door opens to the town
+            case 20: // small heal potions made: the mentor's door opens to the town
                 Single.Instance.homeManager.faberHome.DoorOn();
                 ObjSelectDelayTrueCall();
                 break;

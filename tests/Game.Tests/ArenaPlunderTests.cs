@@ -11,10 +11,10 @@ public class ArenaPlunderTests : HostTest
     private const string Model = "1,3,1,1,1,5,2,1,-1,0,0,-1,0,0,-1,0,0,1,-1,0,0,-1,0,0,-1,0,0";
     private static readonly string[] Names = { "Kjell", "Liv", "Magnus", "Nora" };
 
-    /// <summary>A player past the tutorial with four level-3 mercenaries of the given condition (of 500),
-    /// a sword and shield, a two-handed sword, a crossbow and a mage, and a plunder lineup of three orcs:
-    /// the corpse keeper, the priest and the slaughterer (+3 fame, level 2).</summary>
-    private void Hired(int condition)
+    /// <summary>A player past the tutorial with four mercenaries of the given condition (of 500) and level
+    /// (3 unless given), a sword and shield, a two-handed sword, a crossbow and a mage, and a plunder lineup
+    /// of three orcs: the corpse keeper, the priest and the slaughterer (+3 fame, level 2).</summary>
+    private void Hired(int condition, int level = 3)
     {
         int[] classes = { 0, 2, 4, 5 };
         string[] keys = { "IsNowTutorial", "0", "NowStayHomeNum", "8",
@@ -22,7 +22,7 @@ public class ArenaPlunderTests : HostTest
             "BattleLineUP0", "5,0,1,1", "BattleLineUP1", "6,0,1,2", "BattleLineUP2", "7,3,2,3" };
         for (int i = 0; i < 4; i++)
         {
-            keys = keys.Concat(new[] { "SlaveStateData" + i, "0,3," + classes[i] + "," + condition + ",0,9,9,9,9,9,0,0,0,0,0,0,0",
+            keys = keys.Concat(new[] { "SlaveStateData" + i, "0," + level + "," + classes[i] + "," + condition + ",0,9,9,9,9,9,0,0,0,0,0,0,0",
                 "SlaveModelData" + i, Model }).ToArray();
         }
         SavedPlayer(keys);
@@ -90,7 +90,7 @@ public class ArenaPlunderTests : HostTest
     [Fact]
     public void WhenEveryMercenaryFallsTheArenaIsLost()
     {
-        Hired(5);
+        Hired(5, 1);
         ToArena();
 
         Until(() => ArenaEnded, 120);

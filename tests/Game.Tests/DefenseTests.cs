@@ -11,6 +11,8 @@ public class DefenseTests : HostTest
     // A mage with a wand and the chain lightning book, a healer with a staff and the heal book.
     private const string Mage = "1,3,0,500,0,9,9,9,9,9,0,0,240,0,1163,0,0";
     private const string Healer = "1,3,0,500,0,9,9,9,9,9,0,0,230,0,1100,0,0";
+    // A helper as the town offers one at its weakest: grade 0, level 1, each stat 5, no gear.
+    private const string Fresh = "0,1,0,500,0,5,5,5,5,5,0,0,0,0,0,0,0";
 
     private static Defense_BattleManager Battle { get { return Single.Instance.defense_BattleManager; } }
     private static Defense_BattleUIManager BattleUI { get { return Single.Instance.defense_BattleUIManager; } }
@@ -20,7 +22,7 @@ public class DefenseTests : HostTest
     private string ToBattle(string[] mercenaries, params string[] more)
     {
         Hired(mercenaries, more);
-        return ToStageOne();
+        return ToStage(0);
     }
 
     private void Hired(string[] mercenaries, params string[] more)
@@ -37,11 +39,11 @@ public class DefenseTests : HostTest
         GameHost.Boot();
     }
 
-    private string ToStageOne()
+    private string ToStage(int stage)
     {
         UnityEngine.Random.InitState(11);
         return Run("touch Door_Town", "wait 4", "tap TownManager.WorldMapOpen", "tap UI_WorldMap.AreaSelectCall 0",
-            "tap UI_WorldMap.StageSelectCall 0", "tap UI_WorldMap.DefenseStartCall", "wait 4");
+            "tap UI_WorldMap.StageSelectCall " + stage, "tap UI_WorldMap.DefenseStartCall", "wait 4");
     }
 
     /// <summary>Runs the battle until the condition holds (at most the given seconds); returns what was printed.</summary>
@@ -98,9 +100,9 @@ public class DefenseTests : HostTest
     }
 
     [Fact]
-    public void OnAFirstTryAutoBattleIsRefusedTheBoxesArePickedByHandAndTheBeatenBossOpensTheNextStage()
+    public void OnAFirstTryOneFreshHelperBeatsTheBossAutoBattleIsRefusedTheBoxesArePickedByHandAndTheNextStageOpens()
     {
-        string entered = ToBattle(new[] { Mage, Healer }, "IsStoryStep", "0,0,1,0,0");
+        string entered = ToBattle(new[] { Fresh }, "IsStoryStep", "0,0,1,0,0");
 
         string refused = Run("tap Defense_BattleUIManager.AutoBattlOnOff", "tap Defense_BattleUIManager.WaveStartCall");
         Until(() => BattleUI.GetActiveBox() != null, 60);
@@ -115,6 +117,8 @@ public class DefenseTests : HostTest
         Assert.Contains("countMessageLabel: Going home in", won);
         Assert.Equal(1, SPrefs.GetInt("BossFirstKillNum"));
         Assert.Equal(1, SPrefs.GetInt("BossNowKillNum"));
+        Assert.True(GM.GetHaveGold() > 0);
+        Assert.True(GM.GetPCLevel() > 1);
         Assert.Contains("scene loaded: Scene_HomeManager", Run("wait 16"));
         Assert.Empty(EngineLoop.Errors);
     }
@@ -139,8 +143,10 @@ public class DefenseTests : HostTest
     [Fact]
     public void WhenEveryMercenaryFallsTheBattleIsLost()
     {
+        // The fifth stage's enemies strike through a level-1 mercenary's defence.
         string weak = "1,1,0,500,0,9,9,9,9,9,0,0,240,0,0,0,0";
-        ToBattle(new[] { weak, weak }, "BossFirstKillNum", "1");
+        Hired(new[] { weak, weak }, "BossFirstKillNum", "5");
+        ToStage(4);
 
         Run("tap Defense_BattleUIManager.WaveStartCall");
         Until(() => Ended, 120);
@@ -172,7 +178,7 @@ public class DefenseTests : HostTest
         // No grade stops a box of this stage: every graded box rises to the top, and the boss
         // always leaves a graded one.
         for (int col = 8; col <= 12; col++) Single.Instance.gameData.defenseItemDropInfo[1][col] = 0;
-        ToStageOne();
+        ToStage(0);
 
         Run("tap Defense_BattleUIManager.AutoBattlOnOff", "tap Defense_BattleUIManager.WaveStartCall");
         Until(() => Ended, 200);
@@ -202,10 +208,11 @@ public class DefenseTests : HostTest
     public void InBattleAQuickSlotPotionHealsAMercenaryAndAutoBattleDrinksThemItself()
     {
         string hardy = "1,1,0,500,0,9,9,14,9,9,0,0,240,0,0,0,0";
-        ToBattle(new[] { hardy, hardy }, "BossFirstKillNum", "1",
+        Hired(new[] { hardy, hardy }, "BossFirstKillNum", "5",
             "QuickSlotHaveItemID", "1002,0,0,0,0,0,0,0", "QuickSlotHaveItemNum", "5,0,0,0,0,0,0,0");
+        ToStage(4);
         Run("tap Defense_BattleUIManager.WaveStartCall");
-        Until(() => Battle.mercenaryAction.Any(m => m != null && m.nowHP < m.maxHP * 0.8f), 60);
+        Until(() => Battle.mercenaryAction.Any(m => m != null && m.nowHP < m.maxHP * 0.6f), 60);
 
         // The potion heals 60 % of a life at once, far more than the enemies take in a tenth of a second.
         Run("tap UI_QuickSlot.SlotTouch 0");

@@ -173,12 +173,12 @@ public class MercenaryTests : HostTest
         SavedPlayer();
         GameHost.Boot();
 
-        // Level 3: base 60 and 2 more points a stat; attack (60 + 2 str) and defence (30 + hea)
-        // gain the grade's %, life 10 (60 + hea) its own; half the condition, half the life.
+        // Level 3: base 100 and 2 more points a stat; attack (100 + 2 str) and defence (50 + hea)
+        // gain the grade's %, life 10 (100 + hea) its own; half the condition, half the life.
         int[] common = GM.GetSlaveBattleValue(new[] { 0, 3, 0, 250, 0, 8, 8, 8, 8, 8, 0, 0, 0, 0, 0, 0, 0 });
         int[] veteran = GM.GetSlaveBattleValue(new[] { 3, 3, 0, 250, 0, 8, 8, 8, 8, 8, 0, 0, 0, 0, 0, 0, 0 });
 
-        Assert.Equal(new[] { 80, 40, 10, 10, 10, 10, 10, 700, 350 }, common.Take(9));
-        Assert.Equal(new[] { 108, 54, 10, 10, 10, 10, 10, 945, 472 }, veteran.Take(9));
+        Assert.Equal(new[] { 120, 60, 10, 10, 10, 10, 10, 1100, 550 }, common.Take(9));
+        Assert.Equal(new[] { 162, 81, 10, 10, 10, 10, 10, 1485, 742 }, veteran.Take(9));
     }
 }

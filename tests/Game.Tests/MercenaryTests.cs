@@ -36,12 +36,12 @@ public class MercenaryTests : HostTest
         return Enumerable.Repeat(state, count).ToArray();
     }
 
-    /// <summary>In the town, the player taps the first passer-by with a helper, walks up, and the
-    /// talk ends in the helper's hire offer; returns what the offer shows.</summary>
+    /// <summary>In the town (walking in from home if not there), the player taps the first passer-by with
+    /// a helper, walks up, and the talk ends in the helper's hire offer; returns what the offer shows.</summary>
     private string HelperOffer()
     {
         Random.InitState(7);
-        Run("touch Door_Town", "wait 4");
+        if (GM.nowSceneNum != 1) Run("touch Door_Town", "wait 4");
         for (int i = 0; i < 60 && !EngineLoop.AllObjects().Any(g => g.name == "PasserbyWithHelper"); i++) Run("wait 1");
         string shown = Run("touch PasserbyWithHelper");
         for (int i = 0; i < 40 && !GM.talkEventWidgetObj.activeSelf; i++) shown += Run("wait 0.5");
@@ -51,17 +51,26 @@ public class MercenaryTests : HostTest
     private static UI_SlaveBuy SlaveBuy { get { return Object.FindObjectOfType<UI_SlaveBuy>(); } }
 
     [Fact]
-    public void TheHelperOfAPasserByIsHiredForGoldAndSaved()
+    public void TheHelperOfAPasserByIsHiredForTheStartingItemsAndThreeMinutesOfGatheringSold()
     {
-        SavedRoster(new string[0], "1002", "HaveGold", "5000");
+        // A new player's items (the seeds) and what the pickaxe gathers in the cave, all sold at the merchant.
+        SavedPlayer("IsNowTutorial", "0", "NowStayHomeNum", "8");
+        GameHost.Boot();
+        Random.InitState(5);
+        Run("touch Door_Cave", "wait 5", "tap UI_QuickSlot.SlotTouch 0", "wait 0.5");
+        for (int i = 0; i < 6; i++) Run("touch Stone", "wait 10", "touch Tree", "wait 20");
+        Run("touch Door_Home", "wait 5", "touch Door_Town", "wait 4", "touch Merchant", "wait 3");
+        for (int slot = 0; GM.inventoryAction.haveItemID[slot] > 0; slot++) Run("tap InventoryAction.SlotTouch " + slot);
+        Run("tap TownManager.ItemSellNow", "tap TownManager.ItemSellClose", "wait 1");
+        int sold = GM.GetHaveGold();
 
         string offer = HelperOffer();
         string hired = Run("tap UI_SlaveBuy.SlaveBuyConfirm", "wait 1");
 
         Assert.Contains("talk: Villager: I know a strong lad who needs work. Interested?", offer);
-        Assert.Contains("priceLabel: 1,000", offer);
+        Assert.Contains("priceLabel: 100", offer);
         Assert.Contains("message: Notice: A new mercenary joined you. It waits in the camp.", hired);
-        Assert.Equal(4000, GM.GetHaveGold());
+        Assert.Equal(sold - 100, GM.GetHaveGold());
         Assert.True(GM.isHaveSlave[0]);
         Assert.True(GM.isSlaveNew[0]);
         Assert.Equal("1," + Repeat("0", 11), SPrefs.GetString("IsHaveSlave"));
@@ -122,7 +131,7 @@ public class MercenaryTests : HostTest
         Run("tap UI_SlaveBuy.SlaveBuyConfirm", "wait 1");
 
         Assert.Equal(12, GM.HaveSlaveNum());
-        Assert.Equal(4000, GM.GetHaveGold());
+        Assert.Equal(4900, GM.GetHaveGold());
         Assert.Equal(500, GM.slaveStateData[0][3]);
         Assert.Empty(EngineLoop.Errors);
     }

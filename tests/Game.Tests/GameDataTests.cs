@@ -3,7 +3,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The calculations of GameData that need no table.
+// The calculations of GameData.
 public class GameDataTests
 {
     private static GameData MakeGameData()
@@ -37,5 +37,21 @@ public class GameDataTests
         Assert.Equal(5, gameData.GetMItemGrade(12315000));
         Assert.Equal(0.45f, gameData.GetMItemAddRate(12304507), 3);
         Assert.Equal(0f, gameData.GetMItemAddRate(1230450));
+    }
+
+    [Fact]
+    public void EveryOrcHasABaseAttackAndLifeOfItsOwnShareAndTheGradeAddsToIt()
+    {
+        GameData gameData = MakeGameData();
+
+        // 60 * 1.3 = 78 at level 1, life twelve times that; the slaughterer 130 % and 110 %.
+        Assert.Equal(101UL, gameData.GetBaseAttack(7, 1, 0, 0));
+        Assert.Equal(1029UL, gameData.GetBaseHP(7, 1, 0, 0));
+        Assert.Equal(109UL, gameData.GetBaseAttack(7, 1, 0, 1));
+        for (int orc = 0; orc < 8; orc++)
+        {
+            Assert.True(gameData.GetBaseAttack(orc, 1, 0, 0) > 0);
+            Assert.True(gameData.GetBaseHP(orc, 1, 0, 0) > gameData.GetBaseAttack(orc, 1, 0, 0));
+        }
     }
 }

@@ -171,13 +171,13 @@ public class CraftingTests : HostTest
     [Fact]
     public void ARecipeSlotUnlocksForGoldAndNotWithoutIt()
     {
-        string[] weaponMakeOne = { "PCSkillLevel", "0,0,0,0,0,0,0,0,1" };
-        AtHome(weaponMakeOne.Concat(new[] { "HaveGold", "499" }).ToArray());
+        // A new player's anvil list holds the copper sword's slot ready to unlock (the seeds).
+        AtHome("HaveGold", "499");
         Run("touch Anvil", "wait 4", "tap UI_AnvilWorkbench.SlotUnlockCall 1");
         Assert.Equal(499, GM.GetHaveGold());
         Assert.Equal(1, Single.Instance.homeManager.ui_AnvilWorkbench.listLockInfo[1]);
 
-        AtHome(weaponMakeOne.Concat(new[] { "HaveGold", "600" }).ToArray());
+        AtHome("HaveGold", "600");
         string shown = Run("touch Anvil", "wait 4", "tap UI_AnvilWorkbench.SlotUnlockCall 1", "show UI_AnvilWorkbench");
         Assert.Equal(100, GM.GetHaveGold());
         Assert.StartsWith("2,2,3,", SPrefs.GetString("AnvilWorkbenchListLock0"));

@@ -66,9 +66,11 @@ public class PlayerPrefManager : MonoBehaviour
             // the anvil's slot 1 (the copper sword) waits to be unlocked for its gold (state 1).
             Seed("AnvilWorkbenchListLock" + row, (row == 0 ? "2,1," : row == 7 ? "2,3," : "3,3,") + Repeat("3", 48));
         }
+        // The starting plunder lineup, "orc,fame,level,grade" (Plunder_BattleManager.StageInfoSetup):
+        // the corpse keeper, the priest and the slaughterer at level 1; "0" is an empty slot.
         for (int i = 0; i < 8; i++)
         {
-            Seed("BattleLineUP" + i, "0");
+            Seed("BattleLineUP" + i, i < 3 ? (5 + i) + ",0,1,1" : "0");
         }
         Seed("IsHealerWeapon", 0);
         Seed("BossFirstKillNum", 0);

@@ -12,20 +12,27 @@ public class ArenaPlunderTests : HostTest
     private static readonly string[] Names = { "Kjell", "Liv", "Magnus", "Nora" };
 
     /// <summary>A player past the tutorial with four mercenaries of the given condition (of 500) and level
-    /// (3 unless given), a sword and shield, a two-handed sword, a crossbow and a mage, and a plunder lineup
-    /// of three orcs: the corpse keeper, the priest and the slaughterer (+3 fame, level 2).</summary>
+    /// (3 unless given), a sword and shield, a two-handed sword, a crossbow and a mage.</summary>
     private void Hired(int condition, int level = 3)
     {
         int[] classes = { 0, 2, 4, 5 };
         string[] keys = { "IsNowTutorial", "0", "NowStayHomeNum", "8",
-            "IsHaveSlave", "1,1,1,1,0,0,0,0,0,0,0,0", "SlaveName", "10,11,12,13,-1,-1,-1,-1,-1,-1,-1,-1",
-            "BattleLineUP0", "5,0,1,1", "BattleLineUP1", "6,0,1,2", "BattleLineUP2", "7,3,2,3" };
+            "IsHaveSlave", "1,1,1,1,0,0,0,0,0,0,0,0", "SlaveName", "10,11,12,13,-1,-1,-1,-1,-1,-1,-1,-1" };
         for (int i = 0; i < 4; i++)
         {
             keys = keys.Concat(new[] { "SlaveStateData" + i, "0," + level + "," + classes[i] + "," + condition + ",0,9,9,9,9,9,0,0,0,0,0,0,0",
                 "SlaveModelData" + i, Model }).ToArray();
         }
         SavedPlayer(keys);
+        GameHost.Boot();
+        UnityEngine.Random.InitState(7);
+    }
+
+    /// <summary>A player past the tutorial with the new player's plunder lineup (the seeds): the corpse
+    /// keeper, the priest and the slaughterer.</summary>
+    private void PastTutorial()
+    {
+        SavedPlayer("IsNowTutorial", "0", "NowStayHomeNum", "8");
         GameHost.Boot();
         UnityEngine.Random.InitState(7);
     }
@@ -122,7 +129,7 @@ public class ArenaPlunderTests : HostTest
     [Fact]
     public void OrcsSummonedByTappingTheGroundFightEveryVillagerDownAndTheWorldMapOpens()
     {
-        Hired(500);
+        PastTutorial();
         string entered = Run("load " + Scenes.PlunderScene, "wait 3", "show Plunder_BattleUIManager");
 
         // Button 0 holds the last slot of the lineup; after each summon the last button left is chosen.
@@ -133,9 +140,8 @@ public class ArenaPlunderTests : HostTest
         string ended = Until(() => GM.isNowWorldMapOpen, 150);
 
         Assert.Contains("scene loaded: Plunder001 (additive)", entered);
-        Assert.Contains("summonFame_Label0: +3", entered);
-        Assert.Contains("summonLevel_Label0: 2", entered);
-        Assert.Contains("summonLevel_Label2: 1", entered);
+        Assert.Contains("summonLevel_Label0: 1", entered);
+        Assert.DoesNotContain("summonFame_Label0", entered);
         Assert.Equal(new Vector3(0f, 0f, -8f), summonedAt);
         Assert.All(Plunder.orcActions.Take(3), o => Assert.True(o.isFightReady));
         Assert.Equal(new[] { 1, 16 }, Plunder.orcActions[1].mySkillNum);
@@ -156,7 +162,7 @@ public class ArenaPlunderTests : HostTest
     [Fact]
     public void OnlyAChosenOrcIsSummonedAndChoosingItAgainLetsItGo()
     {
-        Hired(500);
+        PastTutorial();
         Run("load " + Scenes.PlunderScene, "wait 3");
         Plunder_BattleUIManager ui = Single.Instance.plunder_BattleUIManager;
 
@@ -177,6 +183,24 @@ public class ArenaPlunderTests : HostTest
         Assert.Contains("summonLevel_Label1: 1", chosen);
         Assert.True(ui.summonSelect_Sprites[1].gameObject.activeSelf);
         Assert.False(ui.summonSelect_Sprites[0].gameObject.activeSelf);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void ANewCharactersSaveOffersThreeOrcsToSummon()
+    {
+        GameHost.Boot();
+        Run("tap SceneSC_ChaCreat.ChaMakeConfirm", "type SceneSC_ChaCreat.nameInputLabel Kim", "tap SceneSC_ChaCreat.ChaMakeYes", "wait 4");
+
+        string offered = Run("load " + Scenes.PlunderScene, "wait 3", "show Plunder_BattleUIManager");
+        // Button 0 holds the last orc of the lineup.
+        string[] icons = Single.Instance.plunder_BattleUIManager.summonOrcIcon_Sprites.Take(3).Select(s => s.spriteName).ToArray();
+        Run("tap Plunder_BattleUIManager.SummonCall 0", "touch 0 -8", "wait 1");
+
+        Assert.Equal(new[] { "7", "6", "5" }, icons);
+        Assert.Contains("summonLevel_Label2: 1", offered);
+        Assert.DoesNotContain("summonLevel_Label3", offered);
+        Assert.True(Plunder.orcActions[2].isFightReady);
         Assert.Empty(EngineLoop.Errors);
     }
 }

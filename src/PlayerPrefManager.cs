@@ -62,7 +62,7 @@ public class PlayerPrefManager : MonoBehaviour
         for (int row = 0; row < 20; row++)
         {
             // Slot 0 of the anvil's first list (row 0) and of the workbench's second (row 7) is open
-            // for the tutorial's totem and farm buff (UI_AnvilWorkbench.ListChange and SlotSelect);
+            // for the tutorial's totem and small heal potion (UI_AnvilWorkbench.ListChange and SlotSelect);
             // the anvil's slot 1 (the copper sword) waits to be unlocked for its gold (state 1).
             Seed("AnvilWorkbenchListLock" + row, (row == 0 ? "2,1," : row == 7 ? "2,3," : "3,3,") + Repeat("3", 48));
         }

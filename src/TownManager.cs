@@ -845,9 +845,8 @@ public class TownManager : MonoBehaviour
 		}
 		
 		
-		// Shows the gold ItemSellNow pays: half the total price with the sellPriceAddRate bonus.
-		int sellSumPrice = (int)(nowSellItemPirce * 0.5f);
-		sellTotalPriceLabel.text = string.Format ("{0:N0}", sellSumPrice + (int)(sellSumPrice * sellPriceAddRate));
+		// Shows the gold ItemSellNow pays.
+		sellTotalPriceLabel.text = string.Format ("{0:N0}", SellSumPrice ());
 		
 	}
 	
@@ -888,6 +887,15 @@ public class TownManager : MonoBehaviour
 	
 	private int nowSellItemPirce;
 	
+	/// <summary>The gold a sale pays: half the total price, then the sellPriceAddRate bonus. For
+	/// example, a total price of 1000 halves to 500; with all four bonuses (0.8) that becomes
+	/// 500+400=900.</summary>
+	private int SellSumPrice ()
+	{
+		int sum = (int)(nowSellItemPirce * 0.5f);
+		return sum + (int)(sum * sellPriceAddRate);
+	}
+	
 	public float sellPriceAddRate;
 	
 	public void ItemSellNow ()
@@ -902,10 +910,7 @@ public class TownManager : MonoBehaviour
 		Single.Instance.gameManager.inventoryAction.MoveItemDel (true); 
 
 		
-		// Example: a total price of 1000 halves to 500; with all four bonuses (0.8) that becomes
-		// 500+400=900.
-		int nowSellSumPrice = (int)(nowSellItemPirce * 0.5f);
-		nowSellSumPrice += (int)(nowSellSumPrice * sellPriceAddRate);
+		int nowSellSumPrice = SellSumPrice ();
 		
 		Debug.Log (nowSellSumPrice);
 		

@@ -69,11 +69,17 @@ public class UI_WorldMap : MonoBehaviour
         worldControlManager.WorldControlSetting();
     }
 
-    public void WorldMapClose()
+    /// <summary>The map moved off screen with its area panel shut.</summary>
+    private void Hide()
     {
         transform.localPosition = idlePos;
         areaInfoWidgetObj.SetActive(false);
         Single.Instance.gameManager.isNowWorldMapOpen = false;
+    }
+
+    public void WorldMapClose()
+    {
+        Hide();
         if (Single.Instance.townManager != null)
         {
             Single.Instance.townManager.WorldMapClose();
@@ -164,9 +170,7 @@ public class UI_WorldMap : MonoBehaviour
         Single.Instance.gameManager.nowDefenceMapNum = Single.Instance.gameData.stageAtArea[nowSelectArea][0];
         Single.Instance.gameManager.nowDefenseBattlelevel = nowSelectLevel;
 
-        transform.localPosition = idlePos;
-        areaInfoWidgetObj.SetActive(false);
-        Single.Instance.gameManager.isNowWorldMapOpen = false;
+        Hide();
         Single.Instance.gameManager.SceneChange(10, true);
     }
 
@@ -177,9 +181,7 @@ public class UI_WorldMap : MonoBehaviour
     /// </summary>
     public void GotoHome()
     {
-        transform.localPosition = idlePos;
-        areaInfoWidgetObj.SetActive(false);
-        Single.Instance.gameManager.isNowWorldMapOpen = false;
+        Hide();
         Single.Instance.gameManager.isNowBattle = false;
         Single.Instance.gameManager.isNowAutoBattle = false;
         Single.Instance.gameManager.SceneChange(4, true);
@@ -188,9 +190,7 @@ public class UI_WorldMap : MonoBehaviour
     /// <summary>Goes to the resource yard (scene 6): the pub, the golden bell and the shops.</summary>
     public void GotoResource()
     {
-        transform.localPosition = idlePos;
-        areaInfoWidgetObj.SetActive(false);
-        Single.Instance.gameManager.isNowWorldMapOpen = false;
+        Hide();
         Single.Instance.gameManager.SceneChange(6, true);
     }
 

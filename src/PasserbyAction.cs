@@ -532,6 +532,11 @@ public class PasserbyAction : MonoBehaviour
         Single.Instance.townManager.CallToMe(100, myPasserbyNum, transform.position);
 
         nvAgent.destination = transform.position;
+        if (Coru_HoldPosCheck != null)
+        {
+            StopCoroutine(Coru_HoldPosCheck);
+            Coru_HoldPosCheck = null;
+        }
 
         AniChange(0, 0.2f);
     }
@@ -808,6 +813,11 @@ public class PasserbyAction : MonoBehaviour
         Single.Instance.townManager.CallToMe(101, myPasserbyNum, transform.position);
 
         nvAgent.destination = transform.position;
+        if (Coru_HoldPosCheck != null)
+        {
+            StopCoroutine(Coru_HoldPosCheck);
+            Coru_HoldPosCheck = null;
+        }
 
         AniChange(0, 0.2f);
     }

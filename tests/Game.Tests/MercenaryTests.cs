@@ -81,6 +81,27 @@ public class MercenaryTests : HostTest
         Assert.Empty(EngineLoop.Errors);
     }
 
+    [Fact]
+    public void APasserByTappedAsItReachesARoutePointAndAgainWaitsWhereItStoppedForItsOffer()
+    {
+        SavedRoster(new string[0], "1002", "HaveGold", "500");
+        Random.InitState(7);
+        Run("touch Door_Town", "wait 4");
+        for (int i = 0; i < 60 && !EngineLoop.AllObjects().Any(g => g.name == "PasserbyWithHelper"); i++) Run("wait 1");
+        PasserbyAction passerby = EngineLoop.AllObjects().First(g => g.name == "PasserbyWithHelper").GetComponent<PasserbyAction>();
+        for (int i = 0; i < 600 && Vector3.Distance(passerby.transform.position, passerby.nvAgent.destination) >= 2; i++) Run("wait 0.05");
+
+        Run("touch PasserbyWithHelper");
+        Vector3 stopped = passerby.transform.position;
+        Run("wait 2.6", "touch PasserbyWithHelper");
+        for (int i = 0; i < 40 && !GM.talkEventWidgetObj.activeSelf; i++) Run("wait 0.5");
+        string offer = Run("tap GameManager.TalkNext", "tap GameManager.TalkNext", "show UI_SlaveBuy");
+
+        Assert.Equal(stopped, passerby.transform.position);
+        Assert.Contains("priceLabel: 100", offer);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
     [Theory]
     [InlineData(0, "10", "Not enough gold.")]
     [InlineData(12, "5000", "No room for another mercenary.")]

@@ -40,12 +40,19 @@ public class MercenaryTests : HostTest
     /// a helper, walks up, and the talk ends in the helper's hire offer; returns what the offer shows.</summary>
     private string HelperOffer()
     {
-        Random.InitState(7);
-        if (GM.nowSceneNum != 1) Run("touch Door_Town", "wait 4");
-        for (int i = 0; i < 60 && !EngineLoop.AllObjects().Any(g => g.name == "PasserbyWithHelper"); i++) Run("wait 1");
+        PasserbyWithHelper();
         string shown = Run("touch PasserbyWithHelper");
         for (int i = 0; i < 40 && !GM.talkEventWidgetObj.activeSelf; i++) shown += Run("wait 0.5");
         return shown + Run("tap GameManager.TalkNext", "tap GameManager.TalkNext", "show UI_SlaveBuy");
+    }
+
+    /// <summary>In the town (walking in from home if not there), waits for the first passer-by with a helper.</summary>
+    private PasserbyAction PasserbyWithHelper()
+    {
+        Random.InitState(7);
+        if (GM.nowSceneNum != 1) Run("touch Door_Town", "wait 4");
+        for (int i = 0; i < 60 && !EngineLoop.AllObjects().Any(g => g.name == "PasserbyWithHelper"); i++) Run("wait 1");
+        return EngineLoop.AllObjects().First(g => g.name == "PasserbyWithHelper").GetComponent<PasserbyAction>();
     }
 
     private static UI_SlaveBuy SlaveBuy { get { return Object.FindObjectOfType<UI_SlaveBuy>(); } }
@@ -85,10 +92,7 @@ public class MercenaryTests : HostTest
     public void APasserByTappedAsItReachesARoutePointAndAgainWaitsWhereItStoppedForItsOffer()
     {
         SavedRoster(new string[0], "1002", "HaveGold", "500");
-        Random.InitState(7);
-        Run("touch Door_Town", "wait 4");
-        for (int i = 0; i < 60 && !EngineLoop.AllObjects().Any(g => g.name == "PasserbyWithHelper"); i++) Run("wait 1");
-        PasserbyAction passerby = EngineLoop.AllObjects().First(g => g.name == "PasserbyWithHelper").GetComponent<PasserbyAction>();
+        PasserbyAction passerby = PasserbyWithHelper();
         for (int i = 0; i < 600 && Vector3.Distance(passerby.transform.position, passerby.nvAgent.destination) >= 2; i++) Run("wait 0.05");
 
         Run("touch PasserbyWithHelper");

@@ -66,7 +66,7 @@ public class SoundManager : MonoBehaviour
     public AudioSource chaAS;
     private bool isNowBgm;
 
-    private IEnumerator Coru_BgmOff, Coru_BgmOn;
+    private IEnumerator Coru_BgmOff, Coru_BgmOn, Coru_BgmChange;
 
     public AudioSource getGoldAs;
 
@@ -182,9 +182,9 @@ public class SoundManager : MonoBehaviour
     /// 0: 마을, 1: 마을 최강, 2: 수호자, 3: 약탈 데이, 4: 약탈 나이트, 5: 약탈기, 6: 평정 디펜스, 7 : 평정 600, 8 : 오크로드 리벤지, 9 : 오크로드 보스
     public void BgmCall(int type)
     {
-        // This coroutine is not stored in Coru_BgmOn or Coru_BgmOff, so BgmOffCall and BgmOnCall
-        // cannot stop it.
-        StartCoroutine(BgmChange(type));
+        // Kept in Coru_BgmChange so that BgmOffCall can stop a change that is still fading.
+        Coru_BgmChange = BgmChange(type);
+        StartCoroutine(Coru_BgmChange);
     }
 
     private IEnumerator BgmChange(int type)
@@ -268,7 +268,6 @@ public class SoundManager : MonoBehaviour
         {
             bgmMaxVolum = 0.0f;
         }
-        bgmAS.volume = bgmMaxVolum;
 
         for(int i = 0; i<20; i++)
         {
@@ -307,6 +306,12 @@ public class SoundManager : MonoBehaviour
         {
             StopCoroutine(Coru_BgmOn);
             Coru_BgmOn = null;
+        }
+
+        if (Coru_BgmChange != null)
+        {
+            StopCoroutine(Coru_BgmChange);
+            Coru_BgmChange = null;
         }
 
         Coru_BgmOff = BgmOff();
@@ -462,7 +467,7 @@ public class SoundManager : MonoBehaviour
         {
             return;
         }
-        SkillFX_Mage.PlayOneShot(skillSound[sound_num]);
+        SkillFX_Range.PlayOneShot(skillSound[sound_num]);
     }
     public void MageSkillSoundOn(int sound_num)
     {

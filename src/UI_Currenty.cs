@@ -17,6 +17,7 @@ public class UI_Currenty : MonoBehaviour {
 	public GameObject		lowLevelInfoObj;
 
 	public GameObject		detailInfoBtnObj;
+	private IEnumerator		Coru_FameInfoAutoOff;
 
 	void	Start ()
 	{
@@ -75,7 +76,9 @@ public class UI_Currenty : MonoBehaviour {
 		
 		LevelFameInfoRenew();
 		getAbleFameWidgetTr.localPosition	= Vector3.zero;
-		StartCoroutine(GetFameInfoAutoOff());
+		if(Coru_FameInfoAutoOff != null) StopCoroutine(Coru_FameInfoAutoOff);
+		Coru_FameInfoAutoOff = GetFameInfoAutoOff();
+		StartCoroutine(Coru_FameInfoAutoOff);
 	}
 
 	void	LevelInfoClose()

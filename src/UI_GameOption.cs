@@ -434,7 +434,7 @@ public class UI_GameOption : MonoBehaviour {
 
 			LoginBtnRenew();
 
-			Single.Instance.gameManager.dataLoadCount = 3000;
+			Single.Instance.gameManager.dataLoadCount = 7200;
 			SPrefs.SetInt("DataLoadCount", 7200);
 
 			StartCoroutine(HoldOnUIDelayOff(2f, 1));

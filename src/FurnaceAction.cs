@@ -226,14 +226,14 @@ public class FurnaceAction : MonoBehaviour
 		}
 		
 		// Items finished while closed are credited first. Their ingredients are then removed at
-		// the per-item amount times the count: 3 items needing 2 each takes 6.
+		// the per-item amount times the count that fit: 3 items needing 2 each takes 6.
 		int tItemNum = Single.Instance.gameManager.furnaceMakeItemNum[ furnace_num ];
 		if( tItemNum > 0 )
 		{
 			int tItemID = Single.Instance.gameData.itemMakeData[this.myMakingData[tNowMakingTypeNum]][0];
 			Single.Instance.gameManager.furnaceMakeItemNum[ furnace_num ] = 0;
 			Single.Instance.gameManager.FurnaceMakeItemNum_Save();
-			this.ItemAdd( tItemID, tItemNum, true );
+			tItemNum -= this.ItemAdd( tItemID, tItemNum, true );
 			int[] tNeedItemID = new int[2];
             int[] tNeedItemNum = new int[2];
             tNeedItemID[0] = Single.Instance.gameData.itemMakeData[this.myMakingData[tNowMakingTypeNum]][1];
@@ -841,6 +841,7 @@ public class FurnaceAction : MonoBehaviour
                 if( tAddResult > 0 ) // 만들 공간 없음
                 {
                     this.AutoMakeCancle();
+                    yield break;
                 }
                 
                 this.NeedItemDel();

@@ -112,6 +112,21 @@ public class CraftingTests : HostTest
     }
 
     [Fact]
+    public void ABarWithNoRoomInTheFurnaceLeavesItsOreThere()
+    {
+        AtHome(Slots("FurnaceItem", "0", 10, new[] { 20, 4, 31, 3 }.Concat(Enumerable.Range(0, 8).SelectMany(i => new[] { 21, 99 })).ToArray()));
+
+        // Once smelted with the furnace open, once while it is closed.
+        Run("touch Furnace", "wait 4", "tap FurnaceAction.FireStartCall", "tap FurnaceAction.MakeOne", "wait 0.3", "touch Furnace", "wait 3");
+        Assert.Equal(4, Held(Furnace.haveItemID, Furnace.haveItemNum, 20));
+        Assert.False(Furnace.isNowMaking);
+
+        Run("tap FurnaceAction.MakeOne", "wait 2.5", "touch Furnace", "wait 0.5");
+        Assert.Equal(4, Held(Furnace.haveItemID, Furnace.haveItemNum, 20));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
     public void AnvilMakesTotemsFromBarkAndStoneDust()
     {
         AtHome(Inven(31, 3, 37, 2, 2, 1));

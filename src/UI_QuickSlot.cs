@@ -368,10 +368,10 @@ public class UI_QuickSlot : MonoBehaviour
 
                                 for ( int loop = 0; loop < 8; ++loop ) // 퀵슬롯 쿨적용
                                 {
-                                    // An empty or ungrouped slot has group -1, so when the used
-                                    // item has no group this also matches and locks every other
-                                    // slot that has no group.
-                                    if ( slotCoolTimeEffNum[loop] == globalCoolSlotNum )
+                                    // An empty or ungrouped slot has group -1, which no countdown
+                                    // clears, so an item with no group locks no slot; the global
+                                    // cool still holds every slot for two seconds.
+                                    if ( globalCoolSlotNum > -1 && slotCoolTimeEffNum[loop] == globalCoolSlotNum )
                                     {
                                         isSlotCoolTime[loop] = true;
                                         coolTimeBackObj[loop].SetActive( true );
@@ -423,7 +423,7 @@ public class UI_QuickSlot : MonoBehaviour
 
                                     for ( int loop = 0; loop < 8; ++loop ) // 퀵슬롯 쿨적용
                                     {
-                                        if ( slotCoolTimeEffNum[loop] == globalCoolSlotNum )
+                                        if ( globalCoolSlotNum > -1 && slotCoolTimeEffNum[loop] == globalCoolSlotNum )
                                         {
                                             isSlotCoolTime[loop] = true;
                                             coolTimeBackObj[loop].SetActive( true );
@@ -689,9 +689,9 @@ public class UI_QuickSlot : MonoBehaviour
         // Example: ItemGroupID 103 uses cool group 3.
         int cool_time_num = Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( haveItemID[slot_num] )][(int)Define.E_ItemData.ItemGroupID] - 100;
 
-        // The upper bound admits 50, but coolTimeEffNum has 50 entries (0 to 49), so the index
-        // must stay below 50 for the lookup on the next lines.
-        if ( 0 <= cool_time_num && cool_time_num < 51 )
+        // coolTimeEffNum has 50 entries (0 to 49), so the index must stay below 50 for the lookup
+        // on the next lines.
+        if ( 0 <= cool_time_num && cool_time_num < 50 )
         {
             slotCoolTimeEffNum[slot_num] = cool_time_num;
 
@@ -728,7 +728,7 @@ public class UI_QuickSlot : MonoBehaviour
 
         int cool_time_num = Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( item_id )][(int)Define.E_ItemData.ItemGroupID] - 100;
 
-        if ( 0 <= cool_time_num && cool_time_num < 51 )
+        if ( 0 <= cool_time_num && cool_time_num < 50 )
         {
             int cool_time = Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( item_id )][(int)Define.E_ItemData.Variance7];
 

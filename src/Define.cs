@@ -15,7 +15,7 @@ namespace ChannelDefence
             /// Item type: 1 tool/weapon, 7 use item (raw [2], e.g. src/TownManager.cs, src/InventoryAction.cs).
             ItemType = 2,
             /// Cool-down group + 100 (src/UI_QuickSlot.cs:690, 729). Column 3 is the scroll kind,
-            /// 100-111, for every use item (src/PCAction.cs:912 switches on it), and 0-23 for
+            /// 100-111, for every use item (src/PCAction.cs:915 switches on it), and 0-23 for
             /// tools and weapons, which therefore get no group.
             ItemGroupID = 3,
             /// 0 = may not go into the quick slot (src/UI_QuickSlot.cs:284); the same 0/1 trade flag

@@ -21,13 +21,13 @@ public class GameManager : MonoBehaviour
     /// True from character creation to the end of the orc raid (src/Event_OrcRaid.cs:391, 415).
     public bool isNowTutorial;
     public int tutorialStepNum;
-    /// Story flags: [1] closes door 3 (src/PCAction.cs:881), [2]..[4] pick the defense guide
+    /// Story flags: [1] closes door 3 (src/PCAction.cs:884), [2]..[4] pick the defense guide
     /// (src/Defense_BattleUIManager.cs:352-362).
     public bool[] isStoryStep;
 
     /// PC skill levels, indexed by plain numbers and by SkillWindowIndex.
     public int[] pcSkillLevel;
-    /// Titles, four each (src/PCAction.cs:126, 581-582, 798; src/TownManager.cs:101-107;
+    /// Titles, four each (src/PCAction.cs:126, 584-585, 801; src/TownManager.cs:101-107;
     /// src/UI_PCState.cs:184-187; src/UI_QuickSlot.cs:719, 724).
     public bool[] isHaveWorkerTop;
     public bool[] isHaveMerchantTop;

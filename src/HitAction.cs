@@ -4,12 +4,12 @@ using UnityEngine;
 /// <summary>
 /// Hit reaction of a struck object: a resource node (src/ResourAction.cs:48, 182), a training
 /// dummy (src/StandingNPC.cs:353, 379) or the anvil in use (HomeManager.nowSelectAnvilHitAction,
-/// src/PCAction.cs:686-690). It takes no damage; its materials flash for 0.1 s, as
+/// src/PCAction.cs:689-693). It takes no damage; its materials flash for 0.1 s, as
 /// CristalAction.HitAction does.
 /// </summary>
 public class HitAction : MonoBehaviour
 {
-    /// The object's transform; the PC's hit effect is placed on it (src/PCAction.cs:687).
+    /// The object's transform; the PC's hit effect is placed on it (src/PCAction.cs:690).
     public Transform myTr;
 
     private Renderer[] myRenderers;

@@ -32,7 +32,7 @@ public class HomeManager : MonoBehaviour
     public bool isNowOriginSelect;
     public int forgeHaveOrigineItemId;
 
-    /// The anvil in use; the PC's hammering moves the hit effect onto it (src/PCAction.cs:686-690).
+    /// The anvil in use; the PC's hammering moves the hit effect onto it (src/PCAction.cs:689-693).
     public HitAction nowSelectAnvilHitAction;
 
     /// Tutorial pointer to the anvil (steps 6-7), hidden when the anvil opens.

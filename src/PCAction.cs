@@ -364,6 +364,7 @@ public class PCAction : MonoBehaviour {
                     break;
                 }
                 Single.Instance.gameManager.BrieflyMessageCall( 53, 55 );
+                ResourceAttackStop();
                 return;
             case 12: //양손도끼
                 switch( nowHitResourceType ) {
@@ -384,10 +385,12 @@ public class PCAction : MonoBehaviour {
                     case 4:
                     nowGetResourceType = -1;
                     Single.Instance.gameManager.BrieflyMessageCall( 53, 56 );
+                    ResourceAttackStop();
                     return;
                 case 5:
                     nowGetResourceType = -1;
                     Single.Instance.gameManager.BrieflyMessageCall( 53, 56 );
+                    ResourceAttackStop();
                     return;
                 }
                 break;

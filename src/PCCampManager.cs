@@ -395,7 +395,7 @@ public class PCCampManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The PC reached the package box (src/PCAction.cs:436): the oldest package of
+    /// The PC reached the package box (src/PCAction.cs:439): the oldest package of
     /// GameManager.PackageAdd ([0] title text, [1] body text, then item id and count pairs) goes into
     /// the inventory and its message shows; what does not fit stays in the box.
     /// </summary>

@@ -741,6 +741,9 @@ public class FurnaceAction : MonoBehaviour
 				case 3 :
 					tItemID = "00" + tItemID;
 					break;
+				case 4 :
+					tItemID = "0" + tItemID;
+					break;
 				}
 				tTempArray.Add( tItemID + "," + this.haveItemNum[i].ToString() );
 			}

@@ -121,7 +121,7 @@ public class InventoryAction : MonoBehaviour
 			item_han_num = item_id;
 		}
 		tooltipItemIconSprite.gameObject.SetActive(true);
-		tooltipItemIconSprite.atlas = Single.Instance.gameData.itemIconAtlas[Single.Instance.gameData.itemData[item_han_num][9]];
+		tooltipItemIconSprite.atlas = Single.Instance.gameData.itemIconAtlas[Single.Instance.gameData.itemData[item_han_num][0]];
 		tooltipItemIconSprite.spriteName = Single.Instance.gameData.itemData[item_han_num][1].ToString();
 		tooltipItemNameLabel.text = Single.Instance.textData.itemName[Single.Instance.gameManager.nowLanguageType][item_han_num] + enchent_string;
 		if(is_equip_type){
@@ -400,6 +400,9 @@ public class InventoryAction : MonoBehaviour
 					break;
 				case 3:
 					item_string = "00" + item_string;
+					break;
+				case 4:
+					item_string = "0" + item_string;
 					break;
 				}
 				item_ary.Add(item_string + "," + haveItemNum[i].ToString());

@@ -120,7 +120,7 @@ public class LockerAction : MonoBehaviour {
         }
 
         tooltipItemIconSprite.gameObject.SetActive(true);
-        tooltipItemIconSprite.atlas = Single.Instance.gameData.itemIconAtlas[Single.Instance.gameData.itemData[enchant_item_id][9]];
+        tooltipItemIconSprite.atlas = Single.Instance.gameData.itemIconAtlas[Single.Instance.gameData.itemData[enchant_item_id][(int)mItemIndex.item_icon_atlas_num]];
         tooltipItemIconSprite.spriteName = Single.Instance.gameData.itemData[enchant_item_id][(int)mItemIndex.item_icon_sprite_num].ToString();
         tooltipItemNameLabel.text = Single.Instance.textData.itemName[Single.Instance.gameManager.nowLanguageType][enchant_item_id] + enchant_add_string;
 
@@ -402,6 +402,9 @@ public class LockerAction : MonoBehaviour {
                         break;
                     case 3:
                         id_string = "00" + id_string;
+                        break;
+                    case 4:
+                        id_string = "0" + id_string;
                         break;
                 }
 

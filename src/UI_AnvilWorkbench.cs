@@ -319,8 +319,8 @@ public class UI_AnvilWorkbench : MonoBehaviour
                         else
                         {
                             lockOpenNeedGoldLabel[i].color = new Color(0.91f, 0.89f, 0.83f);
+                            isAbleUnlock[i] = true;
                         }
-                        isAbleUnlock[i] = true;
                     break;
                     case 2:
                         makeInfoWidgetObj[i].SetActive(true);
@@ -616,7 +616,7 @@ public class UI_AnvilWorkbench : MonoBehaviour
         anvilWorkbenchItemInfoLabel.text = Single.Instance.textData.itemInfo[Single.Instance.gameManager.nowLanguageType][Single.Instance.gameData.itemData[item_id][(int)ItemDataIndex.EXPLAIN]];
         if (Single.Instance.gameData.itemData[item_id][(int)ItemDataIndex.DONATE_SKILL_INDEX] > -1)
         {
-            anvilWorkbenchItemOptionSkillObj.SetActive(false);
+            anvilWorkbenchItemOptionSkillObj.SetActive(true);
             anvilWorkbenchItemInfoBack.transform.localPosition = new Vector3(-2.1f, -70.0f, 0.0f);
         }
         else
@@ -711,7 +711,7 @@ public class UI_AnvilWorkbench : MonoBehaviour
         // format when the row is next shown.
         listLockInfo[slot_num] = 2;
         string str_list_lock_info = string.Empty;
-        for(int i=0;i<48;i++)
+        for(int i=0;i<49;i++)
         {
             str_list_lock_info += listLockInfo[i].ToString() + ",";
         }

@@ -133,9 +133,9 @@ public class PasserbyAction : MonoBehaviour
                     // reservation is released through NoItem.
                     if (Single.Instance.townManager.standInfo[nowBuyStandindex].mySellItemID == -1)
                     {//살거 없음
+                        Coru_HoldPosCheck = null;
                         NoItem();
 
-                        Coru_HoldPosCheck = null;
                         yield break;
                     }
                     //구매의사 발생
@@ -176,6 +176,9 @@ public class PasserbyAction : MonoBehaviour
                         yield return new WaitForSeconds(3);
                     }
 
+                    // Clear the handle before leaving, so the loop that NoItem, ItemBuy or
+                    // Costly starts through MoveToLand keeps its own.
+                    Coru_HoldPosCheck = null;
                     // Checked again because the item can sell during the 3 second wait.
                     if (Single.Instance.townManager.standInfo[nowBuyStandindex].mySellItemID == -1)
                     {//대화중에 팔림
@@ -203,9 +206,6 @@ public class PasserbyAction : MonoBehaviour
                         }
                     }
 
-                    // Clear the handle before leaving so MoveToLand does not try to stop a
-                    // finished coroutine.
-                    Coru_HoldPosCheck = null;
                     yield break;
                 }
                 else
@@ -279,9 +279,9 @@ public class PasserbyAction : MonoBehaviour
                             }
                             else if (visit_rate == 3)//구경
                             {
+                                Coru_HoldPosCheck = null;
                                 GotoBuy();
 
-                                Coru_HoldPosCheck = null;
                                 yield break;
                             }
                         }
@@ -542,11 +542,11 @@ public class PasserbyAction : MonoBehaviour
     }
 
     /// <summary>
-    /// Goes back to myGaolPos, the first waypoint set in MeSetup, and not the current route point.
+    /// Walks on to myHoldPos, the point it was heading for when it stopped to talk.
     /// </summary>
     public void WalkAgain()
     {
-        MoveToLand(myGaolPos);
+        MoveToLand(myHoldPos);
     }
     public void OnceTalkCalcle()
     {

@@ -47,9 +47,9 @@ public class MercenaryTests : HostTest
     }
 
     /// <summary>In the town (walking in from home if not there), waits for the first passer-by with a helper.</summary>
-    private PasserbyAction PasserbyWithHelper()
+    private PasserbyAction PasserbyWithHelper(int seed = 7)
     {
-        Random.InitState(7);
+        Random.InitState(seed);
         if (GM.nowSceneNum != 1) Run("touch Door_Town", "wait 4");
         for (int i = 0; i < 60 && !EngineLoop.AllObjects().Any(g => g.name == "PasserbyWithHelper"); i++) Run("wait 1");
         return EngineLoop.AllObjects().First(g => g.name == "PasserbyWithHelper").GetComponent<PasserbyAction>();
@@ -104,6 +104,26 @@ public class MercenaryTests : HostTest
         Assert.Equal(stopped, passerby.transform.position);
         Assert.Contains("priceLabel: 100", offer);
         Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void APasserByTappedAsItReachesAStandOrAfterItTheWayOutWaitsWhereItStopped(bool at_stand)
+    {
+        // At sales skill 4 a passer-by at a buy point always stops by a stand, never walks on.
+        SavedRoster(new string[0], "1002", "PCSkillLevel", "0,0,0,0,4", "StandHaveItem0", "1002,1,10,2,1");
+        PasserbyAction passerby = PasserbyWithHelper(2);
+        Vector3 stand = Single.Instance.townManager.standInfo[0].transform.position;
+        for (int i = 0; i < 900 && ((passerby.nvAgent.destination == stand) != at_stand || (GM.GetHaveGold() == 0) != at_stand
+            || Vector3.Distance(passerby.transform.position, passerby.nvAgent.destination) >= 2); i++) Run("wait 0.05");
+
+        Run("touch PasserbyWithHelper");
+        Vector3 stopped = passerby.transform.position;
+        Run("wait 4");
+
+        Assert.Same(passerby, Single.Instance.townManager.passerbyHumanAction[passerby.myPasserbyNum]);
+        Assert.Equal(stopped, passerby.transform.position);
     }
 
     [Theory]

@@ -206,8 +206,14 @@ public class PasserbySlaveAction : MonoBehaviour
     //============================================================================================================부하 직접 조작
     public void MeaninglessSelectCall(int talk_num)
     {
-        // Skips the busy flag and the handle, so this bubble can overlap others.
-        StartCoroutine(FrameTalking(talk_num));
+        // Skips the busy flag, but replaces the bubble showing through the handle.
+        if (Coru_FrameTalking != null)
+        {
+            StopCoroutine(Coru_FrameTalking);
+            Coru_FrameTalking = null;
+        }
+        Coru_FrameTalking = FrameTalking(talk_num);
+        StartCoroutine(Coru_FrameTalking);
     }
     public void MeaninglessCall()
     {
@@ -333,7 +339,8 @@ public class PasserbySlaveAction : MonoBehaviour
 
             float now_distance = Vector3.Distance(tr.position, goTownPos);
 
-            if (now_distance < 0.1f)
+            // Just over the 0.1 stopping distance, so the halted agent counts as arrived.
+            if (now_distance < 0.2f)
             {
                 Destroy(gameObject);
             }
@@ -358,6 +365,8 @@ public class PasserbySlaveAction : MonoBehaviour
         {
             StopCoroutine(Coru_FrameTalking);
             Coru_FrameTalking = null;
+            talkFrameSprite.SetActive(false);
+            isNowFrameTalking = false;
         }
         StartCoroutine(GoLandPosCheck());
     }
@@ -376,7 +385,8 @@ public class PasserbySlaveAction : MonoBehaviour
 
             float now_distance = Vector3.Distance(tr.position, goLandPos);
 
-            if (now_distance < 0.2f)
+            // Just over the 0.3 stopping distance, so the halted agent counts as arrived.
+            if (now_distance < 0.4f)
             {
                 AniChange(0, 0.2f);
             }

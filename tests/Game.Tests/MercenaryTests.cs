@@ -106,6 +106,19 @@ public class MercenaryTests : HostTest
         Assert.Empty(EngineLoop.Errors);
     }
 
+    [Fact]
+    public void AHiredHelperRunsToItsPlaceInTheTownAndLeaves()
+    {
+        SavedRoster(new string[0], "1002", "HaveGold", "500");
+        GameObject helper = PasserbyWithHelper().mySlave;
+
+        HelperOffer();
+        Run("tap UI_SlaveBuy.SlaveBuyConfirm", "wait 20");
+
+        Assert.True(GM.isHaveSlave[0]);
+        Assert.True(helper == null);
+    }
+
     [Theory]
     [InlineData(true)]
     [InlineData(false)]

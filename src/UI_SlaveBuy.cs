@@ -187,6 +187,7 @@ public class UI_SlaveBuy : MonoBehaviour
             buyPrice = Single.Instance.gameData.defenseItemDropInfo[SPrefs.GetInt("BossNowKillNum") + 1][7] * 100;
             priceLabel.text = string.Format("{0:N0}", buyPrice);
             buyTypeIconSprie.spriteName = "GoldIcon";
+            priceInfoSpriteObj.SetActive(true);
 
             if (Single.Instance.gameManager.GetHaveGold() < buyPrice)
             {//골드가 부족하다
@@ -214,6 +215,7 @@ public class UI_SlaveBuy : MonoBehaviour
             }
             priceLabel.text = string.Format("{0:N0}", buyPrice);
             buyTypeIconSprie.spriteName = "GemIcon";
+            priceInfoSpriteObj.SetActive(true);
 
             if (Single.Instance.gameManager.GetHaveGem() < buyPrice)
             {//보석이 부족하다
@@ -411,9 +413,7 @@ public class UI_SlaveBuy : MonoBehaviour
             buyPrice = Single.Instance.gameData.defenseItemDropInfo[SPrefs.GetInt("BossNowKillNum") + 1][7] * 100;
             buyNeedCurrencyValueLabel.text = string.Format("{0:N0}", buyPrice);
             buyNeedCurrencyTypeIconSprite.spriteName = "GoldIcon";
-            // This overwrites the N0 formatted text just set above, so gold here shows without
-            // thousands separators.
-            buyNeedCurrencyValueLabel.text = buyPrice.ToString();
+            buyNeedCurrencyValueLabel.text = string.Format("{0:N0}", buyPrice);
 
             if (Single.Instance.gameManager.GetHaveGold() < buyPrice)
             {//골드가 부족하다
@@ -530,8 +530,9 @@ public class UI_SlaveBuy : MonoBehaviour
         }
 
 
-        // The full-roster block no longer applies after a dismissal, so only affordability is
-        // rechecked here. The popup's price colour is not changed.
+        // The full-roster block no longer applies after a dismissal, so its message is hidden and
+        // only affordability is rechecked here. The popup's price colour is not changed.
+        notBuyInfoLabel.gameObject.SetActive(false);
         switch (buyType)
         {
             case 0:

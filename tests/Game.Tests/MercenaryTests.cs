@@ -173,6 +173,19 @@ public class MercenaryTests : HostTest
     }
 
     [Fact]
+    public void AnOfferForGemsAfterAFreeOneShowsItsPrice()
+    {
+        SavedRoster(new string[0], "1002");
+        Run("touch Door_Town", "wait 4");
+
+        int[] model = Model.Split(',').Select(int.Parse).ToArray();
+        SlaveBuy.SlaveBuyCall(GM.GetSlaveRandomStateData(), model, 1, 7, 0);
+        SlaveBuy.SlaveBuyCall(GM.GetSlaveRandomStateData(), model, 1, 7, 3);
+
+        Assert.True(SlaveBuy.priceInfoSpriteObj.activeSelf);
+    }
+
+    [Fact]
     public void WithAFullRosterOneIsDismissedWithItsWeaponReturnedAndTheHelperTakesItsSlot()
     {
         SavedRoster(Same(12, "1,2,0,500,0,8,8,8,8,8,0,0,200,0,0,0,0"), "1002", "HaveGold", "5000");

@@ -209,9 +209,7 @@ public class MoveAndTalkUnit : MonoBehaviour
 		
 		yield return new WaitForSeconds(2.5f);
 		
-		// This bubble is not stored in Coru_FrameTalking, so a later FrameTalkingCall cannot stop
-		// it.
-		StartCoroutine(FrameTalking(Random.Range(123, 126)));
+		FrameTalkingCall(Random.Range(123, 126));
 		
 		yield return new WaitForSeconds(1f);
 		

@@ -179,12 +179,17 @@ public class StandingNPC : MonoBehaviour {
     }
 
     /// <summary>
-    /// Starts a bubble for a given line without the isNowFrameTalking guard or stopping one already
-    /// running.
+    /// Starts a bubble for a given line without the isNowFrameTalking guard; one already running is
+    /// stopped first.
     /// </summary>
     public void MeaninglessSelectCall(int talk_num) {
         
-        StartCoroutine (FrameTalking (talk_num));
+        if (Coru_FrameTalking != null) {
+            StopCoroutine (Coru_FrameTalking);
+            Coru_FrameTalking = null;
+        }
+        Coru_FrameTalking = FrameTalking (talk_num);
+        StartCoroutine (Coru_FrameTalking);
     }
 
     public void MeaninglessCall() {

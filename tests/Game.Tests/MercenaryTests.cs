@@ -47,9 +47,9 @@ public class MercenaryTests : HostTest
     }
 
     /// <summary>In the town (walking in from home if not there), waits for the first passer-by with a helper.</summary>
-    private PasserbyAction PasserbyWithHelper()
+    private PasserbyAction PasserbyWithHelper(int seed = 7)
     {
-        Random.InitState(7);
+        Random.InitState(seed);
         if (GM.nowSceneNum != 1) Run("touch Door_Town", "wait 4");
         for (int i = 0; i < 60 && !EngineLoop.AllObjects().Any(g => g.name == "PasserbyWithHelper"); i++) Run("wait 1");
         return EngineLoop.AllObjects().First(g => g.name == "PasserbyWithHelper").GetComponent<PasserbyAction>();
@@ -106,6 +106,39 @@ public class MercenaryTests : HostTest
         Assert.Empty(EngineLoop.Errors);
     }
 
+    [Fact]
+    public void AHiredHelperRunsToItsPlaceInTheTownAndLeaves()
+    {
+        SavedRoster(new string[0], "1002", "HaveGold", "500");
+        GameObject helper = PasserbyWithHelper().mySlave;
+
+        HelperOffer();
+        Run("tap UI_SlaveBuy.SlaveBuyConfirm", "wait 20");
+
+        Assert.True(GM.isHaveSlave[0]);
+        Assert.True(helper == null);
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void APasserByTappedAsItReachesAStandOrAfterItTheWayOutWaitsWhereItStopped(bool at_stand)
+    {
+        // At sales skill 4 a passer-by at a buy point always stops by a stand, never walks on.
+        SavedRoster(new string[0], "1002", "PCSkillLevel", "0,0,0,0,4", "StandHaveItem0", "1002,1,10,2,1");
+        PasserbyAction passerby = PasserbyWithHelper(2);
+        Vector3 stand = Single.Instance.townManager.standInfo[0].transform.position;
+        for (int i = 0; i < 900 && ((passerby.nvAgent.destination == stand) != at_stand || (GM.GetHaveGold() == 0) != at_stand
+            || Vector3.Distance(passerby.transform.position, passerby.nvAgent.destination) >= 2); i++) Run("wait 0.05");
+
+        Run("touch PasserbyWithHelper");
+        Vector3 stopped = passerby.transform.position;
+        Run("wait 4");
+
+        Assert.Same(passerby, Single.Instance.townManager.passerbyHumanAction[passerby.myPasserbyNum]);
+        Assert.Equal(stopped, passerby.transform.position);
+    }
+
     [Theory]
     [InlineData(0, "10", "Not enough gold.")]
     [InlineData(12, "5000", "No room for another mercenary.")]
@@ -137,6 +170,19 @@ public class MercenaryTests : HostTest
         Assert.Contains("message: Notice: Not enough gems.", tapped);
         Assert.Equal(25, GM.GetHaveGem());
         Assert.Equal(0, GM.HaveSlaveNum());
+    }
+
+    [Fact]
+    public void AnOfferForGemsAfterAFreeOneShowsItsPrice()
+    {
+        SavedRoster(new string[0], "1002");
+        Run("touch Door_Town", "wait 4");
+
+        int[] model = Model.Split(',').Select(int.Parse).ToArray();
+        SlaveBuy.SlaveBuyCall(GM.GetSlaveRandomStateData(), model, 1, 7, 0);
+        SlaveBuy.SlaveBuyCall(GM.GetSlaveRandomStateData(), model, 1, 7, 3);
+
+        Assert.True(SlaveBuy.priceInfoSpriteObj.activeSelf);
     }
 
     [Fact]

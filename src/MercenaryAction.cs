@@ -331,7 +331,7 @@ public class MercenaryAction : MonoBehaviour
 		//실드 이펙트
 		//========================================================
 		shieldEff = Instantiate(Single.Instance.gameManager.pcSkillEff_O[3], transform) as GameObject;
-		shieldEff.transform.localPosition = new Vector3(transform.position.x, transform.position.y + 1, transform.position.z);
+		shieldEff.transform.localPosition = new Vector3(0, 1, 0);
 		shieldEff.SetActive(false);
 		shieldEffPS = shieldEff.GetComponent<ParticleSystem>();
 		//========================================================
@@ -932,7 +932,7 @@ public class MercenaryAction : MonoBehaviour
 	/// </summary>
 	private IEnumerator Skill_ChainLightning(int skill_level)
 	{
-		int skill_key = 15;
+		int skill_key = 16;
 		isSkillReady[nowReadySkill] = false;
 		StartCoroutine(SkillIconOutput(skill_key));
 		
@@ -1388,10 +1388,10 @@ public class MercenaryAction : MonoBehaviour
 		yield return new WaitForSeconds(1);
 		
 		Single.Instance.soundManager.RangeSkillSoundOn(17);
-		// Adds 1.5 attack speed. The duration in seconds stacks into fastShotCount, and only one
-		// counting loop runs.
+		// Adds 1.5 attack speed unless a fast shot already runs. The duration in seconds stacks
+		// into fastShotCount, and only one counting loop runs.
 		addAttackSpeed = 1.5f;
-		attackSpeed += addAttackSpeed;
+		if(!isNowFastShot)attackSpeed += addAttackSpeed;
 		fastShotCount += Single.Instance.gameData.skillValuePerLevel[skill_key][skill_level];
 
 		if(!isNowFastShot)StartCoroutine(FastShotCounting());
@@ -1878,7 +1878,7 @@ public class MercenaryAction : MonoBehaviour
 
 		tr.position = start_pos;
 		nvAgent.enabled = true;
-		myTrailRender.enabled = false;
+		if(isDash)myTrailRender.enabled = false;
 		if(myWeaponType == WeaponType.meleeWeapon_twoHand)weaponTrailRender.enabled = false;
 
 		yield return new WaitForSeconds(0.1f);
@@ -2132,8 +2132,8 @@ public class MercenaryAction : MonoBehaviour
 		{
 		case WeaponType.meleeWeapon_right: searchRange = Single.Instance.gameData.baseSearchRange[0]; break;
 		case WeaponType.meleeWeapon_both: searchRange = Single.Instance.gameData.baseSearchRange[1]; break;
-		case WeaponType.meleeWeapon_twoHand: searchRange = Single.Instance.gameData.baseSearchRange[2]; break;
-		case WeaponType.crossbow: searchRange = Single.Instance.gameData.baseSearchRange[3]; break;
+		case WeaponType.meleeWeapon_twoHand: searchRange = Single.Instance.gameData.baseSearchRange[3]; break;
+		case WeaponType.crossbow: searchRange = Single.Instance.gameData.baseSearchRange[4]; break;
 		case WeaponType.staff: searchRange = Single.Instance.gameData.baseSearchRange[4]; break;
 		}
 	}
@@ -2963,6 +2963,7 @@ public class MercenaryAction : MonoBehaviour
 	public void MeaninglessCall(int talk_num)
 	{
 		if(isNowFrameTalking)return;
+		isNowFrameTalking = true;
 
 		if(Coru_FrameTalking != null)
 		{

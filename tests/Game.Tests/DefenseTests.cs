@@ -240,6 +240,39 @@ public class DefenseTests : HostTest
     }
 
     [Fact]
+    public void FastShotCastAgainWhileItLastsAddsItsSpeedOnce()
+    {
+        // A crossbow mercenary with the fast shot book: 1.5 attack speed for 150 s, cast every 10 s.
+        Hired(new[] { "1,3,0,500,0,9,9,9,9,9,0,0,240,0,1132,0,0" }, "BossFirstKillNum", "1");
+        Single.Instance.gameData.itemData[240][3] = 22;
+        ToStage(0);
+
+        Run("tap Defense_BattleUIManager.AutoBattlOnOff", "tap Defense_BattleUIManager.WaveStartCall", "wait 40");
+
+        Assert.Equal(1f + 1.5f, Battle.mercenaryAction[0].attackSpeed);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void AMercenaryRevivedByItsRingWearsItsShieldOnItself()
+    {
+        Hired(new[] { "1,10,0,500,0,30,30,30,30,30,0,0,240,0,0,0,0", "1,1,0,150,0,9,9,9,9,9,0,0,240,0,0,0,0" }, "BossFirstKillNum", "5");
+        // The weak second wears the revival ring (754), a ring without stats: it stands up again where it fell.
+        GM.slaveStateData[1][13] = 754;
+        Single.Instance.gameData.itemData[754] = new int[24];
+        ToStage(4);
+        MercenaryAction fallen = Battle.mercenaryAction[1];
+
+        Run("tap Defense_BattleUIManager.WaveStartCall");
+        Until(() => Battle.mercenaryAction[1] != fallen, 60);
+
+        Transform revived = Battle.mercenaryObj[1].transform;
+        Assert.True(Battle.mercenaryAction[1].isLive);
+        Assert.NotEqual(Vector3.zero, revived.position);
+        Assert.Equal(revived.position + new Vector3(0f, 1f, 0f), revived.Find("pcSkillEff_O3(Clone)").position);
+    }
+
+    [Fact]
     public void PausedTheBattleStandsStillUntilItPlaysOn()
     {
         ToBattle(new[] { Mage, Healer }, "BossFirstKillNum", "1");

@@ -207,7 +207,7 @@ public class HeroAction : MonoBehaviour {
         // The monster must carry MonAction, or this read fails.
         bool tarMonDie = coll.gameObject.GetComponent<MonAction>().isDie;
 
-        if (!tarMonDie)
+        if (!tarMonDie && targetMon == null)
         {
             targetMon = coll.gameObject;
 

@@ -171,7 +171,7 @@ public class UnitBattleAction : MonoBehaviour
                 attackFixDistance = 0.1f;
                 // Hit effects and bullets are created at 500,500,500, away from the fight, until a
                 // hit or shot moves them.
-                myHitEff = GameObject.Instantiate(Single.Instance.gameManager.meleeHitEffObj[3], new Vector3(500, 500, 500), Quaternion.identity);
+                myHitEff = GameObject.Instantiate(Single.Instance.gameManager.meleeHitEffObj[0], new Vector3(500, 500, 500), Quaternion.identity);
                 myFirePos = null;
                 myBulletActions = null;
                 nowUseBullet = 0;
@@ -288,6 +288,7 @@ public class UnitBattleAction : MonoBehaviour
         trailDistance = attackDistance - attackFixDistance;
         attackSpeed = Single.Instance.gameData.baseAttackSpeed[myClass];
         moveSpeed = Single.Instance.gameData.baseMoveSpeed[myClass];
+        nvAgent.speed = moveSpeed;
         searchRange = Single.Instance.gameData.baseSearchRange[myClass];
 
 

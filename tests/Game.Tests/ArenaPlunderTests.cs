@@ -113,6 +113,18 @@ public class ArenaPlunderTests : HostTest
     }
 
     [Fact]
+    public void ArenaUnitsMoveAtTheSpeedOfTheirClass()
+    {
+        Hired(500);
+        Single.Instance.gameData.baseMoveSpeed[0] = 7f;
+        ToArena();
+
+        // Slot 0 on both sides is the sword and shield class.
+        Assert.Equal(7f, Single.Instance.battleManager.slaveBattleAction[0].nvAgent.speed);
+        Assert.Equal(7f, Single.Instance.battleManager.enemyBattleAction[0].nvAgent.speed);
+    }
+
+    [Fact]
     public void TheArenaIsABattleTypeOfItsOwnAndNotThePlunders()
     {
         Hired(500);

@@ -414,8 +414,10 @@ public class NPCAction : MonoBehaviour
 		{
 			if(sturnTotalCount >= 4)
 			{
-				// Leaving here skips BadStateEnd, while BadStateBranch has already stopped the
-				// agent and every behaviour coroutine.
+				// BadStateBranch has already stopped the agent and every behaviour coroutine, so
+				// the unit takes them up again at once.
+				sturringCount = 0;
+				BadStateEnd();
 				yield break;
 			}
 			// Integer truncation means a 1 s stun becomes 0. The loop still waits one second
@@ -2157,6 +2159,7 @@ public class NPCAction : MonoBehaviour
 	//====================================
 	private void StartCurse()
 	{
+		isNowCurse = true;
 		Single.Instance.defense_BattleManager.CurseStartCall(tr.position);
 		attackSpeed = attackSpeed * 0.5f;
 		curseConEffObj.SetActive(true);

@@ -2467,9 +2467,8 @@ public class OrcAction : MonoBehaviour
 	/// </summary>
 	private void BulletFire(ulong damage)
 	{
-		// Only activation happens here. The damage argument and target are not passed to the
-		// bullet.
 		this.myBulletActions[this.nowUseBullet].gameObject.SetActive(true);
+		this.myBulletActions[this.nowUseBullet].FireSetup( this.myTarget.gameObject , this.myFirePos.position , (int)damage , 2 );
 		this.nowUseBullet++;
 		if (this.nowUseBullet >= 2)
 		{

@@ -203,4 +203,16 @@ public class ArenaPlunderTests : HostTest
         Assert.True(Plunder.orcActions[2].isFightReady);
         Assert.Empty(EngineLoop.Errors);
     }
+
+    [Fact]
+    public void TheStaffOfThePriestHurtsTheVillagers()
+    {
+        PastTutorial();
+        Run("load " + Scenes.PlunderScene, "wait 3");
+
+        // Button 1 is the priest, whose staff shot reaches a fleeing villager before its chain lightning does.
+        Run("tap Plunder_BattleUIManager.SummonCall 1", "touch 0 -8", "wait 11");
+        Assert.Contains(Plunder.npcActions, v => v.nowHP < v.maxHP);
+        Assert.Empty(EngineLoop.Errors);
+    }
 }

@@ -272,4 +272,29 @@ public class DefenseTests : HostTest
         Assert.InRange(Vector3.Distance(new Vector3(4f, 0f, 8f), Battle.mercenaryObj[1].transform.position), 0f, 1f);
         Assert.InRange(Vector3.Distance(new Vector3(2f, 0f, -6f), GM.playerCharacter.transform.position), 0f, 2f);
     }
+
+    [Fact]
+    public void TheCurseAmuletSlowsAnEnemyOnceAndAStunnedBossIsImmuneFromItsFourthStunOn()
+    {
+        // The strongest curse amulet: an enemy whose target is under half its life is cursed.
+        string weak = "1,1,0,500,0,9,9,9,9,9,0,0,240,0,0,0,0";
+        Hired(new[] { weak, weak }, "BossFirstKillNum", "5", "ChaEquipItemID", "0,140,811,0,0,0,0,0");
+        ToStage(4);
+        Run("tap Defense_BattleUIManager.WaveStartCall", "wait 30");
+        NPCAction[] enemies = UnityEngine.Object.FindObjectsOfType<NPCAction>();
+        Assert.Contains(enemies, enemy => enemy.attackSpeed == 0.5f);
+        Assert.All(enemies, enemy => Assert.True(enemy.attackSpeed >= 0.5f));
+
+        ToBattle(new[] { Mage, Healer }, "BossFirstKillNum", "1");
+        Run("tap Defense_BattleUIManager.AutoBattlOnOff", "tap Defense_BattleUIManager.WaveStartCall");
+        Until(() => UnityEngine.Object.FindObjectsOfType<NPCAction>().Any(n => n.myGrade == 2 && n.isLive), 120);
+        NPCAction boss = UnityEngine.Object.FindObjectsOfType<NPCAction>().First(n => n.myGrade == 2);
+        for (int i = 0; i < 4; i++)
+        {
+            boss.BadStateBranch(1, 2);
+            Run("wait 1.5");
+        }
+        Run("wait 3");
+        Assert.True(boss.nvAgent.speed > 0f);
+    }
 }

@@ -1381,6 +1381,7 @@ public class OrcAction : MonoBehaviour
 		int pointFactor = 0 ;
 		int skillValue = 0;
 		int myskill_num = 0;
+		this.isSkillReady[nowReadySkill] = false;
 
 		switch (type)
 		{
@@ -1423,12 +1424,27 @@ public class OrcAction : MonoBehaviour
 
 
 		// The first entry of the heal list is a sentinel. A value of -1 means there is no one to
-		// heal. In that case the skill's cooldown is renewed and the timers restart, and the main
-		// chase and attack coroutines are left running, so the orc simply keeps fighting.
+		// heal. In that case the skill's cooldown is renewed and the timers restart. A heal cast
+		// when ready leaves the main chase and attack coroutines running, so the orc simply keeps
+		// fighting; one picked up between swings has ended the attack loop, so the fight starts
+		// over.
 		int check_point = (int)target_list[0];
 
 		if ( check_point == -1 )
 		{
+			if (this.mySkillCoolCheckType[nowReadySkill] == 1)
+			{
+				switch (this.nowBattleType)
+				{
+					case 0:
+						this.GetTarget();
+						break;
+					case 1:
+						this.Coru_DTargetSearch = this.DefenseTargetSearch();
+						StartCoroutine(this.Coru_DTargetSearch);
+						break;
+				}
+			}
 			this.SkillCoolTimeRenew( nowReadySkill );
 			this.SkillCoolTimeCheckStart();
 			return;

@@ -215,4 +215,19 @@ public class ArenaPlunderTests : HostTest
         Assert.Contains(Plunder.npcActions, v => v.nowHP < v.maxHP);
         Assert.Empty(EngineLoop.Errors);
     }
+
+    [Fact]
+    public void APriestWhoseHealWaitsForItsNextSwingHealsOnceAndFightsOn()
+    {
+        PastTutorial();
+        Single.Instance.gameData.skillData[1][8] = 1;
+        Run("load " + Scenes.PlunderScene, "wait 3", "tap Plunder_BattleUIManager.SummonCall 1", "touch 0 -8", "wait 2");
+        OrcAction priest = Plunder.orcActions[1];
+        priest.HitCall(priest.maxHP / 2);
+
+        Until(() => GM.isNowWorldMapOpen, 60);
+        Assert.Equal(priest.maxHP, priest.nowHP);
+        Assert.All(Plunder.npcActions, v => Assert.False(v.isLive));
+        Assert.Empty(EngineLoop.Errors);
+    }
 }

@@ -148,10 +148,10 @@ public class ArenaPlunderTests : HostTest
         Assert.Equal(6, villagers.Length);
         Assert.All(villagers, v => Assert.False(v.isLive));
         Assert.Contains("message: Plunder: Victory! No defender is left standing.", ended);
-        // The orcs cast their skills: the start effect shows, and the slaughterer's batter attack hits.
+        // The orcs cast their skills: the start effect shows, and the slaughterer's war stomp hits.
         Func<string, bool> shown = name => EngineLoop.AllObjects().Any(g => g.name == name && g.transform.position != new Vector3(500f, 0.1f, 500f));
         Assert.True(shown("skillStartEff_O(Clone)"));
-        Assert.True(shown("skillEffOrigne7(Clone)"));
+        Assert.True(shown("skillEffOrigne5(Clone)"));
         Assert.False(GM.isBattleEnding);
 
         Assert.Contains("scene loaded: Scene_HomeManager", Run("tap UI_WorldMap.GotoHome", "wait 4"));

@@ -779,9 +779,7 @@ public class NPCAction : MonoBehaviour
 			{
 				tr.LookAt(cristalAction.tr.position);
 				AniChange(28, 0.2f);
-				// Timing uses clip 10 while the animation played is 28, so the shot and recovery
-				// follow clip 10's length.
-				float waitTime = animations[10].length / attackSpeed;
+				float waitTime = animations[28].length / attackSpeed;
 				yield return new WaitForSeconds(waitTime * 0.35f);
 				
 				BulletFire(nowDamage, true);
@@ -1199,7 +1197,7 @@ public class NPCAction : MonoBehaviour
 
 			tr.LookAt(myTarget.tr.position);
 			AniChange(28, 0.2f);
-			float waitTime = animations[10].length / attackSpeed;
+			float waitTime = animations[28].length / attackSpeed;
 			
 			yield return new WaitForSeconds(waitTime * 0.35f);
 			

@@ -1099,12 +1099,15 @@ public class OrcAction : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		//============스킬 연출========================
 
-		this.agoAttackSpeed = this.attackSpeed;
+		if (this.isNowFastShot == false)
+		{
+			this.agoAttackSpeed = this.attackSpeed;
+		}
 		// Fast shot doubles attackSpeed and adds 3 seconds to the remaining duration. For example,
 		// 1.0 becomes 2.0, and after three one-second ticks FastShotCounting restores the saved
-		// value. The counting coroutine is only started when none is running, so a recast just
-		// extends the count.
-		this.attackSpeed = this.attackSpeed * 2f;
+		// value. The counting coroutine is only started when none is running, so a recast keeps
+		// the speed before the first cast and just extends the count.
+		this.attackSpeed = this.agoAttackSpeed * 2f;
 		this.fastShotCount += 3;
 		if (this.isNowFastShot == false)
 		{
@@ -1605,13 +1608,12 @@ public class OrcAction : MonoBehaviour
 				this.searchRange = Single.Instance.gameData.baseSearchRange[2];
 				break;
 			case OrcAction.WeaponType.crossbow:
-				// Crossbow and staff both read index 4 of the base stat tables here.
-				// SearchRangeIni uses index 3 for the crossbow.
-				this.attackDistance = Single.Instance.gameData.baseAttackRange[4];
+				// The crossbow reads index 3 of the base stat tables, as in SearchRangeIni.
+				this.attackDistance = Single.Instance.gameData.baseAttackRange[3];
 				this.trailDistance = this.attackDistance - 0.3f;
-				this.attackSpeed = Single.Instance.gameData.baseAttackSpeed[4];
-				this.moveSpeed = Single.Instance.gameData.baseMoveSpeed[4];
-				this.searchRange = Single.Instance.gameData.baseSearchRange[4];
+				this.attackSpeed = Single.Instance.gameData.baseAttackSpeed[3];
+				this.moveSpeed = Single.Instance.gameData.baseMoveSpeed[3];
+				this.searchRange = Single.Instance.gameData.baseSearchRange[3];
 				break;
 			case OrcAction.WeaponType.staff:
 				this.attackDistance = Single.Instance.gameData.baseAttackRange[4];
@@ -2534,6 +2536,7 @@ public class OrcAction : MonoBehaviour
 
 	private IEnumerator FrameTalking( int talk_num )
 	{
+		this.isNowFrameTalking = true;
 		this.talkFrameSprite.SetActive( true );
 
 		// The text is indexed by the current language, then by talk_num, so talk_num must be valid
@@ -2583,7 +2586,7 @@ public class OrcAction : MonoBehaviour
 			if (now_distance < 2f)
 			{
 				AniChange(   0 , 0.2f    );
-				this.Coru_HoldPosCheck = null;
+				this.Coru_MoveHoldPosCheck = null;
 				break;
 			}
 		}

@@ -433,9 +433,8 @@ public class OrcNPCAction : MonoBehaviour {
 			while (true) {
 				this.tr.LookAt (cristalAction.tr.position);
 				AniChange (28, 0.2f);
-				// The wait uses clip 10's length while clip 28 is the one playing. Its two
-				// fractions, 0.35 and 0.75, add up to 1.1 of that length.
-				float waitTime = animations [10].length / attackSpeed;
+				// The wait's two fractions, 0.35 and 0.75, add up to 1.1 of the clip's length.
+				float waitTime = animations [28].length / attackSpeed;
 				yield return new WaitForSeconds (waitTime * 0.35f);
 				BulletFire (nowDamage, true);
 				yield return new WaitForSeconds (waitTime * 0.75f);
@@ -694,7 +693,7 @@ public class OrcNPCAction : MonoBehaviour {
 		while (true) {
 			this.tr.LookAt (myTarget.tr.position);
 			AniChange (28, 0.2f);
-			float waitTime = animations [10].length / attackSpeed;
+			float waitTime = animations [28].length / attackSpeed;
 			yield return new WaitForSeconds (waitTime * 0.35f);
 			BulletFire (nowDamage, false);
 			yield return new WaitForSeconds (waitTime * 0.75f);
@@ -1196,7 +1195,6 @@ public class OrcNPCAction : MonoBehaviour {
 	}
 
 	public void MeaninglessCall(int talk_num){ //무의미한 대화를 할때 여기로 오자!
-		// isNowFrameTalking is reset at the end of FrameTalking but never set to true.
 		if (isNowFrameTalking) { //만약 대화중이라면 취소
 			return;
 		}
@@ -1209,6 +1207,7 @@ public class OrcNPCAction : MonoBehaviour {
 	}
 
 	private IEnumerator FrameTalking(int talk_num){ //유령이 하는 자잘한 대화
+		isNowFrameTalking = true;
 		talkFrameSprite.SetActive (true);
 		// The text is picked by the current language and then by talk_num. talk_num must be a
 		// valid index for that language's list.

@@ -2518,8 +2518,8 @@ public class OrcAction : MonoBehaviour
 
 	public void MeaninglessCall( int talk_num )
 	{
-		// A request made while a bubble is showing is ignored, and the bubble's text does not
-		// change.
+		// isNowFrameTalking is never set to true here, so a new line replaces the one showing,
+		// as the raid's talk expects.
 		if (this.isNowFrameTalking)
 		{
 			return;
@@ -2536,7 +2536,6 @@ public class OrcAction : MonoBehaviour
 
 	private IEnumerator FrameTalking( int talk_num )
 	{
-		this.isNowFrameTalking = true;
 		this.talkFrameSprite.SetActive( true );
 
 		// The text is indexed by the current language, then by talk_num, so talk_num must be valid

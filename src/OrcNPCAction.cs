@@ -1195,6 +1195,7 @@ public class OrcNPCAction : MonoBehaviour {
 	}
 
 	public void MeaninglessCall(int talk_num){ //무의미한 대화를 할때 여기로 오자!
+		// isNowFrameTalking is reset at the end of FrameTalking but never set to true.
 		if (isNowFrameTalking) { //만약 대화중이라면 취소
 			return;
 		}
@@ -1207,7 +1208,6 @@ public class OrcNPCAction : MonoBehaviour {
 	}
 
 	private IEnumerator FrameTalking(int talk_num){ //유령이 하는 자잘한 대화
-		isNowFrameTalking = true;
 		talkFrameSprite.SetActive (true);
 		// The text is picked by the current language and then by talk_num. talk_num must be a
 		// valid index for that language's list.

@@ -414,8 +414,10 @@ public class NPCAction : MonoBehaviour
 		{
 			if(sturnTotalCount >= 4)
 			{
-				// Leaving here skips BadStateEnd, while BadStateBranch has already stopped the
-				// agent and every behaviour coroutine.
+				// BadStateBranch has already stopped the agent and every behaviour coroutine, so
+				// the unit takes them up again at once.
+				sturringCount = 0;
+				BadStateEnd();
 				yield break;
 			}
 			// Integer truncation means a 1 s stun becomes 0. The loop still waits one second
@@ -777,9 +779,7 @@ public class NPCAction : MonoBehaviour
 			{
 				tr.LookAt(cristalAction.tr.position);
 				AniChange(28, 0.2f);
-				// Timing uses clip 10 while the animation played is 28, so the shot and recovery
-				// follow clip 10's length.
-				float waitTime = animations[10].length / attackSpeed;
+				float waitTime = animations[28].length / attackSpeed;
 				yield return new WaitForSeconds(waitTime * 0.35f);
 				
 				BulletFire(nowDamage, true);
@@ -1197,7 +1197,7 @@ public class NPCAction : MonoBehaviour
 
 			tr.LookAt(myTarget.tr.position);
 			AniChange(28, 0.2f);
-			float waitTime = animations[10].length / attackSpeed;
+			float waitTime = animations[28].length / attackSpeed;
 			
 			yield return new WaitForSeconds(waitTime * 0.35f);
 			
@@ -2157,6 +2157,7 @@ public class NPCAction : MonoBehaviour
 	//====================================
 	private void StartCurse()
 	{
+		isNowCurse = true;
 		Single.Instance.defense_BattleManager.CurseStartCall(tr.position);
 		attackSpeed = attackSpeed * 0.5f;
 		curseConEffObj.SetActive(true);

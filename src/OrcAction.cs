@@ -1099,12 +1099,15 @@ public class OrcAction : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		//============스킬 연출========================
 
-		this.agoAttackSpeed = this.attackSpeed;
+		if (this.isNowFastShot == false)
+		{
+			this.agoAttackSpeed = this.attackSpeed;
+		}
 		// Fast shot doubles attackSpeed and adds 3 seconds to the remaining duration. For example,
 		// 1.0 becomes 2.0, and after three one-second ticks FastShotCounting restores the saved
-		// value. The counting coroutine is only started when none is running, so a recast just
-		// extends the count.
-		this.attackSpeed = this.attackSpeed * 2f;
+		// value. The counting coroutine is only started when none is running, so a recast keeps
+		// the speed before the first cast and just extends the count.
+		this.attackSpeed = this.agoAttackSpeed * 2f;
 		this.fastShotCount += 3;
 		if (this.isNowFastShot == false)
 		{
@@ -1381,6 +1384,7 @@ public class OrcAction : MonoBehaviour
 		int pointFactor = 0 ;
 		int skillValue = 0;
 		int myskill_num = 0;
+		this.isSkillReady[nowReadySkill] = false;
 
 		switch (type)
 		{
@@ -1423,12 +1427,27 @@ public class OrcAction : MonoBehaviour
 
 
 		// The first entry of the heal list is a sentinel. A value of -1 means there is no one to
-		// heal. In that case the skill's cooldown is renewed and the timers restart, and the main
-		// chase and attack coroutines are left running, so the orc simply keeps fighting.
+		// heal. In that case the skill's cooldown is renewed and the timers restart. A heal cast
+		// when ready leaves the main chase and attack coroutines running, so the orc simply keeps
+		// fighting; one picked up between swings has ended the attack loop, so the fight starts
+		// over.
 		int check_point = (int)target_list[0];
 
 		if ( check_point == -1 )
 		{
+			if (this.mySkillCoolCheckType[nowReadySkill] == 1)
+			{
+				switch (this.nowBattleType)
+				{
+					case 0:
+						this.GetTarget();
+						break;
+					case 1:
+						this.Coru_DTargetSearch = this.DefenseTargetSearch();
+						StartCoroutine(this.Coru_DTargetSearch);
+						break;
+				}
+			}
 			this.SkillCoolTimeRenew( nowReadySkill );
 			this.SkillCoolTimeCheckStart();
 			return;
@@ -1589,13 +1608,12 @@ public class OrcAction : MonoBehaviour
 				this.searchRange = Single.Instance.gameData.baseSearchRange[2];
 				break;
 			case OrcAction.WeaponType.crossbow:
-				// Crossbow and staff both read index 4 of the base stat tables here.
-				// SearchRangeIni uses index 3 for the crossbow.
-				this.attackDistance = Single.Instance.gameData.baseAttackRange[4];
+				// The crossbow reads index 3 of the base stat tables, as in SearchRangeIni.
+				this.attackDistance = Single.Instance.gameData.baseAttackRange[3];
 				this.trailDistance = this.attackDistance - 0.3f;
-				this.attackSpeed = Single.Instance.gameData.baseAttackSpeed[4];
-				this.moveSpeed = Single.Instance.gameData.baseMoveSpeed[4];
-				this.searchRange = Single.Instance.gameData.baseSearchRange[4];
+				this.attackSpeed = Single.Instance.gameData.baseAttackSpeed[3];
+				this.moveSpeed = Single.Instance.gameData.baseMoveSpeed[3];
+				this.searchRange = Single.Instance.gameData.baseSearchRange[3];
 				break;
 			case OrcAction.WeaponType.staff:
 				this.attackDistance = Single.Instance.gameData.baseAttackRange[4];
@@ -2467,9 +2485,8 @@ public class OrcAction : MonoBehaviour
 	/// </summary>
 	private void BulletFire(ulong damage)
 	{
-		// Only activation happens here. The damage argument and target are not passed to the
-		// bullet.
 		this.myBulletActions[this.nowUseBullet].gameObject.SetActive(true);
+		this.myBulletActions[this.nowUseBullet].FireSetup( this.myTarget.gameObject , this.myFirePos.position , (int)damage , 2 );
 		this.nowUseBullet++;
 		if (this.nowUseBullet >= 2)
 		{
@@ -2501,8 +2518,8 @@ public class OrcAction : MonoBehaviour
 
 	public void MeaninglessCall( int talk_num )
 	{
-		// A request made while a bubble is showing is ignored, and the bubble's text does not
-		// change.
+		// isNowFrameTalking is never set to true here, so a new line replaces the one showing,
+		// as the raid's talk expects.
 		if (this.isNowFrameTalking)
 		{
 			return;
@@ -2568,7 +2585,7 @@ public class OrcAction : MonoBehaviour
 			if (now_distance < 2f)
 			{
 				AniChange(   0 , 0.2f    );
-				this.Coru_HoldPosCheck = null;
+				this.Coru_MoveHoldPosCheck = null;
 				break;
 			}
 		}

@@ -160,10 +160,10 @@ public class ArenaPlunderTests : HostTest
         Assert.Equal(6, villagers.Length);
         Assert.All(villagers, v => Assert.False(v.isLive));
         Assert.Contains("message: Plunder: Victory! No defender is left standing.", ended);
-        // The orcs cast their skills: the start effect shows, and the slaughterer's batter attack hits.
+        // The orcs cast their skills: the start effect shows, and the slaughterer's war stomp hits.
         Func<string, bool> shown = name => EngineLoop.AllObjects().Any(g => g.name == name && g.transform.position != new Vector3(500f, 0.1f, 500f));
         Assert.True(shown("skillStartEff_O(Clone)"));
-        Assert.True(shown("skillEffOrigne7(Clone)"));
+        Assert.True(shown("skillEffOrigne5(Clone)"));
         Assert.False(GM.isBattleEnding);
 
         Assert.Contains("scene loaded: Scene_HomeManager", Run("tap UI_WorldMap.GotoHome", "wait 4"));
@@ -213,6 +213,33 @@ public class ArenaPlunderTests : HostTest
         Assert.Contains("summonLevel_Label2: 1", offered);
         Assert.DoesNotContain("summonLevel_Label3", offered);
         Assert.True(Plunder.orcActions[2].isFightReady);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void TheStaffOfThePriestHurtsTheVillagers()
+    {
+        PastTutorial();
+        Run("load " + Scenes.PlunderScene, "wait 3");
+
+        // Button 1 is the priest, whose staff shot reaches a fleeing villager before its chain lightning does.
+        Run("tap Plunder_BattleUIManager.SummonCall 1", "touch 0 -8", "wait 11");
+        Assert.Contains(Plunder.npcActions, v => v.nowHP < v.maxHP);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void APriestWhoseHealWaitsForItsNextSwingHealsOnceAndFightsOn()
+    {
+        PastTutorial();
+        Single.Instance.gameData.skillData[1][8] = 1;
+        Run("load " + Scenes.PlunderScene, "wait 3", "tap Plunder_BattleUIManager.SummonCall 1", "touch 0 -8", "wait 2");
+        OrcAction priest = Plunder.orcActions[1];
+        priest.HitCall(priest.maxHP / 2);
+
+        Until(() => GM.isNowWorldMapOpen, 60);
+        Assert.Equal(priest.maxHP, priest.nowHP);
+        Assert.All(Plunder.npcActions, v => Assert.False(v.isLive));
         Assert.Empty(EngineLoop.Errors);
     }
 }

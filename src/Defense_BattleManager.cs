@@ -482,11 +482,13 @@ public class Defense_BattleManager : MonoBehaviour
     public void BuffSkillCall(int buff_type, int buff_grade)
     {
         ArrayList total = new ArrayList();
+        MercenaryAction[] buffed = new MercenaryAction[mercenaryAction.Length];
         for (int i = 0; i < mercenaryAction.Length; i++)
         {
             if (mercenaryAction[i] != null && mercenaryAction[i].isLive)
             {
                 total.Add(i);
+                buffed[i] = mercenaryAction[i];
             }
         }
 
@@ -589,25 +591,25 @@ public class Defense_BattleManager : MonoBehaviour
         switch(buff_type)
         {
             case 0:
-                StartCoroutine(BuffCount_0(value_rate));
+                StartCoroutine(BuffCount_0(value_rate, buffed));
                 break;
             case 1:
-                StartCoroutine(BuffCount_1(value_rate));
+                StartCoroutine(BuffCount_1(value_rate, buffed));
                 break;
             case 2:
-                StartCoroutine(BuffCount_2(value_rate));
+                StartCoroutine(BuffCount_2(value_rate, buffed));
                 break;
             case 3:
-                StartCoroutine(BuffCount_0(value_rate));
+                StartCoroutine(BuffCount_0(value_rate, buffed));
                 break;
         }
     }
 
     /// <summary>
-    /// Counts down 180 one-second ticks on UI slot 0, then takes buff_value back from every fighter
-    /// that exists, alive or not. Two overlapping casts each remove their own amount.
+    /// Counts down 180 one-second ticks on UI slot 0, then takes buff_value back from each fighter
+    /// the cast gave it to, alive or not. Two overlapping casts each remove their own amount.
     /// </summary>
-    IEnumerator BuffCount_0(float buff_value)
+    IEnumerator BuffCount_0(float buff_value, MercenaryAction[] buffed)
     {
         int count_num = 3 * 60;
 
@@ -626,11 +628,11 @@ public class Defense_BattleManager : MonoBehaviour
             if (count_num <= 0)
             {
                 //버프 끝남
-                for (int i = 0; i < mercenaryAction.Length; i++)
+                for (int i = 0; i < buffed.Length; i++)
                 {
-                    if (mercenaryAction[i] != null)
+                    if (buffed[i] != null)
                     {
-                        mercenaryAction[i].damageReduce -= buff_value;
+                        buffed[i].damageReduce -= buff_value;
                     }
                 }
                 Single.Instance.gameManager.buffIconBackObj[0].SetActive(false);
@@ -644,7 +646,7 @@ public class Defense_BattleManager : MonoBehaviour
     /// Same countdown on UI slot 1 for the attack buff. It recomputes the removed amount from
     /// slaveBattleData[i][0], the same base used when the buff was added.
     /// </summary>
-    IEnumerator BuffCount_1(float buff_value)
+    IEnumerator BuffCount_1(float buff_value, MercenaryAction[] buffed)
     {
         int count_num = 3 * 60;
 
@@ -663,11 +665,11 @@ public class Defense_BattleManager : MonoBehaviour
             if (count_num <= 0)
             {
                 //버프 끝남
-                for (int i = 0; i < mercenaryAction.Length; i++)
+                for (int i = 0; i < buffed.Length; i++)
                 {
-                    if (mercenaryAction[i] != null)
+                    if (buffed[i] != null)
                     {
-                        mercenaryAction[i].nowDamage -= (int)(Single.Instance.gameManager.slaveBattleData[i][0] * buff_value);
+                        buffed[i].nowDamage -= (int)(Single.Instance.gameManager.slaveBattleData[i][0] * buff_value);
                     }
                 }
                 Single.Instance.gameManager.buffIconBackObj[1].SetActive(false);
@@ -680,7 +682,7 @@ public class Defense_BattleManager : MonoBehaviour
     /// <summary>
     /// Same countdown on UI slot 2 for the attack speed buff.
     /// </summary>
-    IEnumerator BuffCount_2(float buff_value)
+    IEnumerator BuffCount_2(float buff_value, MercenaryAction[] buffed)
     {
         int count_num = 3 * 60;
 
@@ -698,11 +700,11 @@ public class Defense_BattleManager : MonoBehaviour
             if (count_num <= 0)
             {
                 //버프 끝남
-                for (int i = 0; i < mercenaryAction.Length; i++)
+                for (int i = 0; i < buffed.Length; i++)
                 {
-                    if (mercenaryAction[i] != null)
+                    if (buffed[i] != null)
                     {
-                        mercenaryAction[i].attackSpeed -= buff_value;
+                        buffed[i].attackSpeed -= buff_value;
                     }
                 }
                 Single.Instance.gameManager.buffIconBackObj[2].SetActive(false);

@@ -240,6 +240,29 @@ public class DefenseTests : HostTest
     }
 
     [Fact]
+    public void AnAttackBuffEndsWithoutLoweringAMercenaryThatWasDownWhenItWasCast()
+    {
+        Hired(new[] { Mage, Healer, Healer }, "BossFirstKillNum", "1",
+            "QuickSlotHaveItemID", "1020,0,0,0,0,0,0,0", "QuickSlotHaveItemNum", "1,0,0,0,0,0,0,0");
+        // The scroll at its top grade; endless waves outlast its three minutes.
+        GameData data = Single.Instance.gameData;
+        data.itemData[data.GetItemDataRow(1020)][5] = 133;
+        Run("tap UI_WorldMap.InfinityWaveSelectCall");
+        ToStage(0);
+        Run("tap Defense_BattleUIManager.WaveStartCall", "wait 10");
+        MercenaryAction fallen = Battle.mercenaryAction[2];
+        int[] damage = { Battle.mercenaryAction[0].nowDamage, fallen.nowDamage };
+        fallen.HitCall(1000000, 0);
+
+        Run("wait 1", "tap UI_QuickSlot.SlotTouch 0", "wait 5");
+        Assert.True(Battle.mercenaryAction[0].nowDamage > damage[0]);
+        Run("wait 180");
+
+        Assert.True(Battle.isNowBattle);
+        Assert.Equal(damage, new[] { Battle.mercenaryAction[0].nowDamage, fallen.nowDamage });
+    }
+
+    [Fact]
     public void PausedTheBattleStandsStillUntilItPlaysOn()
     {
         ToBattle(new[] { Mage, Healer }, "BossFirstKillNum", "1");

@@ -156,7 +156,7 @@ public class BulletAction : MonoBehaviour
                }
 
            }
-           yield return new WaitForSeconds(0.02f);
+           yield return null;
        }
    }
 

@@ -106,7 +106,7 @@ public class CurveBulletAction : MonoBehaviour
                     }
                 }
 
-                yield return new WaitForSeconds(0.02f);
+                yield return null;
             }
         }
     }

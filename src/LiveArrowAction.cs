@@ -87,7 +87,7 @@ public class LiveArrowAction : MonoBehaviour
                 tarpos = new Vector3(tarNpc.tr.position.x, tarNpc.tr.position.y + 1, tarNpc.tr.position.z);
 
                 // Moves at speed units per second toward a point one unit above the target's
-                // pivot, stepping every 0.02 seconds.
+                // pivot, stepping every frame.
                 tr.position = tr.position + ((tarpos - tr.position).normalized * Time.deltaTime * speed); //현재 위치 갱신
 
                 tr.LookAt(tarpos);
@@ -102,7 +102,7 @@ public class LiveArrowAction : MonoBehaviour
 
                     EnemyHit();
                 }
-                yield return new WaitForSeconds(0.02f);
+                yield return null;
             }
         }
     }

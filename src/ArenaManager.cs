@@ -98,7 +98,7 @@ public class ArenaManager : MonoBehaviour
 		AsyncOperation async = SceneManager.LoadSceneAsync(map_name, LoadSceneMode.Additive);
 		while (!async.isDone)
 		{
-			Single.Instance.gameManager.loadingbar.value += async.progress * 0.8f;
+			Single.Instance.gameManager.loadingbar.value = async.progress * 0.8f;
 			yield return true;
 		}
 		Single.Instance.gameManager.loadingbar.value = 1;

@@ -395,7 +395,7 @@ public class Defense_BattleManager : MonoBehaviour
                 if (Distance <= range)
                 {
                     orcNpcActions[i].HitCall(damage,null, -1);
-                    isOffense = false;
+                    isOffense = true;
                     Single.Instance.defense_BattleUIManager.mercenaryTotalDamage[mercenary_Num] += (ulong)damage;
                     SkillHitEffCall(orcNpcActions[i].tr.position);
 
@@ -1065,8 +1065,8 @@ public class Defense_BattleManager : MonoBehaviour
     }
     /// <summary>
     /// Loads the map scene additively, then runs StageInfoSetup, which looks up the map's MapInfo
-    /// by tag and so needs the load to have finished. The bar adds progress * 0.8 every frame,
-    /// which is a running sum; the bar is then set to 1 once the load is done.
+    /// by tag and so needs the load to have finished. The bar shows progress * 0.8 while the
+    /// load runs, and is set to 1 once the load is done.
     /// </summary>
     IEnumerator MapSceneLoad()
     {
@@ -1074,7 +1074,7 @@ public class Defense_BattleManager : MonoBehaviour
 
         while (!async.isDone)
         {
-            Single.Instance.gameManager.loadingbar.value += async.progress * 0.8f;
+            Single.Instance.gameManager.loadingbar.value = async.progress * 0.8f;
             yield return true;
         }
 

@@ -1203,8 +1203,8 @@ public class Defense_BattleUIManager : MonoBehaviour
 
             if (get_item_list[7] > 0)
             {
-                // The backing panels open once per queue run, and stay open between items until
-                // the queue empties.
+                // The backing panel opens once and stays open between equip items, until an item
+                // without equip or the end of the queue closes it.
                 if (!isEquipItemBackOpen)
                 {
                     isEquipItemBackOpen = true;
@@ -1248,6 +1248,7 @@ public class Defense_BattleUIManager : MonoBehaviour
                 }
             }
             else {
+                isEquipItemBackOpen = false;
                 equipGetBackObj.SetActive(false);
                 equipItemSlotGroupObj.SetActive(false);
             }

@@ -10,7 +10,7 @@ public class LineEff_MultiLine : MonoBehaviour
 
     /// <summary>
     /// Beam that runs from a caster through up to five targets in order. Only type 0 has a hit
-    /// effect prefab, so other types instantiate from null.
+    /// effect prefab; other types draw the beam without hit effects.
     /// </summary>
     [Header("타입 반드시 설정")]
     public int myType; // 0 체인라이트닝 1 뒈서우즈라타
@@ -50,7 +50,7 @@ public class LineEff_MultiLine : MonoBehaviour
                 break;
         }
 
-        for (int i = 0; i < 5; ++i)
+        for (int i = 0; i < 5 && origneEff != null; ++i)
         {
             myHitEffs[i] = Instantiate(origneEff, new Vector3(500, 500, 500), Quaternion.identity) as GameObject;
             myHitEffPSs[i] = myHitEffs[i].GetComponent<ParticleSystem>();
@@ -75,7 +75,8 @@ public class LineEff_MultiLine : MonoBehaviour
                 for (int i = 0; i < nowMaxTarNum; ++i)
                 {
                     targetPoint[i + 1] = new Vector3(targetTRs[i].position.x, targetTRs[i].position.y + 1.0f, targetTRs[i].position.z);
-                    myHitEffTRs[i].position = new Vector3(targetTRs[i].position.x, targetTRs[i].position.y + 1.0f, targetTRs[i].position.z);
+                    if (myHitEffTRs[i] != null)
+                        myHitEffTRs[i].position = new Vector3(targetTRs[i].position.x, targetTRs[i].position.y + 1.0f, targetTRs[i].position.z);
                 }
 
                 myEl3D.SetPoints(targetPoint);
@@ -102,7 +103,7 @@ public class LineEff_MultiLine : MonoBehaviour
         // earlier, longer chain.
         targetPoint = new Vector3[max_tarnum + 1 ];
 
-        for (int i = 0; i < max_tarnum; ++i )
+        for (int i = 0; i < max_tarnum && myHitEffs[i] != null; ++i )
         {
             myHitEffs[i].gameObject.SetActive(true);
             myHitEffTRs[i].position = new Vector3(targetTRs[i].position.x, targetTRs[i].position.y + 1.0f, targetTRs[i].position.z);
@@ -119,7 +120,7 @@ public class LineEff_MultiLine : MonoBehaviour
         isActive = false;
         // All five effects are hidden no matter how many were used, so leftovers from a longer
         // chain disappear.
-        for (int i = 0; i < 5; ++i)
+        for (int i = 0; i < 5 && myHitEffs[i] != null; ++i)
         {
           myHitEffs[i].gameObject.SetActive(false);
         }

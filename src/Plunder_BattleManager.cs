@@ -590,9 +590,7 @@ public class Plunder_BattleManager : MonoBehaviour
 
         while (!async.isDone)
         {
-            // Progress is added on every frame rather than set, so the bar can overshoot before it
-            // is forced to 1 below.
-            Single.Instance.gameManager.loadingbar.value += (async.progress * 0.8f);
+            Single.Instance.gameManager.loadingbar.value = (async.progress * 0.8f);
             yield return true;
         }
 

@@ -108,7 +108,7 @@ public partial class TextData
 		names[1020] = "Scroll of Might";
 
 		string[] infos = SharedTable(itemInfo);
-		infos[122] = "In battle: strengthens your whole army for a while.";
+		infos[130] = "In battle: strengthens your whole army for a while.";
 		infos[300] = "A fine one-handed sword for a mercenary, given for fame.";
 		infos[301] = "A tunic worn by the honoured.";
 		infos[302] = "A helm worn by the honoured.";

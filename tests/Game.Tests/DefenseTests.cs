@@ -277,9 +277,7 @@ public class DefenseTests : HostTest
     {
         Hired(new[] { Mage, Healer, Healer }, "BossFirstKillNum", "1",
             "QuickSlotHaveItemID", "1020,0,0,0,0,0,0,0", "QuickSlotHaveItemNum", "1,0,0,0,0,0,0,0");
-        // The scroll at its top grade; endless waves outlast its three minutes.
-        GameData data = Single.Instance.gameData;
-        data.itemData[data.GetItemDataRow(1020)][5] = 133;
+        // Endless waves outlast the scroll's three minutes.
         Run("tap UI_WorldMap.InfinityWaveSelectCall");
         ToStage(0);
         Run("tap Defense_BattleUIManager.WaveStartCall", "wait 10");

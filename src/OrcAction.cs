@@ -202,8 +202,8 @@ public class OrcAction : MonoBehaviour
 		// numbers must not change after Start.
 		if (this.mySkillNum[0] == 10 || this.mySkillNum[1] == 10)
 		{
-			GameObject mystorm = UnityEngine.Object.Instantiate<GameObject>(Single.Instance.gameManager.liveArrow_O, new Vector3(500f, 500f, 500f), Quaternion.identity);
-			this.myLiveArrowAction = mystorm.GetComponent<LiveArrowAction>();
+			GameObject livearrow = UnityEngine.Object.Instantiate<GameObject>(Single.Instance.gameManager.liveArrow_O, new Vector3(500f, 500f, 500f), Quaternion.identity);
+			this.myLiveArrowAction = livearrow.GetComponent<LiveArrowAction>();
 		}
 		else
 		{
@@ -224,9 +224,9 @@ public class OrcAction : MonoBehaviour
 
 		if (this.mySkillNum[0] == 12 || this.mySkillNum[1] == 12)
 		{
-			GameObject exparrow = UnityEngine.Object.Instantiate<GameObject>(Single.Instance.gameManager.shockArrowFireEff_O, new Vector3(500f, 500f, 500f), Quaternion.Euler(0f, -90f, 0f));
-			this.shockArrowFireEffPS = exparrow.GetComponent<ParticleSystem>();
-			this.shockArrowFireEffTR = exparrow.GetComponent<Transform>();
+			GameObject shockarrow = UnityEngine.Object.Instantiate<GameObject>(Single.Instance.gameManager.shockArrowFireEff_O, new Vector3(500f, 500f, 500f), Quaternion.Euler(0f, -90f, 0f));
+			this.shockArrowFireEffPS = shockarrow.GetComponent<ParticleSystem>();
+			this.shockArrowFireEffTR = shockarrow.GetComponent<Transform>();
 		}
 		else
 		{
@@ -239,8 +239,8 @@ public class OrcAction : MonoBehaviour
 			iceArrows = new CurveBulletAction[4];
 			for (int i = 0; i < 4; i++)
 			{
-				GameObject exparrow = UnityEngine.Object.Instantiate<GameObject>(Single.Instance.gameManager.iceArrow_O, new Vector3(500f, 500f, 500f), Quaternion.identity);
-				this.iceArrows[i] = exparrow.GetComponent<CurveBulletAction>();
+				GameObject icearrow = UnityEngine.Object.Instantiate<GameObject>(Single.Instance.gameManager.iceArrow_O, new Vector3(500f, 500f, 500f), Quaternion.identity);
+				this.iceArrows[i] = icearrow.GetComponent<CurveBulletAction>();
 			}
 		}
 		else
@@ -253,8 +253,8 @@ public class OrcAction : MonoBehaviour
 			energyBalls = new CurveBulletAction[4];
 			for (int i = 0; i < 4; i++)
 			{
-				GameObject exparrow = UnityEngine.Object.Instantiate<GameObject>(Single.Instance.gameManager.energyBall_O, new Vector3(500f, 500f, 500f), Quaternion.identity);
-				this.energyBalls[i] = exparrow.GetComponent<CurveBulletAction>();
+				GameObject energyball = UnityEngine.Object.Instantiate<GameObject>(Single.Instance.gameManager.energyBall_O, new Vector3(500f, 500f, 500f), Quaternion.identity);
+				this.energyBalls[i] = energyball.GetComponent<CurveBulletAction>();
 			}
 		}
 		else

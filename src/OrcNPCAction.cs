@@ -327,8 +327,7 @@ public class OrcNPCAction : MonoBehaviour {
 		// order, or the shaders get mixed up.
 		for (int i = 0; i < myRenderers.Length; i++) {
 			foreach (Material m in myRenderers[i].materials) {
-				string a = m.shader.name;
-				shaderOrigne.Add (a);
+				shaderOrigne.Add (m.shader.name);
 				m.shader = Shader.Find ("Mobile/Particles/Additive");
 			}
 		}
@@ -1093,8 +1092,7 @@ public class OrcNPCAction : MonoBehaviour {
 		System.Collections.ArrayList shaderOrigne = new System.Collections.ArrayList ();
 		for (int i = 0; i < myRenderers.Length; i++) {
 			foreach (Material m in myRenderers[i].materials) {
-				string a = m.shader.name;
-				shaderOrigne.Add (a);
+				shaderOrigne.Add (m.shader.name);
 				m.shader = Shader.Find ("Mobile/Particles/Additive");
 			}
 		}
@@ -1304,8 +1302,7 @@ public class OrcNPCAction : MonoBehaviour {
 		System.Collections.ArrayList shaderOrigne = new System.Collections.ArrayList ();
 		for (int i = 0; i < myRenderers.Length; i++) {
 			foreach (Material m in myRenderers[i].materials) {
-				string a = m.shader.name;
-				shaderOrigne.Add (a);
+				shaderOrigne.Add (m.shader.name);
 				m.shader = Shader.Find ("Mobile/Particles/Additive");
 			}
 		}

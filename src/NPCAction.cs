@@ -321,9 +321,9 @@ public class NPCAction : MonoBehaviour
 			{
 				// Picks one of the melee hit effects from the listed indices at random for this
 				// unit.
-				int[] num = new int[3]{0, 2, 3};
+				int[] hitEffNums = new int[3]{0, 2, 3};
 				
-				myHitEff = (GameObject)(MonoBehaviour.Instantiate(Single.Instance.gameManager.meleeHitEffObj[num[UnityEngine.Random.Range(0 , 3)]], 
+				myHitEff = (GameObject)(MonoBehaviour.Instantiate(Single.Instance.gameManager.meleeHitEffObj[hitEffNums[UnityEngine.Random.Range(0 , 3)]], 
 										new Vector3(500, 500, 500), Quaternion.identity));
 				myHitEff.SetActive(false);
 			}
@@ -843,9 +843,9 @@ public class NPCAction : MonoBehaviour
 	/// </summary>
 	private void DGetTarget()
 	{
-		MercenaryAction ram = Single.Instance.defense_BattleManager.NearTMOrc(tr.position);
+		MercenaryAction target = Single.Instance.defense_BattleManager.NearTMOrc(tr.position);
 		
-		if(ram == null)
+		if(target == null)
 		{
 			return;
 		}
@@ -858,7 +858,7 @@ public class NPCAction : MonoBehaviour
 			Coru_DOrcSearch = null;
 		}
 		
-		myTarget = ram;
+		myTarget = target;
 		nvAgent.destination = myTarget.tr.position;
 		AniChange(2, 0.2f);
 		

@@ -253,7 +253,7 @@ public class NPCAction : MonoBehaviour
 		
 		// Collected after every child effect, HP bar and talk frame has been instantiated, so
 		// those renderers are also flashed by the shader swaps.
-		myRenderers = gameObject.GetComponentsInChildren<Renderer>() as Renderer[];
+		myRenderers = gameObject.GetComponentsInChildren<Renderer>();
 		isNowHiting = false;
 		nowAniClipNum = -1;
 		runawayPoint = new Vector3(0,0,0);
@@ -275,7 +275,7 @@ public class NPCAction : MonoBehaviour
 
 		AniChange(7, 0.2f);
 		
-		nowBattleType = (int)(Single.Instance.gameManager.nowBattleType);
+		nowBattleType = Single.Instance.gameManager.nowBattleType;
 		
 		if(!Single.Instance.gameManager.isNowTutorial && nowBattleType == 1)
 		{
@@ -1278,7 +1278,7 @@ public class NPCAction : MonoBehaviour
 	private void BulletFire(int damage, bool iscristal)
 	{
 		myBulletActions[nowUseBullet].gameObject.SetActive(true);
-		myBulletActions[nowUseBullet].FireSetup(((MonoBehaviour)myTarget).gameObject, myFirePos.position, damage, 3);
+		myBulletActions[nowUseBullet].FireSetup(myTarget.gameObject, myFirePos.position, damage, 3);
 		
 		nowUseBullet++;
 		if(nowUseBullet >= 2)
@@ -1559,7 +1559,7 @@ public class NPCAction : MonoBehaviour
 						add_num *= -1;
 						
 						int stay_time = UnityEngine.Random.Range(3, 10);
-						yield return new WaitForSeconds((float)stay_time);
+						yield return new WaitForSeconds(stay_time);
 					}
 					
 					if(now_des_tnum >= myWayPoint.Length)
@@ -1569,7 +1569,7 @@ public class NPCAction : MonoBehaviour
 						// is not visited twice.
 						now_des_tnum = myWayPoint.Length - 2;
 						add_num *= -1;
-						yield return new WaitForSeconds((float)stay_time);
+						yield return new WaitForSeconds(stay_time);
 					}
 				}
 				
@@ -2010,7 +2010,7 @@ public class NPCAction : MonoBehaviour
 		Single.Instance.soundManager.HitFXCall(UnityEngine.Random.Range(0, 2));
 		
 		// Event hits always deal a fixed 40 damage, so a 100 HP townsperson dies on the third hit.
-		ulong damage = (ulong)(40);
+		ulong damage = 40;
 		
 		if(!isLive)
 		{
@@ -2146,7 +2146,7 @@ public class NPCAction : MonoBehaviour
 		// all move in unison.
 		int ran_second = UnityEngine.Random.Range(1, 4);
 		
-		yield return new WaitForSeconds((float)ran_second);
+		yield return new WaitForSeconds(ran_second);
 		
 		AniChange(13, 0.2f);
 		yield return null;

@@ -165,11 +165,11 @@ public class NPCAction : MonoBehaviour
 			
 			attackDelayTime = 0.5f;
 			
-			sturnEffObj = (GameObject)(MonoBehaviour.Instantiate(Single.Instance.gameManager.sturnEff_O, gameObject.transform));
+			sturnEffObj = MonoBehaviour.Instantiate(Single.Instance.gameManager.sturnEff_O, gameObject.transform);
 			sturnEffObj.transform.localPosition = new Vector3(0, 1.5f, 0);
 			sturnEffObj.SetActive(false);
 			
-			curseConEffObj = (GameObject)(MonoBehaviour.Instantiate(Single.Instance.gameManager.curseConEff_O, gameObject.transform));
+			curseConEffObj = MonoBehaviour.Instantiate(Single.Instance.gameManager.curseConEff_O, gameObject.transform);
 			curseConEffObj.transform.parent = gameObject.transform;
 			curseConEffObj.transform.localPosition = new Vector3(0, 0.1f, 0);
 			curseConPs = curseConEffObj.GetComponent<ParticleSystem>();
@@ -185,7 +185,7 @@ public class NPCAction : MonoBehaviour
 			myFirePos = myUnitBaseInfo.myFirePos;
 			myShadow = myUnitBaseInfo.myShadow.GetComponent<SpriteRenderer>();
 			
-			GameObject hp_slider = (GameObject)(MonoBehaviour.Instantiate(Single.Instance.gameManager.monHPSlider, gameObject.transform));
+			GameObject hp_slider = MonoBehaviour.Instantiate(Single.Instance.gameManager.monHPSlider, gameObject.transform);
 			hp_slider.transform.localPosition = new Vector3(0, 1.2f, 0);
 			// The lookups by name depend on the prefab's child hierarchy and Unity's "(Clone)"
 			// suffix. Renaming a child in the prefab breaks them.
@@ -193,10 +193,10 @@ public class NPCAction : MonoBehaviour
 			myHpSlider_back = gameObject.transform.Find("UI_MonHPSlider(Clone)/Slider/BackGround").gameObject.GetComponent<UISprite>();
 			myHpSlider_fore = gameObject.transform.Find("UI_MonHPSlider(Clone)/Slider/Foreground").gameObject.GetComponent<UISprite>();
 			
-			myFearFace = ((GameObject)MonoBehaviour.Instantiate(
+			myFearFace = MonoBehaviour.Instantiate(
 								Single.Instance.gameManager.orcFearFace,
 								myUnitBaseInfo.dummy_Head.transform
-							)).GetComponent<MeshRenderer>();
+							).GetComponent<MeshRenderer>();
 			
 			myFearFace.gameObject.transform.localRotation = Quaternion.Euler(0, 180, 0);
 			myFearFace.gameObject.transform.localPosition = new Vector3(0, 0.122f, 0.298f);
@@ -241,7 +241,7 @@ public class NPCAction : MonoBehaviour
 			nvAgent = GetComponent<UnityEngine.AI.NavMeshAgent>();
 		}
 		
-		GameObject talk_frame = (GameObject)(MonoBehaviour.Instantiate(Single.Instance.gameManager.talkFrameOrg, gameObject.transform));
+		GameObject talk_frame = MonoBehaviour.Instantiate(Single.Instance.gameManager.talkFrameOrg, gameObject.transform);
 		talk_frame.transform.localPosition = new Vector3(0, 1.0f, 0);
 		
 		talkFrameSprite = gameObject.transform.Find("UI_TalkFrame(Clone)/Sprite").gameObject;
@@ -302,13 +302,13 @@ public class NPCAction : MonoBehaviour
 					
 					if(myWeaponType == WeaponType.crossbow)
 					{
-						myBullet = (GameObject)(MonoBehaviour.Instantiate(Single.Instance.gameManager.bulletObj[0], 
-												new Vector3(500, 500, 500), Quaternion.identity));
+						myBullet = MonoBehaviour.Instantiate(Single.Instance.gameManager.bulletObj[0], 
+												new Vector3(500, 500, 500), Quaternion.identity);
 					}
 					else
 					{
-						myBullet = (GameObject)(MonoBehaviour.Instantiate(Single.Instance.gameManager.bulletObj[2],
-												new Vector3(500, 500, 500), Quaternion.identity));
+						myBullet = MonoBehaviour.Instantiate(Single.Instance.gameManager.bulletObj[2],
+												new Vector3(500, 500, 500), Quaternion.identity);
 					}
 					
 					myBulletActions[i] = myBullet.GetComponent<BulletAction>();
@@ -323,8 +323,8 @@ public class NPCAction : MonoBehaviour
 				// unit.
 				int[] hitEffNums = new int[3]{0, 2, 3};
 				
-				myHitEff = (GameObject)(MonoBehaviour.Instantiate(Single.Instance.gameManager.meleeHitEffObj[hitEffNums[UnityEngine.Random.Range(0 , 3)]], 
-										new Vector3(500, 500, 500), Quaternion.identity));
+				myHitEff = MonoBehaviour.Instantiate(Single.Instance.gameManager.meleeHitEffObj[hitEffNums[UnityEngine.Random.Range(0 , 3)]], 
+										new Vector3(500, 500, 500), Quaternion.identity);
 				myHitEff.SetActive(false);
 			}
 			

@@ -59,7 +59,7 @@ public class NormalNPCAction : MonoBehaviour
 	{
 		isNowMove = false;
 		
-		GameObject move_talk = (GameObject)Instantiate(Single.Instance.gameManager.talkFrameOrg, this.gameObject.transform);
+		GameObject move_talk = Instantiate(Single.Instance.gameManager.talkFrameOrg, this.gameObject.transform);
 		
 		move_talk.transform.localPosition = new Vector3(0f, 1f, 0f);
 		
@@ -79,7 +79,7 @@ public class NormalNPCAction : MonoBehaviour
 		talkFrameSprite.SetActive(false);
 		
 		
-		infoUIObj = (GameObject)Instantiate(Single.Instance.gameManager.slaveInfoUIOrg, this.gameObject.transform);
+		infoUIObj = Instantiate(Single.Instance.gameManager.slaveInfoUIOrg, this.gameObject.transform);
 		
 		infoUIObj.transform.localPosition = new Vector3(0f, 1.3f, 0f);
 		

@@ -113,7 +113,7 @@ public class OrcNPCAction : MonoBehaviour {
 		sturnEffObj.transform.localPosition = new Vector3 (-0.3f, -0.8f, 0.0f);
 		// The talk frame is parented under this object, so the Find paths below depend on the
 		// cloned prefab being named "UI_TalkFrame(Clone)" with these children.
-		GameObject talkFrameOrigne = Instantiate (Single.Instance.gameManager.talkFrameOrg, gameObject.transform) as GameObject;
+		GameObject talkFrameOrigne = Instantiate (Single.Instance.gameManager.talkFrameOrg, gameObject.transform);
 		talkFrameOrigne.transform.localPosition = new Vector3 (0.0f, 1.0f, 0.0f);
 		talkFrameSprite = gameObject.transform.Find ("UI_TalkFrame(Clone)/Sprite").gameObject;
 		talkFrameLabel = gameObject.transform.Find ("UI_TalkFrame(Clone)/Sprite/Label").gameObject.GetComponent<UILabel> ();
@@ -166,14 +166,14 @@ public class OrcNPCAction : MonoBehaviour {
 				{
 					// The pooled objects are created far off at (500, 500, 500) so they are out of
 					// sight until they are used.
-					GameObject newBullet = Instantiate(myBulletOrigne, new Vector3(500, 500, 500), Quaternion.identity) as GameObject;
+					GameObject newBullet = Instantiate(myBulletOrigne, new Vector3(500, 500, 500), Quaternion.identity);
 					myBulletActions[i] = newBullet.GetComponent<BulletAction>();
 					myBulletActions[i].MeSetup();
 				}
 			}
 			if (myWeaponType == WeaponType.meleeWeapon_both || myWeaponType == WeaponType.meleeWeapon_right || myWeaponType == WeaponType.meleeWeapon_twoHand)//탱커나 밀리라면 타격 이펙트 오브젝트 만들어 놓습니다.
 			{
-				myHitEff = Instantiate (myHitEffOrigne, new Vector3 (500, 500, 500), Quaternion.identity) as GameObject;
+				myHitEff = Instantiate (myHitEffOrigne, new Vector3 (500, 500, 500), Quaternion.identity);
 				myHitEff.SetActive(false);
 			}
 			DistanceIni ();//거리 설정해주고

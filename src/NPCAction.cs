@@ -639,9 +639,7 @@ public class NPCAction : MonoBehaviour
 		{
 			foreach (Material cur_mat in myRenderers[i].materials)
 			{
-				string ori_name = cur_mat.shader.name;
-				
-				shaderOrigne.Add(ori_name);
+				shaderOrigne.Add(cur_mat.shader.name);
 				cur_mat.shader = Shader.Find("Mobile/Particles/Additive");
 			}
 		}
@@ -1756,9 +1754,7 @@ public class NPCAction : MonoBehaviour
 			// here affects only this unit.
 			foreach (Material cur_mat in myRenderers[i].materials)
 			{
-				string ori_name = cur_mat.shader.name;
-				
-				shaderOrigne.Add(ori_name);
+				shaderOrigne.Add(cur_mat.shader.name);
 				cur_mat.shader = Shader.Find("Mobile/Particles/Additive");
 			}
 		}
@@ -2051,9 +2047,7 @@ public class NPCAction : MonoBehaviour
 		{
 			foreach (Material cur_mat in myRenderers[i].materials)
 			{
-				string ori_name = cur_mat.shader.name;
-				
-				shaderOrigne.Add(ori_name);
+				shaderOrigne.Add(cur_mat.shader.name);
 				cur_mat.shader = Shader.Find("Mobile/Particles/Additive");
 			}
 		}

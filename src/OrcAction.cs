@@ -1660,9 +1660,7 @@ public class OrcAction : MonoBehaviour
 			foreach (Material mat in myRenderers[i].materials)
 			{
 
-				string now_shader_str = mat.shader.name;
-
-				shaderOrigne.Add(now_shader_str);
+				shaderOrigne.Add(mat.shader.name);
 				mat.shader = Shader.Find("Mobile/Particles/Additive");
 			}
 		}
@@ -1776,8 +1774,7 @@ public class OrcAction : MonoBehaviour
 		{
 			foreach (Material mat in myRenderers[i].materials)
 			{
-				string now_shader_str = mat.shader.name;
-				shaderOrigne.Add(now_shader_str);
+				shaderOrigne.Add(mat.shader.name);
 				mat.shader = Shader.Find("Mobile/Particles/Additive");
 			}
 		}

@@ -165,11 +165,11 @@ public class NPCAction : MonoBehaviour
 			
 			attackDelayTime = 0.5f;
 			
-			sturnEffObj = (GameObject)(MonoBehaviour.Instantiate(Single.Instance.gameManager.sturnEff_O, gameObject.transform));
+			sturnEffObj = MonoBehaviour.Instantiate(Single.Instance.gameManager.sturnEff_O, gameObject.transform);
 			sturnEffObj.transform.localPosition = new Vector3(0, 1.5f, 0);
 			sturnEffObj.SetActive(false);
 			
-			curseConEffObj = (GameObject)(MonoBehaviour.Instantiate(Single.Instance.gameManager.curseConEff_O, gameObject.transform));
+			curseConEffObj = MonoBehaviour.Instantiate(Single.Instance.gameManager.curseConEff_O, gameObject.transform);
 			curseConEffObj.transform.parent = gameObject.transform;
 			curseConEffObj.transform.localPosition = new Vector3(0, 0.1f, 0);
 			curseConPs = curseConEffObj.GetComponent<ParticleSystem>();
@@ -185,7 +185,7 @@ public class NPCAction : MonoBehaviour
 			myFirePos = myUnitBaseInfo.myFirePos;
 			myShadow = myUnitBaseInfo.myShadow.GetComponent<SpriteRenderer>();
 			
-			GameObject hp_slider = (GameObject)(MonoBehaviour.Instantiate(Single.Instance.gameManager.monHPSlider, gameObject.transform));
+			GameObject hp_slider = MonoBehaviour.Instantiate(Single.Instance.gameManager.monHPSlider, gameObject.transform);
 			hp_slider.transform.localPosition = new Vector3(0, 1.2f, 0);
 			// The lookups by name depend on the prefab's child hierarchy and Unity's "(Clone)"
 			// suffix. Renaming a child in the prefab breaks them.
@@ -193,10 +193,10 @@ public class NPCAction : MonoBehaviour
 			myHpSlider_back = gameObject.transform.Find("UI_MonHPSlider(Clone)/Slider/BackGround").gameObject.GetComponent<UISprite>();
 			myHpSlider_fore = gameObject.transform.Find("UI_MonHPSlider(Clone)/Slider/Foreground").gameObject.GetComponent<UISprite>();
 			
-			myFearFace = ((GameObject)MonoBehaviour.Instantiate(
+			myFearFace = MonoBehaviour.Instantiate(
 								Single.Instance.gameManager.orcFearFace,
 								myUnitBaseInfo.dummy_Head.transform
-							)).GetComponent<MeshRenderer>();
+							).GetComponent<MeshRenderer>();
 			
 			myFearFace.gameObject.transform.localRotation = Quaternion.Euler(0, 180, 0);
 			myFearFace.gameObject.transform.localPosition = new Vector3(0, 0.122f, 0.298f);
@@ -241,7 +241,7 @@ public class NPCAction : MonoBehaviour
 			nvAgent = GetComponent<UnityEngine.AI.NavMeshAgent>();
 		}
 		
-		GameObject talk_frame = (GameObject)(MonoBehaviour.Instantiate(Single.Instance.gameManager.talkFrameOrg, gameObject.transform));
+		GameObject talk_frame = MonoBehaviour.Instantiate(Single.Instance.gameManager.talkFrameOrg, gameObject.transform);
 		talk_frame.transform.localPosition = new Vector3(0, 1.0f, 0);
 		
 		talkFrameSprite = gameObject.transform.Find("UI_TalkFrame(Clone)/Sprite").gameObject;
@@ -253,7 +253,7 @@ public class NPCAction : MonoBehaviour
 		
 		// Collected after every child effect, HP bar and talk frame has been instantiated, so
 		// those renderers are also flashed by the shader swaps.
-		myRenderers = gameObject.GetComponentsInChildren<Renderer>() as Renderer[];
+		myRenderers = gameObject.GetComponentsInChildren<Renderer>();
 		isNowHiting = false;
 		nowAniClipNum = -1;
 		runawayPoint = new Vector3(0,0,0);
@@ -275,7 +275,7 @@ public class NPCAction : MonoBehaviour
 
 		AniChange(7, 0.2f);
 		
-		nowBattleType = (int)(Single.Instance.gameManager.nowBattleType);
+		nowBattleType = Single.Instance.gameManager.nowBattleType;
 		
 		if(!Single.Instance.gameManager.isNowTutorial && nowBattleType == 1)
 		{
@@ -302,13 +302,13 @@ public class NPCAction : MonoBehaviour
 					
 					if(myWeaponType == WeaponType.crossbow)
 					{
-						myBullet = (GameObject)(MonoBehaviour.Instantiate(Single.Instance.gameManager.bulletObj[0], 
-												new Vector3(500, 500, 500), Quaternion.identity));
+						myBullet = MonoBehaviour.Instantiate(Single.Instance.gameManager.bulletObj[0], 
+												new Vector3(500, 500, 500), Quaternion.identity);
 					}
 					else
 					{
-						myBullet = (GameObject)(MonoBehaviour.Instantiate(Single.Instance.gameManager.bulletObj[2],
-												new Vector3(500, 500, 500), Quaternion.identity));
+						myBullet = MonoBehaviour.Instantiate(Single.Instance.gameManager.bulletObj[2],
+												new Vector3(500, 500, 500), Quaternion.identity);
 					}
 					
 					myBulletActions[i] = myBullet.GetComponent<BulletAction>();
@@ -321,10 +321,10 @@ public class NPCAction : MonoBehaviour
 			{
 				// Picks one of the melee hit effects from the listed indices at random for this
 				// unit.
-				int[] num = new int[3]{0, 2, 3};
+				int[] hitEffNums = new int[3]{0, 2, 3};
 				
-				myHitEff = (GameObject)(MonoBehaviour.Instantiate(Single.Instance.gameManager.meleeHitEffObj[num[UnityEngine.Random.Range(0 , 3)]], 
-										new Vector3(500, 500, 500), Quaternion.identity));
+				myHitEff = MonoBehaviour.Instantiate(Single.Instance.gameManager.meleeHitEffObj[hitEffNums[UnityEngine.Random.Range(0 , 3)]], 
+										new Vector3(500, 500, 500), Quaternion.identity);
 				myHitEff.SetActive(false);
 			}
 			
@@ -639,9 +639,7 @@ public class NPCAction : MonoBehaviour
 		{
 			foreach (Material cur_mat in myRenderers[i].materials)
 			{
-				string ori_name = cur_mat.shader.name;
-				
-				shaderOrigne.Add(ori_name);
+				shaderOrigne.Add(cur_mat.shader.name);
 				cur_mat.shader = Shader.Find("Mobile/Particles/Additive");
 			}
 		}
@@ -843,9 +841,9 @@ public class NPCAction : MonoBehaviour
 	/// </summary>
 	private void DGetTarget()
 	{
-		MercenaryAction ram = Single.Instance.defense_BattleManager.NearTMOrc(tr.position);
+		MercenaryAction target = Single.Instance.defense_BattleManager.NearTMOrc(tr.position);
 		
-		if(ram == null)
+		if(target == null)
 		{
 			return;
 		}
@@ -858,7 +856,7 @@ public class NPCAction : MonoBehaviour
 			Coru_DOrcSearch = null;
 		}
 		
-		myTarget = ram;
+		myTarget = target;
 		nvAgent.destination = myTarget.tr.position;
 		AniChange(2, 0.2f);
 		
@@ -1278,7 +1276,7 @@ public class NPCAction : MonoBehaviour
 	private void BulletFire(int damage, bool iscristal)
 	{
 		myBulletActions[nowUseBullet].gameObject.SetActive(true);
-		myBulletActions[nowUseBullet].FireSetup(((MonoBehaviour)myTarget).gameObject, myFirePos.position, damage, 3);
+		myBulletActions[nowUseBullet].FireSetup(myTarget.gameObject, myFirePos.position, damage, 3);
 		
 		nowUseBullet++;
 		if(nowUseBullet >= 2)
@@ -1559,7 +1557,7 @@ public class NPCAction : MonoBehaviour
 						add_num *= -1;
 						
 						int stay_time = UnityEngine.Random.Range(3, 10);
-						yield return new WaitForSeconds((float)stay_time);
+						yield return new WaitForSeconds(stay_time);
 					}
 					
 					if(now_des_tnum >= myWayPoint.Length)
@@ -1569,7 +1567,7 @@ public class NPCAction : MonoBehaviour
 						// is not visited twice.
 						now_des_tnum = myWayPoint.Length - 2;
 						add_num *= -1;
-						yield return new WaitForSeconds((float)stay_time);
+						yield return new WaitForSeconds(stay_time);
 					}
 				}
 				
@@ -1756,9 +1754,7 @@ public class NPCAction : MonoBehaviour
 			// here affects only this unit.
 			foreach (Material cur_mat in myRenderers[i].materials)
 			{
-				string ori_name = cur_mat.shader.name;
-				
-				shaderOrigne.Add(ori_name);
+				shaderOrigne.Add(cur_mat.shader.name);
 				cur_mat.shader = Shader.Find("Mobile/Particles/Additive");
 			}
 		}
@@ -2010,7 +2006,7 @@ public class NPCAction : MonoBehaviour
 		Single.Instance.soundManager.HitFXCall(UnityEngine.Random.Range(0, 2));
 		
 		// Event hits always deal a fixed 40 damage, so a 100 HP townsperson dies on the third hit.
-		ulong damage = (ulong)(40);
+		ulong damage = 40;
 		
 		if(!isLive)
 		{
@@ -2051,9 +2047,7 @@ public class NPCAction : MonoBehaviour
 		{
 			foreach (Material cur_mat in myRenderers[i].materials)
 			{
-				string ori_name = cur_mat.shader.name;
-				
-				shaderOrigne.Add(ori_name);
+				shaderOrigne.Add(cur_mat.shader.name);
 				cur_mat.shader = Shader.Find("Mobile/Particles/Additive");
 			}
 		}
@@ -2146,7 +2140,7 @@ public class NPCAction : MonoBehaviour
 		// all move in unison.
 		int ran_second = UnityEngine.Random.Range(1, 4);
 		
-		yield return new WaitForSeconds((float)ran_second);
+		yield return new WaitForSeconds(ran_second);
 		
 		AniChange(13, 0.2f);
 		yield return null;

@@ -292,8 +292,7 @@ public class HeroAction : MonoBehaviour {
             if (targetMon == null)
             {
                 AttackStop();
-                // State 1 is passed as a raw value and not as a HeroState constant.
-                StateChange(1);
+                StateChange(HeroState.HeroStateIdle);
                 yield break;
 
             }
@@ -302,7 +301,7 @@ public class HeroAction : MonoBehaviour {
             {            
                 
                 AttackStop();
-                StateChange(1);        
+                StateChange(HeroState.HeroStateIdle);        
                 yield break;
             }
             else if (Vector3.Distance(tr.position, targetMon.transform.position) > attackDistance)

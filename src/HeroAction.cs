@@ -529,7 +529,6 @@ public class HeroAction : MonoBehaviour {
 
     public void SelectMe(bool select)
     {
-        bool value = true;
         if (!select)
         {
             
@@ -537,7 +536,7 @@ public class HeroAction : MonoBehaviour {
                 isSelect = false;
             
         }
-        else if (select == value)
+        else if (select)
         {
             selectEff.enabled = true;
             isSelect = true;

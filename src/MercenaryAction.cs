@@ -1869,8 +1869,7 @@ public class MercenaryAction : MonoBehaviour
 		{
 			foreach(Material mat in myRenderers[a].materials)
 			{
-				string shader_name = mat.shader.name;
-				shaderOrigne.Add(shader_name as string);
+				shaderOrigne.Add(mat.shader.name);
 				mat.shader = Shader.Find("Mobile/Particles/Additive");
 			}
 		}
@@ -2010,8 +2009,7 @@ public class MercenaryAction : MonoBehaviour
 		{
 			foreach(Material mat in myRenderers[a].materials)
 			{
-				string shader_name = mat.shader.name;
-				shaderOrigne.Add(shader_name as string);
+				shaderOrigne.Add(mat.shader.name);
 				mat.shader = Shader.Find("Mobile/Particles/Additive");
 			}
 		}

@@ -302,8 +302,7 @@ public class UnitBattleAction : MonoBehaviour
     {
         // Index 8 is current HP and index 7 is max HP, as in the mercenaries' battle values. For
         // example, 30 / 120 sets the slider to 0.25. Index 7 must not be 0.
-        float sliderValue = (float)myBattleData[8] / (float)myBattleData[7];
-        myHP_Slider.value = sliderValue;
+        myHP_Slider.value = (float)myBattleData[8] / (float)myBattleData[7];
     }
 
     #region 개별 행동
@@ -842,8 +841,7 @@ public class UnitBattleAction : MonoBehaviour
         {
             foreach (Material myMaterial in myRenderers[a].materials)
             {
-                string before = (myMaterial.shader.name);
-                shaderOrigne.Add(before);
+                shaderOrigne.Add(myMaterial.shader.name);
                 myMaterial.shader = Shader.Find("Mobile/Particles/Additive");
             }
 

@@ -386,8 +386,8 @@ public class MercenaryAction : MonoBehaviour
 			// 500,500,500 until fired.
 			for(int a = 0; a < 2; a++)
 			{
-				GameObject c = Instantiate(mybullet,new Vector3(500, 500, 500), Quaternion.identity) as GameObject;
-				myBulletActions[a] = c.GetComponent<BulletAction>();
+				GameObject bullet = Instantiate(mybullet,new Vector3(500, 500, 500), Quaternion.identity) as GameObject;
+				myBulletActions[a] = bullet.GetComponent<BulletAction>();
 				myBulletActions[a].MeSetup();
 			}
 		}
@@ -483,9 +483,9 @@ public class MercenaryAction : MonoBehaviour
 		//익 플 로 전  애 로 우  
 		if(mySkillNum[0] == 11 || mySkillNum[1] == 11)
 		{
-			GameObject liveArrowObj = Instantiate(Single.Instance.gameManager.expArrowFireEff_O, new Vector3(500, 500, 500), Quaternion.Euler(0, -90, 0)) as GameObject;
-			expArrowFireEffPS = liveArrowObj.GetComponent<ParticleSystem>();
-			expArrowFireEffTR = liveArrowObj.GetComponent<Transform>();
+			GameObject expArrowObj = Instantiate(Single.Instance.gameManager.expArrowFireEff_O, new Vector3(500, 500, 500), Quaternion.Euler(0, -90, 0)) as GameObject;
+			expArrowFireEffPS = expArrowObj.GetComponent<ParticleSystem>();
+			expArrowFireEffTR = expArrowObj.GetComponent<Transform>();
 		}
 		else 
 		{
@@ -1638,16 +1638,16 @@ public class MercenaryAction : MonoBehaviour
 	/// </summary>
 	private void Skill_NormalHeal_Start(int type, int skill_level)
 	{
-		int skill_num = 0;
+		int target_num = 0;
 		float skill_heal_value = 0.0f;
 		int start_skill_key = 0;
 
 		switch(type)
 		{
-		case 0: skill_num = 1; skill_heal_value = Single.Instance.gameData.skillValuePerLevel[1][skill_level] * 0.01f; 	start_skill_key = 1;	break;
-		case 1: skill_num = 1; skill_heal_value = Single.Instance.gameData.skillValuePerLevel[2][skill_level] * 0.01f; 	start_skill_key = 2;	break;
-		case 2: skill_num = 2; skill_heal_value = Single.Instance.gameData.skillValuePerLevel[3][skill_level] * 0.01f; 	start_skill_key = 3;	break;
-		case 3: skill_num = 3; skill_heal_value = Single.Instance.gameData.skillValuePerLevel[4][skill_level] * 0.01f; 	start_skill_key = 4;	break;
+		case 0: target_num = 1; skill_heal_value = Single.Instance.gameData.skillValuePerLevel[1][skill_level] * 0.01f; 	start_skill_key = 1;	break;
+		case 1: target_num = 1; skill_heal_value = Single.Instance.gameData.skillValuePerLevel[2][skill_level] * 0.01f; 	start_skill_key = 2;	break;
+		case 2: target_num = 2; skill_heal_value = Single.Instance.gameData.skillValuePerLevel[3][skill_level] * 0.01f; 	start_skill_key = 3;	break;
+		case 3: target_num = 3; skill_heal_value = Single.Instance.gameData.skillValuePerLevel[4][skill_level] * 0.01f; 	start_skill_key = 4;	break;
 		}
 
 		ArrayList target_list = new ArrayList();
@@ -1655,8 +1655,8 @@ public class MercenaryAction : MonoBehaviour
 
 		switch(nowBattleType)
 		{
-		case 0: target_list = Single.Instance.plunder_BattleManager.GetHealTarget(skill_num); break;
-		case 1: target_list = Single.Instance.defense_BattleManager.GetHealTarget(skill_num, 0.9f); break;
+		case 0: target_list = Single.Instance.plunder_BattleManager.GetHealTarget(target_num); break;
+		case 1: target_list = Single.Instance.defense_BattleManager.GetHealTarget(target_num, 0.9f); break;
 		}
 
 		// The heal target list is assumed never to be empty.
@@ -2244,8 +2244,8 @@ public class MercenaryAction : MonoBehaviour
 			// The roll is 1 to 100 and succeeds above 100 minus the rate, e.g. rate 35 succeeds on
 			// 66 to 100, which is 35%. A dash happens only when the target is more than 3 units
 			// away.
-			int isRenDash = Random.Range(1, 101);
-			if(isRenDash > 100 - dashRateAddNum)
+			int dash_roll = Random.Range(1, 101);
+			if(dash_roll > 100 - dashRateAddNum)
 			{
 				dashPos = myTarget.tr.position;
 				float dash_distance = Vector3.Distance(tr.position, dashPos);

@@ -115,7 +115,7 @@ public class HeroAction : MonoBehaviour {
 
 
         //***** 히트 이펙트 관련 셋업 *******///
-        myHitEff = Instantiate(hitEff, hitCollIdlePos, Quaternion.identity) as GameObject;
+        myHitEff = Instantiate(hitEff, hitCollIdlePos, Quaternion.identity);
         // This uses hitCollIdlePos before it is set below, so the effect spawns at the Inspector
         // value.
         myHiteffTR = myHitEff.GetComponent<Transform>();

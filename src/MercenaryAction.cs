@@ -330,7 +330,7 @@ public class MercenaryAction : MonoBehaviour
 
 		//실드 이펙트
 		//========================================================
-		shieldEff = Instantiate(Single.Instance.gameManager.pcSkillEff_O[3], transform) as GameObject;
+		shieldEff = Instantiate(Single.Instance.gameManager.pcSkillEff_O[3], transform);
 		shieldEff.transform.localPosition = new Vector3(0, 1, 0);
 		shieldEff.SetActive(false);
 		shieldEffPS = shieldEff.GetComponent<ParticleSystem>();
@@ -338,7 +338,7 @@ public class MercenaryAction : MonoBehaviour
 
 		//드 레 스 이 펙 트  
 		//========================================================
-		dashConEff = Instantiate(Single.Instance.gameManager.pcSkillEff_O[5], transform) as GameObject;
+		dashConEff = Instantiate(Single.Instance.gameManager.pcSkillEff_O[5], transform);
 		dashConEffPS = dashConEff.GetComponent<ParticleSystem>();
 		dashConEff.SetActive(false);
 
@@ -347,8 +347,8 @@ public class MercenaryAction : MonoBehaviour
 		//스 피 드 업 
 		for(int a = 0; a < 2; a++)
 		{
-			if(a == 0) speedUpConEff[a] = Instantiate(Single.Instance.gameManager.pcSkillEff_O[6], myUnitBaseInfo.dummy_LeftHand) as GameObject;
-			else speedUpConEff[a] = Instantiate(Single.Instance.gameManager.pcSkillEff_O[6], myUnitBaseInfo.dummy_RightHand) as GameObject;
+			if(a == 0) speedUpConEff[a] = Instantiate(Single.Instance.gameManager.pcSkillEff_O[6], myUnitBaseInfo.dummy_LeftHand);
+			else speedUpConEff[a] = Instantiate(Single.Instance.gameManager.pcSkillEff_O[6], myUnitBaseInfo.dummy_RightHand);
 
 			speedUpConEff[a].transform.localPosition = Vector3.zero;
 			speedUpConEffPS[a] = speedUpConEff[a].GetComponent<ParticleSystem>();
@@ -358,7 +358,7 @@ public class MercenaryAction : MonoBehaviour
 
 		//어 택 업 
 		//========================================================
-		attackUpConEff = Instantiate(Single.Instance.gameManager.pcSkillEff_O[7], transform) as GameObject;
+		attackUpConEff = Instantiate(Single.Instance.gameManager.pcSkillEff_O[7], transform);
 		attackUpConEffPS = attackUpConEff.GetComponent<ParticleSystem>();
 		attackUpConEff.SetActive(false);
 
@@ -386,7 +386,7 @@ public class MercenaryAction : MonoBehaviour
 			// 500,500,500 until fired.
 			for(int a = 0; a < 2; a++)
 			{
-				GameObject bullet = Instantiate(mybullet,new Vector3(500, 500, 500), Quaternion.identity) as GameObject;
+				GameObject bullet = Instantiate(mybullet,new Vector3(500, 500, 500), Quaternion.identity);
 				myBulletActions[a] = bullet.GetComponent<BulletAction>();
 				myBulletActions[a].MeSetup();
 			}
@@ -414,7 +414,7 @@ public class MercenaryAction : MonoBehaviour
 				dashRateAddNum += 5 * Single.Instance.gameManager.pcSkillLevel[18];
 			}
 
-			GameObject trailObj = Instantiate(Single.Instance.gameManager.meleeTrailRender_0,gameObject.transform) as GameObject;
+			GameObject trailObj = Instantiate(Single.Instance.gameManager.meleeTrailRender_0,gameObject.transform);
 			myTrailRender = trailObj.GetComponent<TrailRenderer>();
 			myTrailRender.enabled = false;
 
@@ -426,7 +426,7 @@ public class MercenaryAction : MonoBehaviour
 			}
 
 			// A single hit effect instance is moved and re-shown on every hit.
-			myHitEff = Instantiate(myHitEffOrigne, new Vector3(500, 500, 500), Quaternion.identity) as GameObject;
+			myHitEff = Instantiate(myHitEffOrigne, new Vector3(500, 500, 500), Quaternion.identity);
 			myHitEff.SetActive(false);
 
 			if(myWeaponType == WeaponType.meleeWeapon_twoHand)
@@ -475,7 +475,7 @@ public class MercenaryAction : MonoBehaviour
 		//리  브 애 로 우  스 킬  
 		if(mySkillNum[0] == 10 || mySkillNum[1] == 10)
 		{
-			GameObject liveArrowObj = Instantiate(Single.Instance.gameManager.liveArrow_O, new Vector3(500, 500, 500), Quaternion.identity) as GameObject;
+			GameObject liveArrowObj = Instantiate(Single.Instance.gameManager.liveArrow_O, new Vector3(500, 500, 500), Quaternion.identity);
 			myLiveArrowAction = liveArrowObj.GetComponent<LiveArrowAction>();
 		}
 		else myLiveArrowAction = null;
@@ -483,7 +483,7 @@ public class MercenaryAction : MonoBehaviour
 		//익 플 로 전  애 로 우  
 		if(mySkillNum[0] == 11 || mySkillNum[1] == 11)
 		{
-			GameObject expArrowObj = Instantiate(Single.Instance.gameManager.expArrowFireEff_O, new Vector3(500, 500, 500), Quaternion.Euler(0, -90, 0)) as GameObject;
+			GameObject expArrowObj = Instantiate(Single.Instance.gameManager.expArrowFireEff_O, new Vector3(500, 500, 500), Quaternion.Euler(0, -90, 0));
 			expArrowFireEffPS = expArrowObj.GetComponent<ParticleSystem>();
 			expArrowFireEffTR = expArrowObj.GetComponent<Transform>();
 		}
@@ -496,7 +496,7 @@ public class MercenaryAction : MonoBehaviour
 		//쇼 크 웨  어 로 우  
 		if(mySkillNum[0] == 12 || mySkillNum[1] == 12)
 		{
-			GameObject shockArrowObj = Instantiate(Single.Instance.gameManager.shockArrowFireEff_O, new Vector3(500, 500, 500), Quaternion.Euler(0, -90, 0)) as GameObject;
+			GameObject shockArrowObj = Instantiate(Single.Instance.gameManager.shockArrowFireEff_O, new Vector3(500, 500, 500), Quaternion.Euler(0, -90, 0));
 			shockArrowFireEffPS = shockArrowObj.GetComponent<ParticleSystem>();
 			shockArrowFireEffTR = shockArrowObj.GetComponent<Transform>();
 		}
@@ -512,7 +512,7 @@ public class MercenaryAction : MonoBehaviour
 			iceArrows = new CurveBulletAction[4];
 			for(int a = 0; a < 4; a++)
 			{
-				GameObject arrow_o = Instantiate(Single.Instance.gameManager.iceArrow_O, new Vector3(500, 500, 500), Quaternion.identity) as GameObject;
+				GameObject arrow_o = Instantiate(Single.Instance.gameManager.iceArrow_O, new Vector3(500, 500, 500), Quaternion.identity);
 				iceArrows[a] = arrow_o.GetComponent<CurveBulletAction>();
 			}
 		}
@@ -527,7 +527,7 @@ public class MercenaryAction : MonoBehaviour
 			energyBalls = new CurveBulletAction[4];
 			for(int a = 0; a < 4; a++)
 			{
-				GameObject energyBall_o = Instantiate(Single.Instance.gameManager.energyBall_O, new Vector3(500, 500, 500), Quaternion.identity) as GameObject;
+				GameObject energyBall_o = Instantiate(Single.Instance.gameManager.energyBall_O, new Vector3(500, 500, 500), Quaternion.identity);
 				energyBalls[a] = energyBall_o.GetComponent<CurveBulletAction>();
 			}
 		}
@@ -541,7 +541,7 @@ public class MercenaryAction : MonoBehaviour
 		if(mySkillNum[0] == 15 || mySkillNum[1] == 15)
 		{
 			Debug.Log("작 열 광 선 만 듬");
-			lineEff_BurnningLight_O = Instantiate(Single.Instance.gameManager.burnningLight_O, new Vector3(500, 500, 500), Quaternion.identity) as GameObject;
+			lineEff_BurnningLight_O = Instantiate(Single.Instance.gameManager.burnningLight_O, new Vector3(500, 500, 500), Quaternion.identity);
 			lineEff_BurnningLight = lineEff_BurnningLight_O.GetComponent<LineEff_BurnningLight>();
 		}
 		else
@@ -551,7 +551,7 @@ public class MercenaryAction : MonoBehaviour
 		}
 		if(mySkillNum[0] == 16 || mySkillNum[1] == 16)
 		{
-			lineEff_ChainLightning_O = Instantiate(Single.Instance.gameManager.chainLightning_O, new Vector3(500, 500, 500), Quaternion.identity) as GameObject;
+			lineEff_ChainLightning_O = Instantiate(Single.Instance.gameManager.chainLightning_O, new Vector3(500, 500, 500), Quaternion.identity);
 			lineEff_ChainLightning = lineEff_ChainLightning_O.GetComponent<LineEff_MultiLine>();
 		}
 		else
@@ -562,7 +562,7 @@ public class MercenaryAction : MonoBehaviour
 
 		/* U I   구 성 */
 		//=====================================
-		infoUIObj = Instantiate(Single.Instance.gameManager.slaveInfoUIOrg, gameObject.transform) as GameObject;
+		infoUIObj = Instantiate(Single.Instance.gameManager.slaveInfoUIOrg, gameObject.transform);
 
 		// The info UI sits at a different offset while the unit is on break.
 		if(Single.Instance.gameManager.isSlaveBreakTime[slave_num] == true)
@@ -605,7 +605,7 @@ public class MercenaryAction : MonoBehaviour
 
 		//얼 굴
 		//=======================================
-		myFearFace = Instantiate(Single.Instance.gameManager.mercenaryFearFace, myUnitBaseInfo.dummy_Head.transform) as GameObject;
+		myFearFace = Instantiate(Single.Instance.gameManager.mercenaryFearFace, myUnitBaseInfo.dummy_Head.transform);
 		myFearFace.transform.localPosition = new Vector3(0, 0, 0.278f);
 		myFearFace.transform.localRotation = Quaternion.Euler(0, 180, 0);
 		myFearFace.SetActive(false);
@@ -652,7 +652,7 @@ public class MercenaryAction : MonoBehaviour
 					lifedrainRate = 0.4f;
 				}
 
-				GameObject chargeUpObj = Instantiate(Single.Instance.gameManager.lifeDrainEff_O, gameObject.transform.position, Quaternion.Euler(90, 0, 0)) as GameObject;
+				GameObject chargeUpObj = Instantiate(Single.Instance.gameManager.lifeDrainEff_O, gameObject.transform.position, Quaternion.Euler(90, 0, 0));
 				chargeUpObj.transform.parent = gameObject.transform;
 				chargeUpObj.transform.localPosition = new Vector3(0, 0.7f, 0);
 				lifeDrainEffPs = chargeUpObj.GetComponent<ParticleSystem>();

@@ -115,7 +115,7 @@ public class HeroAction : MonoBehaviour {
 
 
         //***** 히트 이펙트 관련 셋업 *******///
-        myHitEff = Instantiate(hitEff, hitCollIdlePos, Quaternion.identity) as GameObject;
+        myHitEff = Instantiate(hitEff, hitCollIdlePos, Quaternion.identity);
         // This uses hitCollIdlePos before it is set below, so the effect spawns at the Inspector
         // value.
         myHiteffTR = myHitEff.GetComponent<Transform>();
@@ -292,8 +292,7 @@ public class HeroAction : MonoBehaviour {
             if (targetMon == null)
             {
                 AttackStop();
-                // State 1 is passed as a raw value and not as a HeroState constant.
-                StateChange(1);
+                StateChange(HeroState.HeroStateIdle);
                 yield break;
 
             }
@@ -302,7 +301,7 @@ public class HeroAction : MonoBehaviour {
             {            
                 
                 AttackStop();
-                StateChange(1);        
+                StateChange(HeroState.HeroStateIdle);        
                 yield break;
             }
             else if (Vector3.Distance(tr.position, targetMon.transform.position) > attackDistance)
@@ -530,7 +529,6 @@ public class HeroAction : MonoBehaviour {
 
     public void SelectMe(bool select)
     {
-        bool value = true;
         if (!select)
         {
             
@@ -538,7 +536,7 @@ public class HeroAction : MonoBehaviour {
                 isSelect = false;
             
         }
-        else if (select == value)
+        else if (select)
         {
             selectEff.enabled = true;
             isSelect = true;

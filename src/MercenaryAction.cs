@@ -330,7 +330,7 @@ public class MercenaryAction : MonoBehaviour
 
 		//실드 이펙트
 		//========================================================
-		shieldEff = Instantiate(Single.Instance.gameManager.pcSkillEff_O[3], transform) as GameObject;
+		shieldEff = Instantiate(Single.Instance.gameManager.pcSkillEff_O[3], transform);
 		shieldEff.transform.localPosition = new Vector3(0, 1, 0);
 		shieldEff.SetActive(false);
 		shieldEffPS = shieldEff.GetComponent<ParticleSystem>();
@@ -338,7 +338,7 @@ public class MercenaryAction : MonoBehaviour
 
 		//드 레 스 이 펙 트  
 		//========================================================
-		dashConEff = Instantiate(Single.Instance.gameManager.pcSkillEff_O[5], transform) as GameObject;
+		dashConEff = Instantiate(Single.Instance.gameManager.pcSkillEff_O[5], transform);
 		dashConEffPS = dashConEff.GetComponent<ParticleSystem>();
 		dashConEff.SetActive(false);
 
@@ -347,8 +347,8 @@ public class MercenaryAction : MonoBehaviour
 		//스 피 드 업 
 		for(int a = 0; a < 2; a++)
 		{
-			if(a == 0) speedUpConEff[a] = Instantiate(Single.Instance.gameManager.pcSkillEff_O[6], myUnitBaseInfo.dummy_LeftHand) as GameObject;
-			else speedUpConEff[a] = Instantiate(Single.Instance.gameManager.pcSkillEff_O[6], myUnitBaseInfo.dummy_RightHand) as GameObject;
+			if(a == 0) speedUpConEff[a] = Instantiate(Single.Instance.gameManager.pcSkillEff_O[6], myUnitBaseInfo.dummy_LeftHand);
+			else speedUpConEff[a] = Instantiate(Single.Instance.gameManager.pcSkillEff_O[6], myUnitBaseInfo.dummy_RightHand);
 
 			speedUpConEff[a].transform.localPosition = Vector3.zero;
 			speedUpConEffPS[a] = speedUpConEff[a].GetComponent<ParticleSystem>();
@@ -358,7 +358,7 @@ public class MercenaryAction : MonoBehaviour
 
 		//어 택 업 
 		//========================================================
-		attackUpConEff = Instantiate(Single.Instance.gameManager.pcSkillEff_O[7], transform) as GameObject;
+		attackUpConEff = Instantiate(Single.Instance.gameManager.pcSkillEff_O[7], transform);
 		attackUpConEffPS = attackUpConEff.GetComponent<ParticleSystem>();
 		attackUpConEff.SetActive(false);
 
@@ -386,8 +386,8 @@ public class MercenaryAction : MonoBehaviour
 			// 500,500,500 until fired.
 			for(int a = 0; a < 2; a++)
 			{
-				GameObject c = Instantiate(mybullet,new Vector3(500, 500, 500), Quaternion.identity) as GameObject;
-				myBulletActions[a] = c.GetComponent<BulletAction>();
+				GameObject bullet = Instantiate(mybullet,new Vector3(500, 500, 500), Quaternion.identity);
+				myBulletActions[a] = bullet.GetComponent<BulletAction>();
 				myBulletActions[a].MeSetup();
 			}
 		}
@@ -414,7 +414,7 @@ public class MercenaryAction : MonoBehaviour
 				dashRateAddNum += 5 * Single.Instance.gameManager.pcSkillLevel[18];
 			}
 
-			GameObject trailObj = Instantiate(Single.Instance.gameManager.meleeTrailRender_0,gameObject.transform) as GameObject;
+			GameObject trailObj = Instantiate(Single.Instance.gameManager.meleeTrailRender_0,gameObject.transform);
 			myTrailRender = trailObj.GetComponent<TrailRenderer>();
 			myTrailRender.enabled = false;
 
@@ -426,7 +426,7 @@ public class MercenaryAction : MonoBehaviour
 			}
 
 			// A single hit effect instance is moved and re-shown on every hit.
-			myHitEff = Instantiate(myHitEffOrigne, new Vector3(500, 500, 500), Quaternion.identity) as GameObject;
+			myHitEff = Instantiate(myHitEffOrigne, new Vector3(500, 500, 500), Quaternion.identity);
 			myHitEff.SetActive(false);
 
 			if(myWeaponType == WeaponType.meleeWeapon_twoHand)
@@ -475,7 +475,7 @@ public class MercenaryAction : MonoBehaviour
 		//리  브 애 로 우  스 킬  
 		if(mySkillNum[0] == 10 || mySkillNum[1] == 10)
 		{
-			GameObject liveArrowObj = Instantiate(Single.Instance.gameManager.liveArrow_O, new Vector3(500, 500, 500), Quaternion.identity) as GameObject;
+			GameObject liveArrowObj = Instantiate(Single.Instance.gameManager.liveArrow_O, new Vector3(500, 500, 500), Quaternion.identity);
 			myLiveArrowAction = liveArrowObj.GetComponent<LiveArrowAction>();
 		}
 		else myLiveArrowAction = null;
@@ -483,9 +483,9 @@ public class MercenaryAction : MonoBehaviour
 		//익 플 로 전  애 로 우  
 		if(mySkillNum[0] == 11 || mySkillNum[1] == 11)
 		{
-			GameObject liveArrowObj = Instantiate(Single.Instance.gameManager.expArrowFireEff_O, new Vector3(500, 500, 500), Quaternion.Euler(0, -90, 0)) as GameObject;
-			expArrowFireEffPS = liveArrowObj.GetComponent<ParticleSystem>();
-			expArrowFireEffTR = liveArrowObj.GetComponent<Transform>();
+			GameObject expArrowObj = Instantiate(Single.Instance.gameManager.expArrowFireEff_O, new Vector3(500, 500, 500), Quaternion.Euler(0, -90, 0));
+			expArrowFireEffPS = expArrowObj.GetComponent<ParticleSystem>();
+			expArrowFireEffTR = expArrowObj.GetComponent<Transform>();
 		}
 		else 
 		{
@@ -496,7 +496,7 @@ public class MercenaryAction : MonoBehaviour
 		//쇼 크 웨  어 로 우  
 		if(mySkillNum[0] == 12 || mySkillNum[1] == 12)
 		{
-			GameObject shockArrowObj = Instantiate(Single.Instance.gameManager.shockArrowFireEff_O, new Vector3(500, 500, 500), Quaternion.Euler(0, -90, 0)) as GameObject;
+			GameObject shockArrowObj = Instantiate(Single.Instance.gameManager.shockArrowFireEff_O, new Vector3(500, 500, 500), Quaternion.Euler(0, -90, 0));
 			shockArrowFireEffPS = shockArrowObj.GetComponent<ParticleSystem>();
 			shockArrowFireEffTR = shockArrowObj.GetComponent<Transform>();
 		}
@@ -512,7 +512,7 @@ public class MercenaryAction : MonoBehaviour
 			iceArrows = new CurveBulletAction[4];
 			for(int a = 0; a < 4; a++)
 			{
-				GameObject arrow_o = Instantiate(Single.Instance.gameManager.iceArrow_O, new Vector3(500, 500, 500), Quaternion.identity) as GameObject;
+				GameObject arrow_o = Instantiate(Single.Instance.gameManager.iceArrow_O, new Vector3(500, 500, 500), Quaternion.identity);
 				iceArrows[a] = arrow_o.GetComponent<CurveBulletAction>();
 			}
 		}
@@ -527,7 +527,7 @@ public class MercenaryAction : MonoBehaviour
 			energyBalls = new CurveBulletAction[4];
 			for(int a = 0; a < 4; a++)
 			{
-				GameObject energyBall_o = Instantiate(Single.Instance.gameManager.energyBall_O, new Vector3(500, 500, 500), Quaternion.identity) as GameObject;
+				GameObject energyBall_o = Instantiate(Single.Instance.gameManager.energyBall_O, new Vector3(500, 500, 500), Quaternion.identity);
 				energyBalls[a] = energyBall_o.GetComponent<CurveBulletAction>();
 			}
 		}
@@ -541,7 +541,7 @@ public class MercenaryAction : MonoBehaviour
 		if(mySkillNum[0] == 15 || mySkillNum[1] == 15)
 		{
 			Debug.Log("작 열 광 선 만 듬");
-			lineEff_BurnningLight_O = Instantiate(Single.Instance.gameManager.burnningLight_O, new Vector3(500, 500, 500), Quaternion.identity) as GameObject;
+			lineEff_BurnningLight_O = Instantiate(Single.Instance.gameManager.burnningLight_O, new Vector3(500, 500, 500), Quaternion.identity);
 			lineEff_BurnningLight = lineEff_BurnningLight_O.GetComponent<LineEff_BurnningLight>();
 		}
 		else
@@ -551,7 +551,7 @@ public class MercenaryAction : MonoBehaviour
 		}
 		if(mySkillNum[0] == 16 || mySkillNum[1] == 16)
 		{
-			lineEff_ChainLightning_O = Instantiate(Single.Instance.gameManager.chainLightning_O, new Vector3(500, 500, 500), Quaternion.identity) as GameObject;
+			lineEff_ChainLightning_O = Instantiate(Single.Instance.gameManager.chainLightning_O, new Vector3(500, 500, 500), Quaternion.identity);
 			lineEff_ChainLightning = lineEff_ChainLightning_O.GetComponent<LineEff_MultiLine>();
 		}
 		else
@@ -562,7 +562,7 @@ public class MercenaryAction : MonoBehaviour
 
 		/* U I   구 성 */
 		//=====================================
-		infoUIObj = Instantiate(Single.Instance.gameManager.slaveInfoUIOrg, gameObject.transform) as GameObject;
+		infoUIObj = Instantiate(Single.Instance.gameManager.slaveInfoUIOrg, gameObject.transform);
 
 		// The info UI sits at a different offset while the unit is on break.
 		if(Single.Instance.gameManager.isSlaveBreakTime[slave_num] == true)
@@ -605,7 +605,7 @@ public class MercenaryAction : MonoBehaviour
 
 		//얼 굴
 		//=======================================
-		myFearFace = Instantiate(Single.Instance.gameManager.mercenaryFearFace, myUnitBaseInfo.dummy_Head.transform) as GameObject;
+		myFearFace = Instantiate(Single.Instance.gameManager.mercenaryFearFace, myUnitBaseInfo.dummy_Head.transform);
 		myFearFace.transform.localPosition = new Vector3(0, 0, 0.278f);
 		myFearFace.transform.localRotation = Quaternion.Euler(0, 180, 0);
 		myFearFace.SetActive(false);
@@ -652,7 +652,7 @@ public class MercenaryAction : MonoBehaviour
 					lifedrainRate = 0.4f;
 				}
 
-				GameObject chargeUpObj = Instantiate(Single.Instance.gameManager.lifeDrainEff_O, gameObject.transform.position, Quaternion.Euler(90, 0, 0)) as GameObject;
+				GameObject chargeUpObj = Instantiate(Single.Instance.gameManager.lifeDrainEff_O, gameObject.transform.position, Quaternion.Euler(90, 0, 0));
 				chargeUpObj.transform.parent = gameObject.transform;
 				chargeUpObj.transform.localPosition = new Vector3(0, 0.7f, 0);
 				lifeDrainEffPs = chargeUpObj.GetComponent<ParticleSystem>();
@@ -1638,16 +1638,16 @@ public class MercenaryAction : MonoBehaviour
 	/// </summary>
 	private void Skill_NormalHeal_Start(int type, int skill_level)
 	{
-		int skill_num = 0;
+		int target_num = 0;
 		float skill_heal_value = 0.0f;
 		int start_skill_key = 0;
 
 		switch(type)
 		{
-		case 0: skill_num = 1; skill_heal_value = Single.Instance.gameData.skillValuePerLevel[1][skill_level] * 0.01f; 	start_skill_key = 1;	break;
-		case 1: skill_num = 1; skill_heal_value = Single.Instance.gameData.skillValuePerLevel[2][skill_level] * 0.01f; 	start_skill_key = 2;	break;
-		case 2: skill_num = 2; skill_heal_value = Single.Instance.gameData.skillValuePerLevel[3][skill_level] * 0.01f; 	start_skill_key = 3;	break;
-		case 3: skill_num = 3; skill_heal_value = Single.Instance.gameData.skillValuePerLevel[4][skill_level] * 0.01f; 	start_skill_key = 4;	break;
+		case 0: target_num = 1; skill_heal_value = Single.Instance.gameData.skillValuePerLevel[1][skill_level] * 0.01f; 	start_skill_key = 1;	break;
+		case 1: target_num = 1; skill_heal_value = Single.Instance.gameData.skillValuePerLevel[2][skill_level] * 0.01f; 	start_skill_key = 2;	break;
+		case 2: target_num = 2; skill_heal_value = Single.Instance.gameData.skillValuePerLevel[3][skill_level] * 0.01f; 	start_skill_key = 3;	break;
+		case 3: target_num = 3; skill_heal_value = Single.Instance.gameData.skillValuePerLevel[4][skill_level] * 0.01f; 	start_skill_key = 4;	break;
 		}
 
 		ArrayList target_list = new ArrayList();
@@ -1655,8 +1655,8 @@ public class MercenaryAction : MonoBehaviour
 
 		switch(nowBattleType)
 		{
-		case 0: target_list = Single.Instance.plunder_BattleManager.GetHealTarget(skill_num); break;
-		case 1: target_list = Single.Instance.defense_BattleManager.GetHealTarget(skill_num, 0.9f); break;
+		case 0: target_list = Single.Instance.plunder_BattleManager.GetHealTarget(target_num); break;
+		case 1: target_list = Single.Instance.defense_BattleManager.GetHealTarget(target_num, 0.9f); break;
 		}
 
 		// The heal target list is assumed never to be empty.
@@ -1869,8 +1869,7 @@ public class MercenaryAction : MonoBehaviour
 		{
 			foreach(Material mat in myRenderers[a].materials)
 			{
-				string shader_name = mat.shader.name;
-				shaderOrigne.Add(shader_name as string);
+				shaderOrigne.Add(mat.shader.name);
 				mat.shader = Shader.Find("Mobile/Particles/Additive");
 			}
 		}
@@ -2010,8 +2009,7 @@ public class MercenaryAction : MonoBehaviour
 		{
 			foreach(Material mat in myRenderers[a].materials)
 			{
-				string shader_name = mat.shader.name;
-				shaderOrigne.Add(shader_name as string);
+				shaderOrigne.Add(mat.shader.name);
 				mat.shader = Shader.Find("Mobile/Particles/Additive");
 			}
 		}
@@ -2246,8 +2244,8 @@ public class MercenaryAction : MonoBehaviour
 			// The roll is 1 to 100 and succeeds above 100 minus the rate, e.g. rate 35 succeeds on
 			// 66 to 100, which is 35%. A dash happens only when the target is more than 3 units
 			// away.
-			int isRenDash = Random.Range(1, 101);
-			if(isRenDash > 100 - dashRateAddNum)
+			int dash_roll = Random.Range(1, 101);
+			if(dash_roll > 100 - dashRateAddNum)
 			{
 				dashPos = myTarget.tr.position;
 				float dash_distance = Vector3.Distance(tr.position, dashPos);

@@ -66,8 +66,7 @@ public class UI_Currenty : MonoBehaviour {
 	public	void	LevelInfoRenew()
 	{
 		levelValueLabel.text	= Single.Instance.gameManager.GetPCLevel().ToString();
-		float a = (float)((float)Single.Instance.gameManager.pcExp / (float) Single.Instance.gameData.needLevel[Single.Instance.gameManager.GetPCLevel()]);
-		levelSlider.value = a;
+		levelSlider.value = (float)Single.Instance.gameManager.pcExp / (float)Single.Instance.gameData.needLevel[Single.Instance.gameManager.GetPCLevel()];
 	}
 	
 	public	void	LevelInfoCall()

@@ -188,16 +188,16 @@ public partial class GameData : MonoBehaviour {
 		if ((state > 0) && is_mapping) 
 		{
 			float grade_rate = 0;
-			float enchant_level = 0;
+			float enchant_rate = 0;
 			
 			grade_rate = Single.Instance.gameData.GetMItemAddRate(item_id);
-			enchant_level = Single.Instance.gameData.GetMitemEnchantRate(item_id);
+			enchant_rate = Single.Instance.gameData.GetMitemEnchantRate(item_id);
 
 			// The grade bonus is applied first and the enchant bonus is applied to that result,
 			// truncating at each step. For example, with state 100, grade rate 0.45 and enchant
 			// 0.7: 100 + 45 = 145, then 145 + 101 = 246.
 			int new_state = state + (int)(state * grade_rate);
-			state = new_state + (int)(new_state * enchant_level);
+			state = new_state + (int)(new_state * enchant_rate);
 		}
 
 		return state;
@@ -740,24 +740,24 @@ public partial class GameData : MonoBehaviour {
 		
 		int base_add_rate = Single.Instance.gameData.itemData[int.Parse(base_item_id.ToString().Substring(0,3))][16];// [16]은 무기 방어력 수치이다.
 		float base_grade_rate = 0;
-		float base_enchant_level = 0;
+		float base_enchant_rate = 0;
 		
 		base_grade_rate = Single.Instance.gameData.GetMItemAddRate(base_item_id);
-		base_enchant_level = Single.Instance.gameData.GetMitemEnchantRate(base_item_id);
+		base_enchant_rate = Single.Instance.gameData.GetMitemEnchantRate(base_item_id);
 
 		int new_base_add_rate = base_add_rate + (int)(base_add_rate * base_grade_rate);
-		base_add_rate = new_base_add_rate + (int)(new_base_add_rate * base_enchant_level);
+		base_add_rate = new_base_add_rate + (int)(new_base_add_rate * base_enchant_rate);
 		
 		
 		int compare_add_rate = Single.Instance.gameData.itemData[int.Parse(compare_item_id.ToString().Substring(0,3))][16];// [16]은 무기 방어력 수치이다.
 		float compare_grade_rate = 0;
-		float compare_enchant_level = 0;
+		float compare_enchant_rate = 0;
 
 		compare_grade_rate = Single.Instance.gameData.GetMItemAddRate(compare_item_id);
-		compare_enchant_level = Single.Instance.gameData.GetMitemEnchantRate(compare_item_id);
+		compare_enchant_rate = Single.Instance.gameData.GetMitemEnchantRate(compare_item_id);
 
 		int new_compare_add_rate = compare_add_rate + (int)(compare_add_rate * compare_grade_rate);
-		compare_add_rate = new_compare_add_rate + (int)(new_compare_add_rate * compare_enchant_level);
+		compare_add_rate = new_compare_add_rate + (int)(new_compare_add_rate * compare_enchant_rate);
 
 		if (base_add_rate > compare_add_rate)
 		{

@@ -738,32 +738,32 @@ public partial class GameData : MonoBehaviour {
 		 int result = 0;
 
 		
-		int base_add_rate = Single.Instance.gameData.itemData[int.Parse(base_item_id.ToString().Substring(0,3))][16];// [16]은 무기 방어력 수치이다.
+		int base_state = Single.Instance.gameData.itemData[int.Parse(base_item_id.ToString().Substring(0,3))][16];// [16]은 무기 방어력 수치이다.
 		float base_grade_rate = 0;
 		float base_enchant_rate = 0;
 		
 		base_grade_rate = Single.Instance.gameData.GetMItemAddRate(base_item_id);
 		base_enchant_rate = Single.Instance.gameData.GetMitemEnchantRate(base_item_id);
 
-		int new_base_add_rate = base_add_rate + (int)(base_add_rate * base_grade_rate);
-		base_add_rate = new_base_add_rate + (int)(new_base_add_rate * base_enchant_rate);
+		int new_base_state = base_state + (int)(base_state * base_grade_rate);
+		base_state = new_base_state + (int)(new_base_state * base_enchant_rate);
 		
 		
-		int compare_add_rate = Single.Instance.gameData.itemData[int.Parse(compare_item_id.ToString().Substring(0,3))][16];// [16]은 무기 방어력 수치이다.
+		int compare_state = Single.Instance.gameData.itemData[int.Parse(compare_item_id.ToString().Substring(0,3))][16];// [16]은 무기 방어력 수치이다.
 		float compare_grade_rate = 0;
 		float compare_enchant_rate = 0;
 
 		compare_grade_rate = Single.Instance.gameData.GetMItemAddRate(compare_item_id);
 		compare_enchant_rate = Single.Instance.gameData.GetMitemEnchantRate(compare_item_id);
 
-		int new_compare_add_rate = compare_add_rate + (int)(compare_add_rate * compare_grade_rate);
-		compare_add_rate = new_compare_add_rate + (int)(new_compare_add_rate * compare_enchant_rate);
+		int new_compare_state = compare_state + (int)(compare_state * compare_grade_rate);
+		compare_state = new_compare_state + (int)(new_compare_state * compare_enchant_rate);
 
-		if (base_add_rate > compare_add_rate)
+		if (base_state > compare_state)
 		{
 			result = 1;
 		}
-		else if (base_add_rate < compare_add_rate)
+		else if (base_state < compare_state)
 		{
 			result = 2;
 		}

@@ -786,7 +786,7 @@ public partial class GameData : MonoBehaviour {
 		// full tens. The units digit is multiplied by column 0 of the next row. For example, level
 		// 16 gives row 1 [1] + 6 * row 2 [0].
 		int now_level_row = (int)(pc_level * 0.1f); // 0 부터 진행 정수 10 의 자리수를 반환 ex) pc_level == 16 -> now_level_row == 1
-		int now_level_col = (int)(pc_level % 10); // 0 부터 진행 정수 1 의 자리수를 반환
+		int now_level_col = pc_level % 10; // 0 부터 진행 정수 1 의 자리수를 반환
 
 		
 

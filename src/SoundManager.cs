@@ -507,8 +507,8 @@ public class SoundManager : MonoBehaviour
         // so later BgmChange calls also use 0.7.
         bgmMaxVolum = 0.7f;
 
-        // The volume rises in 0.05 steps, and 14 steps take it from 0 to 0.7. Line 478 then snaps
-        // it to exactly 0.7 to remove float drift.
+        // The volume rises in 0.05 steps, and 14 steps take it from 0 to 0.7. After the loop it is
+        // snapped to exactly 0.7 to remove float drift.
         for (int i = 0; i < 20; i++)
         {
             if (bgmAS.volume < bgmMaxVolum)

@@ -868,9 +868,7 @@ public class FurnaceAction : MonoBehaviour
 
 		// Toggles the fire. Lighting it burns one item 31 and fills the fuel counter. Putting it
 		// out also cancels any crafting.
-		bool isBoolTrue = true;
-		bool isBool = this.isNowFire;
-		if( isBool == false )
+		if( this.isNowFire == false )
 		{
 			if( this.GetHaveitemNum( 31 ) <= 0 )
 			{
@@ -890,7 +888,7 @@ public class FurnaceAction : MonoBehaviour
 			this.Coru_FireProcessing = this.FireProcessing();
 			this.StartCoroutine( this.Coru_FireProcessing );
 		}
-		else if( isBool == isBoolTrue )
+		else if( this.isNowFire == true )
 		{
 			Single.Instance.soundManager.ChaSoundCall( 13 );
 			this.isNowFire = false;

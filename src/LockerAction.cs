@@ -53,23 +53,23 @@ public class LockerAction : MonoBehaviour {
         //슬롯 오브젝트 배열 입력
         for (int i = 0; i < 4; i++)
         {
-            string nowLocker = i.ToString();
+            string row_string = i.ToString();
             for (int j = 0; j < 5; j++)
             {
                 // Flat slot index: row i, column j gives i*5+j, e.g. row 2, column 3 is slot 13.
                 int ary_num = i * 5 + j;
-                string nameS = ary_num.ToString();
-                string nameS2 = j.ToString();
+                string slot_string = ary_num.ToString();
+                string column_string = j.ToString();
 
-                slotButton[ary_num] = gameObject.transform.Find("PCInventoryBack_Sprite/InvenSlotGroup_Sprite_" + nowLocker + "/Slot_Button_" + nameS).gameObject;
+                slotButton[ary_num] = gameObject.transform.Find("PCInventoryBack_Sprite/InvenSlotGroup_Sprite_" + row_string + "/Slot_Button_" + slot_string).gameObject;
 
                 itemGradeFrameSprite[ary_num] = Instantiate(itemGradeFrameObj, slotButton[ary_num].transform).GetComponent<UISprite>();
                 itemGradeFrameSprite[ary_num].transform.localPosition = Vector3.zero;
                 itemGradeFrameSprite[ary_num].transform.localScale = Vector3.one;
-                itemIconSprite[ary_num] = gameObject.transform.Find("PCInventoryBack_Sprite/InvenSlotGroup_Sprite_" + nowLocker + "/Slot_Button_" + nameS + "/Background/ItemIcon_Sprite_" + nameS2).gameObject.GetComponent<UISprite>();
-                itemSelectSprite[ary_num] = gameObject.transform.Find("PCInventoryBack_Sprite/InvenSlotGroup_Sprite_" + nowLocker + "/Slot_Button_" + nameS + "/Background/SelectFrame_Sprite_" + nameS2).gameObject.GetComponent<UISprite>();
+                itemIconSprite[ary_num] = gameObject.transform.Find("PCInventoryBack_Sprite/InvenSlotGroup_Sprite_" + row_string + "/Slot_Button_" + slot_string + "/Background/ItemIcon_Sprite_" + column_string).gameObject.GetComponent<UISprite>();
+                itemSelectSprite[ary_num] = gameObject.transform.Find("PCInventoryBack_Sprite/InvenSlotGroup_Sprite_" + row_string + "/Slot_Button_" + slot_string + "/Background/SelectFrame_Sprite_" + column_string).gameObject.GetComponent<UISprite>();
                 itemSelectSprite[ary_num].depth = 10;
-                itemNumLabel[ary_num] = gameObject.transform.Find("PCInventoryBack_Sprite/InvenSlotGroup_Sprite_" + nowLocker + "/Slot_Button_" + nameS + "/Background/Num_Label_" + nameS2).gameObject.GetComponent<UILabel>();
+                itemNumLabel[ary_num] = gameObject.transform.Find("PCInventoryBack_Sprite/InvenSlotGroup_Sprite_" + row_string + "/Slot_Button_" + slot_string + "/Background/Num_Label_" + column_string).gameObject.GetComponent<UILabel>();
             }
         }
     }

@@ -99,7 +99,7 @@ public class LockerAction : MonoBehaviour {
 
         // IDs above 9999999 (eight or more digits) carry extra data: the first three digits are
         // the base item ID, and digits 7-8 give the + value shown in the name. For example, the
-        // sketch ID 12300005 gives base 123 and "+5".
+        // ID 12300005 gives base 123 and "+5".
         if (item_id > 9999999)
         {
             enchant_item_id = int.Parse(item_id.ToString().Substring(0, 3));

@@ -206,11 +206,11 @@ public class InventoryAction : MonoBehaviour
 			}
 		}
 		
-		int item_type_num_1 = 0;
+		int item_primary_id = 0;
 		if(haveItemID[num] > 9999999){
-			item_type_num_1 = int.Parse(haveItemID[num].ToString().Substring(0, 3));
+			item_primary_id = int.Parse(haveItemID[num].ToString().Substring(0, 3));
 		}else{
-			item_type_num_1 = haveItemID[num];
+			item_primary_id = haveItemID[num];
 		}
 		
 		if(Single.Instance.gameManager.isNowInventoryOpen || Single.Instance.gameManager.isNowStandOpen || Single.Instance.gameManager.isNowMercenaryManage){
@@ -219,7 +219,7 @@ public class InventoryAction : MonoBehaviour
 				
 				int item_origin_primay_id = int.Parse(Single.Instance.pcCampManager.forgeHaveOrigineItemId.ToString().Substring(0, 3));
 				
-				if(item_origin_primay_id != item_type_num_1){
+				if(item_origin_primay_id != item_primary_id){
 					Single.Instance.gameManager.BrieflyMessageCall(41, 797);
 					return;
 				}
@@ -241,7 +241,7 @@ public class InventoryAction : MonoBehaviour
 				selectSlotAry = new ArrayList();
 			}
 		}else if(Single.Instance.gameManager.isNowForgeOpen){// 무기변화
-			int item_type = Single.Instance.gameData.itemData[item_type_num_1][2];
+			int item_type = Single.Instance.gameData.itemData[item_primary_id][2];
 			
 			if(item_type == 10){
 				Single.Instance.gameManager.BrieflyMessageCall(61, 824);
@@ -627,11 +627,11 @@ public class InventoryAction : MonoBehaviour
 			if(haveItemID[i] > -1){
 				slotButton[i].SetActive(true);
 				itemIconSprite[i].gameObject.SetActive(true);
-				int less_str = 0;
+				int item_han_num = 0;
 				if(haveItemID[i] > 9999999){
-					less_str = int.Parse(haveItemID[i].ToString().Substring(0, 3));
+					item_han_num = int.Parse(haveItemID[i].ToString().Substring(0, 3));
 				}else{
-					less_str = haveItemID[i];
+					item_han_num = haveItemID[i];
 				}
 				
 				int item_grade = Single.Instance.gameData.GetMItemGrade(haveItemID[i]);
@@ -643,10 +643,10 @@ public class InventoryAction : MonoBehaviour
 				}
 				
 				
-				itemIconSprite[i].atlas = Single.Instance.gameData.itemIconAtlas[Single.Instance.gameData.itemData[less_str][0]];
-				itemIconSprite[i].spriteName = Single.Instance.gameData.itemData[less_str][1].ToString();
+				itemIconSprite[i].atlas = Single.Instance.gameData.itemIconAtlas[Single.Instance.gameData.itemData[item_han_num][0]];
+				itemIconSprite[i].spriteName = Single.Instance.gameData.itemData[item_han_num][1].ToString();
 
-				int max_num = Single.Instance.gameData.itemData[less_str][6];
+				int max_num = Single.Instance.gameData.itemData[item_han_num][6];
 				if(max_num > 1){
 					itemNumLabel[i].gameObject.SetActive(true);
 					itemNumLabel[i].text = haveItemNum[i].ToString();
@@ -1029,7 +1029,7 @@ public class InventoryAction : MonoBehaviour
 	/// </summary>
 	public void ReincarnationIni(){
 		ArrayList have_essential = new ArrayList();
-		ArrayList have_eq = new ArrayList();
+		ArrayList have_essential_num = new ArrayList();
 		
 		for(int i = 0; i < 100; i += 1){
 			if(haveItemID[i] > -1){
@@ -1042,7 +1042,7 @@ public class InventoryAction : MonoBehaviour
 				if(Single.Instance.gameData.itemData[item_id][7] == 6 || Single.Instance.gameData.itemData[item_id][2] == 1){
 					// 필 수 아 이 템. 또는 열 쇠
 					have_essential.Add(haveItemID[i]);
-					have_eq.Add(haveItemNum[i]);
+					have_essential_num.Add(haveItemNum[i]);
 				}
 				haveItemID[i] = -1;
 				haveItemNum[i] = 0;
@@ -1051,7 +1051,7 @@ public class InventoryAction : MonoBehaviour
 		
 		for(int i = 0; i < have_essential.Count; i += 1){
 			haveItemID[i] = (int)have_essential[i];
-			haveItemNum[i] = (int)have_eq[i];
+			haveItemNum[i] = (int)have_essential_num[i];
 		}
 		
 		InventoryItemSave(false);
@@ -1081,18 +1081,18 @@ public class InventoryAction : MonoBehaviour
 	
 	//기본무기 장착
 	public void TutoFingerOutputCall_2(){
-		int han_num = -1;
+		int slot_pos = -1;
 		// Only the first 30 slots are searched, and item 1001 is the one searched for.
 		for(int i = 0; i < 30; i += 1){
 			if(haveItemID[i] == 1001){
-				han_num = i;
+				slot_pos = i;
 				break;
 			}
 		}
-		if(han_num == -1){
+		if(slot_pos == -1){
 			return;
 		}
-		StartCoroutine(TutoFingerOutput_2(han_num));
+		StartCoroutine(TutoFingerOutput_2(slot_pos));
 	}
 	
 	private IEnumerator TutoFingerOutput_2(int slot_pos){

@@ -456,12 +456,12 @@ public class InventoryAction : MonoBehaviour
 		haveItemNum[sele_item_num] = half + odd_num;
 		int reMove_num = sele_item_num + 1;
 		int add_num = 0;
-		int slot1 = inventoryLevel * 5;
+		int inven_num = inventoryLevel * 5;
 		
 		// Every slot after the selected one, empty ones included, shifts down by one to make room
 		// for the new half. ISInvenFull above guarantees at least one empty slot exists.
 		ArrayList itemAry = new ArrayList();
-		for(; reMove_num < slot1; reMove_num += 1){
+		for(; reMove_num < inven_num; reMove_num += 1){
 			itemAry.Add(haveItemID[reMove_num]);
 			itemAry.Add(haveItemNum[reMove_num]);
 		}
@@ -848,18 +848,18 @@ public class InventoryAction : MonoBehaviour
 	}
 
 	void InventoryItemSave(bool is_ui_renew){
-		string itemString1 = null;//아이템 아이디 저장용 문자열
-		string itemString2 = null;//아이템 개수 저장용 문자열
+		string id_string = null;//아이템 아이디 저장용 문자열
+		string num_string = null;//아이템 개수 저장용 문자열
 		// Always writes all 100 slots, locked ones included, so that InventoryDataIni can read
 		// exactly 100 values back.
 		for(int i = 0; i < 99; i += 1){
-			itemString1 = itemString1 + haveItemID[i].ToString() + ",";
-			itemString2 = itemString2 + haveItemNum[i].ToString() + ",";
+			id_string = id_string + haveItemID[i].ToString() + ",";
+			num_string = num_string + haveItemNum[i].ToString() + ",";
 		}
-		itemString1 = itemString1 + haveItemID[99].ToString();
-		itemString2 = itemString2 + haveItemNum[99].ToString();
-		SPrefs.SetString("PCInvenItemID", itemString1);
-		SPrefs.SetString("PCInvenItemNum", itemString2);
+		id_string = id_string + haveItemID[99].ToString();
+		num_string = num_string + haveItemNum[99].ToString();
+		SPrefs.SetString("PCInvenItemID", id_string);
+		SPrefs.SetString("PCInvenItemNum", num_string);
 		
 		if(is_ui_renew){
 			InventoryUIRenew();

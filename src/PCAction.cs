@@ -647,15 +647,15 @@ public class PCAction : MonoBehaviour {
                 // held.
                 if( Single.Instance.gameManager.isNowTutorial ) {
                     if( Single.Instance.gameManager.tutorialStepNum == 6 ) {
-                        int num = Single.Instance.gameManager.inventoryAction.GetHaveItemNum( 44 );    //토템
-                        if( 5 <= num ) {
+                        int totem_num = Single.Instance.gameManager.inventoryAction.GetHaveItemNum( 44 );    //토템
+                        if( 5 <= totem_num ) {
                             Single.Instance.gameManager.TutorialStepChange( 7 );
                             Single.Instance.gameManager.SystemMessageOff();
                             Single.Instance.gameManager.TalkEvent( 18 );
                         }
                     } else if( Single.Instance.gameManager.tutorialStepNum == 7 ) {
-                        int num = Single.Instance.gameManager.inventoryAction.GetHaveItemNum( 1001 );   // 파밍 버프
-                        if( 5 <= num ) {
+                        int potion_num = Single.Instance.gameManager.inventoryAction.GetHaveItemNum( 1001 );   // 파밍 버프
+                        if( 5 <= potion_num ) {
                             Single.Instance.gameManager.TutorialStepChange( 8 );
                             Single.Instance.gameManager.SystemMessageOff();
                             Single.Instance.gameManager.TalkEvent( 20 );
@@ -827,9 +827,9 @@ public class PCAction : MonoBehaviour {
         if( Single.Instance.gameManager.isNowTutorial ) {
             // Tutorial step 4 advances once at least 5 of each of items 31 and 37 are held.
             if( Single.Instance.gameManager.tutorialStepNum == 4 ) {
-                int num = Single.Instance.gameManager.inventoryAction.GetHaveItemNum( 31 ); //나무껍질
-                int num2 = Single.Instance.gameManager.inventoryAction.GetHaveItemNum( 37 ); //돌빛가루
-                if( 5 <= num && 5 <= num2 ) {
+                int bark_num = Single.Instance.gameManager.inventoryAction.GetHaveItemNum( 31 ); //나무껍질
+                int stone_dust_num = Single.Instance.gameManager.inventoryAction.GetHaveItemNum( 37 ); //돌빛가루
+                if( 5 <= bark_num && 5 <= stone_dust_num ) {
                     Single.Instance.gameManager.TutorialStepChange( 5 );
                     Single.Instance.gameManager.SystemMessageOff();
                     Single.Instance.gameManager.TalkEvent( 15 );

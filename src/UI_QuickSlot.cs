@@ -346,7 +346,7 @@ public class UI_QuickSlot : MonoBehaviour
                 }
                 else // 해당슬롯도 쿨아니면
                 {
-                    if ( Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( touchItemID )][(int)Define.E_ItemData.ItemType] == 7 ) // 사용시템이면
+                    if ( Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( touchItemID )][(int)Define.E_ItemData.ItemType] == (int)Define.E_ItemType.Use ) // 사용시템이면
                     {
                         if ( Single.Instance.gameManager.isNowTutorial && Single.Instance.gameManager.tutorialStepNum == 10 ) // 튜토면
                         {
@@ -453,7 +453,7 @@ public class UI_QuickSlot : MonoBehaviour
                         }
                         else // 사용중인 무기 슬롯 X이면
                         {
-                            if ( Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( touchItemID )][(int)Define.E_ItemData.ItemType] == 1 ) // 무기 아이템 고르면
+                            if ( Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( touchItemID )][(int)Define.E_ItemData.ItemType] == (int)Define.E_ItemType.Weapon ) // 무기 아이템 고르면
                             {
                                 Single.Instance.gameManager.pcNowUsingWeaponID = touchItemID;
                                 nowUsingWeaponSlotNum = touch_num;

@@ -898,13 +898,13 @@ public class UI_AnvilWorkbench : MonoBehaviour
         }
         else if(list_num == 15)
         {
-            int make_armhead_lv = Single.Instance.gameManager.pcSkillLevel[12];
+            int make_armhead_lv = Single.Instance.gameManager.pcSkillLevel[(int)SkillWindowIndex.ARMHEAD_MAKE];
             if (listLockInfo[0] == 3 && make_armhead_lv > 0) listLockInfo[0] = 1;
             if (listLockInfo[1] == 3 && make_armhead_lv > 1) listLockInfo[1] = 1;
             if (listLockInfo[2] == 3 && make_armhead_lv > 2) listLockInfo[2] = 1;
             if (listLockInfo[3] == 3 && make_armhead_lv > 3) listLockInfo[3] = 1;
 
-            int make_armfoot_lv = Single.Instance.gameManager.pcSkillLevel[13];
+            int make_armfoot_lv = Single.Instance.gameManager.pcSkillLevel[(int)SkillWindowIndex.ARMFOOT_MAKE];
             if (listLockInfo[4] == 3 && make_armfoot_lv > 0) listLockInfo[4] = 1;
             if (listLockInfo[5] == 3 && make_armfoot_lv > 1) listLockInfo[5] = 1;
             if (listLockInfo[6] == 3 && make_armfoot_lv > 2) listLockInfo[6] = 1;

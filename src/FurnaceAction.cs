@@ -106,7 +106,7 @@ public class FurnaceAction : MonoBehaviour
 				string numText = slotNum.ToString();
 				string jText = j.ToString();
 				this.slotButton[ slotNum ] = this.gameObject.transform.Find( "PCInventoryBack_Sprite/InvenSlotGroup_Sprite_" + iText + "/Slot_Button_"+ numText ).gameObject;
-				this.itemGradeFrameSprite[ slotNum ] = ((GameObject)Instantiate( this.itemGradeFrameObj, slotButton[ slotNum ].transform ) ).GetComponent< UISprite >();
+				this.itemGradeFrameSprite[ slotNum ] = Instantiate( this.itemGradeFrameObj, slotButton[ slotNum ].transform ).GetComponent< UISprite >();
 				this.itemGradeFrameSprite[ slotNum ].transform.localPosition = Vector3.zero;
 				this.itemGradeFrameSprite[ slotNum ].transform.localScale = Vector3.one;
 				this.itemIconSprite[ slotNum ] = this.gameObject.transform.Find( "PCInventoryBack_Sprite/InvenSlotGroup_Sprite_" + iText + "/Slot_Button_"+ numText + "/Background/ItemIcon_Sprite_" + jText ).gameObject.GetComponent< UISprite >();
@@ -833,7 +833,7 @@ public class FurnaceAction : MonoBehaviour
 			yield return new WaitForSeconds( 0.05f );
 			
 			this.nowMakingCount ++;
-			this.makeBarSlider.value = (float)this.nowMakingCount / (float)this.nowMaxMakingCount;
+			this.makeBarSlider.value = (float)this.nowMakingCount / this.nowMaxMakingCount;
 			if( this.nowMakingCount >= this.nowMaxMakingCount )
 			{
 				this.makeReservationNum --;

@@ -619,7 +619,7 @@ public class PCAction : MonoBehaviour {
             while ( is_go ) {
                 yield return new WaitForSeconds( 0.05f );
                 now_make_count++;
-                ui_Talk.itemMakeSlider.value = (float)now_make_count / (float)makeItemMakeCount;
+                ui_Talk.itemMakeSlider.value = (float)now_make_count / makeItemMakeCount;
                 if( now_make_count >= makeItemMakeCount ) { is_go = false; }
             }
             makeItemNum--;

@@ -641,7 +641,7 @@ public class UI_AnvilWorkbench : MonoBehaviour
                     // Integer division gives how many items each material allows. For example, 7
                     // held with 3 needed allows 2. Unused pairs get -1 so that the minimum below
                     // skips them.
-                    able_num_arr[i] = (int)(haveNeedItemNum[need_item_arr_id[i]] / need_item_arr_num[i]);
+                    able_num_arr[i] = haveNeedItemNum[need_item_arr_id[i]] / need_item_arr_num[i];
                 }
                 else
                 {

@@ -734,7 +734,7 @@ public class UI_QuickSlot : MonoBehaviour
 
             // The cool time is added to what remains, so repeated use stacks. Example: a base of
             // 30 with both commander bonuses (rate 0.2) adds 30 - 6 = 24 seconds to the group.
-            coolTimeEffNum[cool_time_num] += cool_time - (int)((float)cool_time * rate );
+            coolTimeEffNum[cool_time_num] += cool_time - (int)(cool_time * rate );
 
             // Only one countdown coroutine runs at a time. It clears this reference itself when
             // every group reaches zero, so a later use can start it again.

@@ -135,13 +135,13 @@ public class FurnaceAction : MonoBehaviour
 		
 		// Both strings must hold at least ten comma-separated integers, the format FurnaceItemSave
 		// writes. Fewer values or a non-number makes the loop below throw.
-		string[] tArray1 = SPrefs.GetString( "FurnaceItemID" + furnace_num ).Split( ',' );
-		string[] tArray2 = SPrefs.GetString( "FurnaceItemNum" + furnace_num ).Split( ',' );
+		string[] tItemIDArray = SPrefs.GetString( "FurnaceItemID" + furnace_num ).Split( ',' );
+		string[] tItemNumArray = SPrefs.GetString( "FurnaceItemNum" + furnace_num ).Split( ',' );
 		
 		for( int i = 0; i < 10; i ++ )
 		{
-			this.haveItemID[ i ] = int.Parse( tArray1[ i ] );
-			this.haveItemNum[ i ] = int.Parse( tArray2[ i ] );
+			this.haveItemID[ i ] = int.Parse( tItemIDArray[ i ] );
+			this.haveItemNum[ i ] = int.Parse( tItemNumArray[ i ] );
 		}
 		
 		this.isNowMaking = Single.Instance.gameManager.isFurnaceMake[ furnace_num ];
@@ -724,7 +724,7 @@ public class FurnaceAction : MonoBehaviour
 	/// </summary>
 	public void FurnaceSort()
 	{
-		ArrayList tTempArray = new ArrayList();
+		ArrayList tSortArray = new ArrayList();
 		for( int i = 0; i < 10; i ++ )
 		{
 			if( this.haveItemID[i] > -1 )
@@ -745,18 +745,18 @@ public class FurnaceAction : MonoBehaviour
 					tItemID = "0" + tItemID;
 					break;
 				}
-				tTempArray.Add( tItemID + "," + this.haveItemNum[i].ToString() );
+				tSortArray.Add( tItemID + "," + this.haveItemNum[i].ToString() );
 			}
 		}
-		tTempArray.Sort();
-		for( int i = 0; i < tTempArray.Count; i ++ )
+		tSortArray.Sort();
+		for( int i = 0; i < tSortArray.Count; i ++ )
 		{
-			string tTData = (string)tTempArray[i];
-			string[] tTDataArray = tTData.Split( ',' );
-			this.haveItemID[i] = int.Parse( tTDataArray[0] );
-			this.haveItemNum[i] = int.Parse( tTDataArray[1] );
+			string tSortData = (string)tSortArray[i];
+			string[] tSortDataArray = tSortData.Split( ',' );
+			this.haveItemID[i] = int.Parse( tSortDataArray[0] );
+			this.haveItemNum[i] = int.Parse( tSortDataArray[1] );
 		}
-		for( int i = tTempArray.Count; i < 10; i ++ )
+		for( int i = tSortArray.Count; i < 10; i ++ )
 		{
 			this.haveItemID[i] = -1;
 			this.haveItemNum[i] = 0;

@@ -363,7 +363,7 @@ public class UI_QuickSlot : MonoBehaviour
                             {
                                 // Every slot in the same cool group as the used slot is locked,
                                 // not just the slot that was touched.
-                                int globalCoolSlotNum = slotCoolTimeEffNum[touch_num];
+                                int coolGroupNum = slotCoolTimeEffNum[touch_num];
                                 int cool_time = Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( haveItemID[touch_num] )][(int)Define.E_ItemData.Variance7];
 
                                 for ( int loop = 0; loop < 8; ++loop ) // 퀵슬롯 쿨적용
@@ -371,7 +371,7 @@ public class UI_QuickSlot : MonoBehaviour
                                     // An empty or ungrouped slot has group -1, which no countdown
                                     // clears, so an item with no group locks no slot; the global
                                     // cool still holds every slot for two seconds.
-                                    if ( globalCoolSlotNum > -1 && slotCoolTimeEffNum[loop] == globalCoolSlotNum )
+                                    if ( coolGroupNum > -1 && slotCoolTimeEffNum[loop] == coolGroupNum )
                                     {
                                         isSlotCoolTime[loop] = true;
                                         coolTimeBackObj[loop].SetActive( true );
@@ -418,12 +418,12 @@ public class UI_QuickSlot : MonoBehaviour
                                 }
                                 else // 갯수가 있는경우
                                 {
-                                    int globalCoolSlotNum = slotCoolTimeEffNum[touch_num];
+                                    int coolGroupNum = slotCoolTimeEffNum[touch_num];
                                     int cool_time = Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( haveItemID[touch_num] )][(int)Define.E_ItemData.Variance7];
 
                                     for ( int loop = 0; loop < 8; ++loop ) // 퀵슬롯 쿨적용
                                     {
-                                        if ( globalCoolSlotNum > -1 && slotCoolTimeEffNum[loop] == globalCoolSlotNum )
+                                        if ( coolGroupNum > -1 && slotCoolTimeEffNum[loop] == coolGroupNum )
                                         {
                                             isSlotCoolTime[loop] = true;
                                             coolTimeBackObj[loop].SetActive( true );

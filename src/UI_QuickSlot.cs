@@ -346,7 +346,7 @@ public class UI_QuickSlot : MonoBehaviour
                 }
                 else // 해당슬롯도 쿨아니면
                 {
-                    if ( Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( touchItemID )][(int)Define.E_ItemData.ItemType] == 7 ) // 사용시템이면
+                    if ( Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( touchItemID )][(int)Define.E_ItemData.ItemType] == (int)Define.E_ItemType.Use ) // 사용시템이면
                     {
                         if ( Single.Instance.gameManager.isNowTutorial && Single.Instance.gameManager.tutorialStepNum == 10 ) // 튜토면
                         {
@@ -363,7 +363,7 @@ public class UI_QuickSlot : MonoBehaviour
                             {
                                 // Every slot in the same cool group as the used slot is locked,
                                 // not just the slot that was touched.
-                                int globalCoolSlotNum = slotCoolTimeEffNum[touch_num];
+                                int coolGroupNum = slotCoolTimeEffNum[touch_num];
                                 int cool_time = Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( haveItemID[touch_num] )][(int)Define.E_ItemData.Variance7];
 
                                 for ( int loop = 0; loop < 8; ++loop ) // 퀵슬롯 쿨적용
@@ -371,7 +371,7 @@ public class UI_QuickSlot : MonoBehaviour
                                     // An empty or ungrouped slot has group -1, which no countdown
                                     // clears, so an item with no group locks no slot; the global
                                     // cool still holds every slot for two seconds.
-                                    if ( globalCoolSlotNum > -1 && slotCoolTimeEffNum[loop] == globalCoolSlotNum )
+                                    if ( coolGroupNum > -1 && slotCoolTimeEffNum[loop] == coolGroupNum )
                                     {
                                         isSlotCoolTime[loop] = true;
                                         coolTimeBackObj[loop].SetActive( true );
@@ -418,12 +418,12 @@ public class UI_QuickSlot : MonoBehaviour
                                 }
                                 else // 갯수가 있는경우
                                 {
-                                    int globalCoolSlotNum = slotCoolTimeEffNum[touch_num];
+                                    int coolGroupNum = slotCoolTimeEffNum[touch_num];
                                     int cool_time = Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( haveItemID[touch_num] )][(int)Define.E_ItemData.Variance7];
 
                                     for ( int loop = 0; loop < 8; ++loop ) // 퀵슬롯 쿨적용
                                     {
-                                        if ( globalCoolSlotNum > -1 && slotCoolTimeEffNum[loop] == globalCoolSlotNum )
+                                        if ( coolGroupNum > -1 && slotCoolTimeEffNum[loop] == coolGroupNum )
                                         {
                                             isSlotCoolTime[loop] = true;
                                             coolTimeBackObj[loop].SetActive( true );
@@ -453,7 +453,7 @@ public class UI_QuickSlot : MonoBehaviour
                         }
                         else // 사용중인 무기 슬롯 X이면
                         {
-                            if ( Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( touchItemID )][(int)Define.E_ItemData.ItemType] == 1 ) // 무기 아이템 고르면
+                            if ( Single.Instance.gameData.itemData[Single.Instance.gameData.GetItemDataRow( touchItemID )][(int)Define.E_ItemData.ItemType] == (int)Define.E_ItemType.Weapon ) // 무기 아이템 고르면
                             {
                                 Single.Instance.gameManager.pcNowUsingWeaponID = touchItemID;
                                 nowUsingWeaponSlotNum = touch_num;
@@ -734,7 +734,7 @@ public class UI_QuickSlot : MonoBehaviour
 
             // The cool time is added to what remains, so repeated use stacks. Example: a base of
             // 30 with both commander bonuses (rate 0.2) adds 30 - 6 = 24 seconds to the group.
-            coolTimeEffNum[cool_time_num] += cool_time - (int)((float)cool_time * rate );
+            coolTimeEffNum[cool_time_num] += cool_time - (int)(cool_time * rate );
 
             // Only one countdown coroutine runs at a time. It clears this reference itself when
             // every group reaches zero, so a later use can start it again.

@@ -164,9 +164,9 @@ public class BattleManager : MonoBehaviour
         int[] classes = new int[maxSlaveNum];
         int[] levels = new int[maxSlaveNum];
         int[] levelChanges = new int[maxSlaveNum];
-        int[] battleDataA = new int[maxSlaveNum];
+        int[] nowHPs = new int[maxSlaveNum];
         int[] startHPs = new int[maxSlaveNum];
-        int[] battleDataB = new int[maxSlaveNum];
+        int[] maxHPs = new int[maxSlaveNum];
         for (int i = 0; i < maxSlaveNum; i++)
         {
             UnitBattleAction unit = slaveBattleAction[i];
@@ -175,13 +175,13 @@ public class BattleManager : MonoBehaviour
             grades[i] = unit.myGrade;
             levels[i] = unit.myLevel;
             levelChanges[i] = GetBattleEndLevelChange(levels[i]);
-            // Slot 8 of myBattleData (HP) goes to battleDataA and slot 7 (max HP) to battleDataB;
-            // the arena manager reads them in that order.
-            battleDataA[i] = unit.myBattleData[8];
+            // Slot 8 of myBattleData is the HP left and slot 7 the max HP; the arena manager reads
+            // them in that order.
+            nowHPs[i] = unit.myBattleData[8];
             startHPs[i] = unit.myStartHP;
-            battleDataB[i] = unit.myBattleData[7];
+            maxHPs[i] = unit.myBattleData[7];
         }
-        Single.Instance.arenaManager.BattleEnd_Victory(names, grades, classes, levels, levelChanges, battleDataA, startHPs, battleDataB);
+        Single.Instance.arenaManager.BattleEnd_Victory(names, grades, classes, levels, levelChanges, nowHPs, startHPs, maxHPs);
     }
 
     /// <summary>
@@ -210,9 +210,9 @@ public class BattleManager : MonoBehaviour
         int[] classes = new int[maxSlaveNum];
         int[] levels = new int[maxSlaveNum];
         int[] levelChanges = new int[maxSlaveNum];
-        int[] battleDataA = new int[maxSlaveNum];
+        int[] nowHPs = new int[maxSlaveNum];
         int[] startHPs = new int[maxSlaveNum];
-        int[] battleDataB = new int[maxSlaveNum];
+        int[] maxHPs = new int[maxSlaveNum];
         for (int i = 0; i < maxSlaveNum; i++)
         {
             UnitBattleAction unit = slaveBattleAction[i];
@@ -221,11 +221,11 @@ public class BattleManager : MonoBehaviour
             grades[i] = unit.myGrade;
             levels[i] = unit.myLevel;
             levelChanges[i] = GetBattleEndLevelChange(levels[i]);
-            battleDataA[i] = unit.myBattleData[8];
+            nowHPs[i] = unit.myBattleData[8];
             startHPs[i] = unit.myStartHP;
-            battleDataB[i] = unit.myBattleData[7];
+            maxHPs[i] = unit.myBattleData[7];
         }
-        Single.Instance.arenaManager.BattleEnd_Defeat(names, grades, classes, levels, levelChanges, battleDataA, startHPs, battleDataB);
+        Single.Instance.arenaManager.BattleEnd_Defeat(names, grades, classes, levels, levelChanges, nowHPs, startHPs, maxHPs);
     }
 
     private void CeremonyCall(bool is_slave)//勝利側の生存ユニットに勝利演出をさせる
@@ -259,24 +259,24 @@ public class BattleManager : MonoBehaviour
     /// </summary>
     private int GetBattleEndLevelChange(int now_level)//奴隷の現在レベルと戦闘終了後のレベル上昇量を取得
     {
-        int temp = nowBattleLevel + 1 - now_level;
-        if (temp < 3)
+        int levelGap = nowBattleLevel + 1 - now_level;
+        if (levelGap < 3)
         {
             return 0;
         }
-        else if (temp >= 3 && temp < 6)
+        else if (levelGap >= 3 && levelGap < 6)
         {
             return 1;
         }
-        else if (temp >= 6 && temp < 9)
+        else if (levelGap >= 6 && levelGap < 9)
         {
             return 2;
         }
-        else if (temp >= 9 && temp < 12)
+        else if (levelGap >= 9 && levelGap < 12)
         {
             return 3;
         }
-        else if (temp >= 12 && temp < 15)
+        else if (levelGap >= 12 && levelGap < 15)
         {
             return 4;
         }

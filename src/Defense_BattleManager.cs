@@ -465,7 +465,7 @@ public class Defense_BattleManager : MonoBehaviour
 
         if (skill_key == 2)
         {
-            int dot_heal_value = (int)((int)(heal_value * 0.6 * 0.333));
+            int dot_heal_value = (int)(heal_value * 0.6 * 0.333);
             mercenaryAction[target_num].DotHealCall(3, dot_heal_value);
         }
     }
@@ -834,7 +834,7 @@ public class Defense_BattleManager : MonoBehaviour
 
         if (skill_key == 2)
         {
-            int dot_heal_value = (int)((int)(heal_vlaue * 0.6 * 0.333));
+            int dot_heal_value = (int)(heal_vlaue * 0.6 * 0.333);
             mercenaryAction[target_num].DotHealCall(3, dot_heal_value);
         }
 
@@ -1461,9 +1461,7 @@ public class Defense_BattleManager : MonoBehaviour
 
     public Vector3 GetOrcPos(int tar_num)
     {
-        Vector3 tar_pos = mercenaryAction[tar_num].tr.position;
-
-        return tar_pos;
+        return mercenaryAction[tar_num].tr.position;
     }
 
     /// <summary>
@@ -1487,9 +1485,7 @@ public class Defense_BattleManager : MonoBehaviour
             return 0;
         }
 
-        int num = (int)total[Random.Range(0, total.Count)];
-
-        return num;
+        return (int)total[Random.Range(0, total.Count)];
     }
 
     /// <summary>

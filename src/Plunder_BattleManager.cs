@@ -473,29 +473,29 @@ public class Plunder_BattleManager : MonoBehaviour
         {
             // Only live units below 0.9 of max HP qualify. Dead or empty slots count as 1 and are
             // never picked.
-            float tempNum = 0.9f;
-            int tempmyNum = -1;
-            int tempcount = -1;
+            float minimumRate = 0.9f;
+            int minimumNum = -1;
+            int minimumIndex = -1;
             for (int j = 0; j < processList.Count; j++)
             {
-                float thisNum = 1f;
+                float hpRate = 1f;
                 if (orcActions[(int)processList[j]] != null && orcActions[(int)processList[j]].isLive)
                 {
-                    thisNum = (float)orcActions[(int)processList[j]].nowHP / (float)orcActions[(int)processList[j]].maxHP;
+                    hpRate = (float)orcActions[(int)processList[j]].nowHP / (float)orcActions[(int)processList[j]].maxHP;
                 }
-                if (thisNum < tempNum)
+                if (hpRate < minimumRate)
                 {
-                    tempNum = thisNum;
-                    tempmyNum = (int)processList[j];
-                    tempcount = j;
+                    minimumRate = hpRate;
+                    minimumNum = (int)processList[j];
+                    minimumIndex = j;
                 }
             }
 
             // The index is added even when it is -1. The list then ends with one -1 marker, which
             // PushEff_NormalHeal ignores.
-            taarget_list.Add(tempmyNum);
+            taarget_list.Add(minimumNum);
 
-            if (tempcount == -1)
+            if (minimumIndex == -1)
             {
 
                 return taarget_list;
@@ -504,7 +504,7 @@ public class Plunder_BattleManager : MonoBehaviour
             {
                 // A picked unit is removed so later passes choose the next most wounded, e.g. 0.2
                 // first, then 0.5.
-                processList.RemoveAt(tempcount);
+                processList.RemoveAt(minimumIndex);
             }
         }
 
@@ -610,22 +610,21 @@ public class Plunder_BattleManager : MonoBehaviour
         // -- 오크들 이름 0광부 1기획실 2특수병기 3개발 4고문 5시체관리 6사제 7학살
         for (int i = 0; i < 8; i++)
         {
-            string wranStr = SPrefs.GetString("BattleLineUP" + i);
-            string[] wranInfo = wranStr.Split(',');
+            string lineupStr = SPrefs.GetString("BattleLineUP" + i);
+            string[] lineupInfo = lineupStr.Split(',');
 
             // A lineup string whose first field is "0" marks an empty slot.
-            if (wranInfo[0] != "0")
+            if (lineupInfo[0] != "0")
             {
-                string[] orciInfo = wranStr.Split(',');
-                int orciNum = int.Parse(orciInfo[0]);
+                int orcNum = int.Parse(lineupInfo[0]);
 
-                GameObject nowOrc = Instantiate(Single.Instance.gameManager.Orcs[orciNum], orcMakePos, Quaternion.identity);
+                GameObject nowOrc = Instantiate(Single.Instance.gameManager.Orcs[orcNum], orcMakePos, Quaternion.identity);
                 orcActions[i] = nowOrc.GetComponent<OrcAction>();
                 orcActions[i].myMakeNum = i;
-                orcActions[i].myClassType = Single.Instance.gameData.orcData[orciNum][1];
+                orcActions[i].myClassType = Single.Instance.gameData.orcData[orcNum][1];
                 orcActions[i].nowBattleType = 0;
-                orcActions[i].mySkillNum[0] = Single.Instance.gameData.orcData[orciNum][3];
-                orcActions[i].mySkillNum[1] = Single.Instance.gameData.orcData[orciNum][4];
+                orcActions[i].mySkillNum[0] = Single.Instance.gameData.orcData[orcNum][3];
+                orcActions[i].mySkillNum[1] = Single.Instance.gameData.orcData[orcNum][4];
             }
             else
             {
@@ -711,9 +710,7 @@ public class Plunder_BattleManager : MonoBehaviour
 
     public Vector3 GetOrcPos(int tar_num)
     {
-        Vector3 return_pos = orcActions[tar_num].tr.position;
-
-        return return_pos;
+        return orcActions[tar_num].tr.position;
     }
 
     public NPCAction NearNPC(Vector3 pos)
@@ -721,16 +718,16 @@ public class Plunder_BattleManager : MonoBehaviour
         NPCAction nominee_target = null;
 
         // Starts at 10000, so NPCs farther away are never returned; returns null if none is live.
-        float tempNum = 10000f;
+        float nearestDistance = 10000f;
         for (int i = 0; i < npcActions.Length; i++)
         {
             if (npcActions[i].isLive)
             {
                 float dis = Vector3.Distance(npcActions[i].tr.position, pos);
 
-                if (dis < tempNum)
+                if (dis < nearestDistance)
                 {
-                    tempNum = dis;
+                    nearestDistance = dis;
                     nominee_target = npcActions[i];
                 }
             }
@@ -762,8 +759,8 @@ public class Plunder_BattleManager : MonoBehaviour
     public Vector3 RandomRunPoint()
     {
         // Throws if the map has no objects tagged "RunPoint".
-        int tempInt = UnityEngine.Random.Range(0, runPoint_TR.Length);
+        int pointNum = UnityEngine.Random.Range(0, runPoint_TR.Length);
 
-        return runPoint_TR[tempInt].position;
+        return runPoint_TR[pointNum].position;
     }
 }

@@ -109,14 +109,14 @@ public class Plunder_BattleUIManager : MonoBehaviour {
         for (int i = 0; i < 8; i++)
         {
             
-            string thiswranStrr = SPrefs.GetString("BattleLineUP" + i);
+            string lineupStr = SPrefs.GetString("BattleLineUP" + i);
 
             // 메인 캐릭터 , 여성 노비 .남성 노비등 기본 골드로 얻을 수 있는 유닛들은 보이지 않게 처리 했었음.
-            if (thiswranStrr.Split(',')[0] != "0")
+            if (lineupStr.Split(',')[0] != "0")
             {
                 // Inserting at the front reverses the order, so button 0 shows the highest lineup
                 // slot. standBynum keeps the matching slot indexes in parallel.
-                standBySummonOrc.Insert(0, thiswranStrr);
+                standBySummonOrc.Insert(0, lineupStr);
                 standBynum.Insert(0, i);
             }
         }
@@ -125,34 +125,34 @@ public class Plunder_BattleUIManager : MonoBehaviour {
 
     void SummonUIRenew()
     {
-        int ts = standBySummonOrc.Count;
-        for (int i = 0; i < ts; i++)
+        int orcCount = standBySummonOrc.Count;
+        for (int i = 0; i < orcCount; i++)
         {
-            string orccStr = (string)standBySummonOrc[i];
-            string[] orccInfo = orccStr.Split(',');
-            int orccNum = int.Parse(orccInfo[0]);
+            string orcStr = (string)standBySummonOrc[i];
+            string[] orcInfo = orcStr.Split(',');
+            int orcNum = int.Parse(orcInfo[0]);
                         
             summon_Buttons[i].gameObject.SetActive(true);            
-                summonOrcIcon_Sprites[i].spriteName = orccNum.ToString();
+                summonOrcIcon_Sprites[i].spriteName = orcNum.ToString();
 
             summonSelect_Sprites[i].gameObject.SetActive(false);
 
 
             // Field 1 is shown as a "+N" label only when it is nonzero; field 2 is the level and
             // field 3 picks the grade frame.
-            if (orccInfo[1] == "0")
+            if (orcInfo[1] == "0")
             {
                 summonFame_Labels[i].gameObject.SetActive(false);
             }
             else
             {
                 summonFame_Labels[i].gameObject.SetActive(true);
-                summonFame_Labels[i].text = "+" + orccInfo[1];
+                summonFame_Labels[i].text = "+" + orcInfo[1];
             }
 
-            summonOrcGradeFrame_Sprites[i].spriteName = "GradeFrame" + orccInfo[3];
-            summonClassIcon_Sprits[i].spriteName = "ClassIcon" + Single.Instance.gameData.orcData[orccNum][1].ToString();
-            summonLevel_Labels[i].text = int.Parse(orccInfo[2]).ToString();
+            summonOrcGradeFrame_Sprites[i].spriteName = "GradeFrame" + orcInfo[3];
+            summonClassIcon_Sprits[i].spriteName = "ClassIcon" + Single.Instance.gameData.orcData[orcNum][1].ToString();
+            summonLevel_Labels[i].text = int.Parse(orcInfo[2]).ToString();
         }
 
         // Buttons beyond the remaining units are hidden; the arrays must hold at least eight
@@ -161,7 +161,7 @@ public class Plunder_BattleUIManager : MonoBehaviour {
 
         for (int i = 0; i < minusNum; i++)
         {
-            summon_Buttons[ts + i].gameObject.SetActive(false);
+            summon_Buttons[orcCount + i].gameObject.SetActive(false);
         }
     }
 

@@ -156,10 +156,10 @@ public class Defense_BattleUIManager : MonoBehaviour
         getGoldPS = new ParticleSystem[5];
         for (int i = 0; i < 5; i++)
         {
-            GameObject ob = GameObject.Instantiate(Single.Instance.gameManager.getCoinEff_O,
+            GameObject coinEff = GameObject.Instantiate(Single.Instance.gameManager.getCoinEff_O,
                 new Vector3(500, 0.1f, 500), Quaternion.Euler(-90, 0, 0)) as GameObject;
-            getGoldEffTR[i] = ob.GetComponent<Transform>();
-            getGoldPS[i] = ob.GetComponent<ParticleSystem>();
+            getGoldEffTR[i] = coinEff.GetComponent<Transform>();
+            getGoldPS[i] = coinEff.GetComponent<ParticleSystem>();
         }
         nowGoldGetEffNum = 0;
 
@@ -199,7 +199,7 @@ public class Defense_BattleUIManager : MonoBehaviour
             orcBoxAction[i] = new TreasureBoxAction[orcBoxMaxNum[i]];
             for (int j = 0; j < orcBoxMaxNum[i]; j++) {
                 // Every pool entry is instantiated up front. FirstCall receives the slot index j,
-                // which presumably matches the box_num passed back to BoxGetCall.
+                // which the box passes back to BoxGetCall as box_num.
                 orcBoxObj[i][j] = GameObject.Instantiate(Single.Instance.gameManager.treasureBox[i]) as GameObject;
                 orcBoxAction[i][j] = orcBoxObj[i][j].GetComponent<TreasureBoxAction>();
                 isBoxNowUseidle[i][j] = true;
@@ -1285,7 +1285,6 @@ public class Defense_BattleUIManager : MonoBehaviour
     /// </summary>
     int GetUseBoxNum(int grade_num)
     {
-        int return_usebox_num = -1;
         for (int i = 0; i < isBoxNowUseidle[grade_num].Length; i++) {
             if (isBoxNowUseidle[grade_num][i])
             {
@@ -1296,7 +1295,7 @@ public class Defense_BattleUIManager : MonoBehaviour
             }
         }
 
-        return return_usebox_num;
+        return -1;
     }
 
     /// <summary>

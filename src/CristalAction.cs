@@ -88,8 +88,7 @@ public class CristalAction : MonoBehaviour
         {
             foreach (Material item in myRenderers[i].materials )
             {
-                string aShaderName = item.shader.name;
-                shaderOrigne.Add(aShaderName );
+                shaderOrigne.Add(item.shader.name);
                 item.shader = Shader.Find("Mobile/Particles/Additive");
             }
         }

@@ -939,33 +939,33 @@ public class Defense_BattleManager : MonoBehaviour
             float minimumHp = mininum_hp;
             int minimumNum = -1;
 
-            int this_num = -1;
+            int minimumIndex = -1;
 
             for (int k = 0; k < total.Count; k++)
             {
-                float nowHp = 1;
+                float hpRate = 1;
 
                 if (mercenaryAction[(int)total[k]] != null && mercenaryAction[(int)total[k]].isLive)
                 {
-                    nowHp = (float)mercenaryAction[(int)total[k]].nowHP / (float)mercenaryAction[(int)total[k]].maxHP;
+                    hpRate = (float)mercenaryAction[(int)total[k]].nowHP / (float)mercenaryAction[(int)total[k]].maxHP;
                 }
 
-                if (nowHp < minimumHp)
+                if (hpRate < minimumHp)
                 {
-                    minimumHp = nowHp;
+                    minimumHp = hpRate;
                     minimumNum = (int)total[k];
-                    this_num = k;
+                    minimumIndex = k;
                 }
             }
 
             targetList.Add(minimumNum);
 
-            if (this_num == -1)
+            if (minimumIndex == -1)
             {
                 return targetList;
             }
 
-            total.RemoveAt(this_num);
+            total.RemoveAt(minimumIndex);
         }
 
         return targetList;

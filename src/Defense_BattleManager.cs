@@ -465,7 +465,7 @@ public class Defense_BattleManager : MonoBehaviour
 
         if (skill_key == 2)
         {
-            int dot_heal_value = (int)((int)(heal_value * 0.6 * 0.333));
+            int dot_heal_value = (int)(heal_value * 0.6 * 0.333);
             mercenaryAction[target_num].DotHealCall(3, dot_heal_value);
         }
     }
@@ -834,7 +834,7 @@ public class Defense_BattleManager : MonoBehaviour
 
         if (skill_key == 2)
         {
-            int dot_heal_value = (int)((int)(heal_vlaue * 0.6 * 0.333));
+            int dot_heal_value = (int)(heal_vlaue * 0.6 * 0.333);
             mercenaryAction[target_num].DotHealCall(3, dot_heal_value);
         }
 
@@ -939,33 +939,33 @@ public class Defense_BattleManager : MonoBehaviour
             float minimumHp = mininum_hp;
             int minimumNum = -1;
 
-            int this_num = -1;
+            int minimumIndex = -1;
 
             for (int k = 0; k < total.Count; k++)
             {
-                float nowHp = 1;
+                float hpRate = 1;
 
                 if (mercenaryAction[(int)total[k]] != null && mercenaryAction[(int)total[k]].isLive)
                 {
-                    nowHp = (float)mercenaryAction[(int)total[k]].nowHP / (float)mercenaryAction[(int)total[k]].maxHP;
+                    hpRate = (float)mercenaryAction[(int)total[k]].nowHP / (float)mercenaryAction[(int)total[k]].maxHP;
                 }
 
-                if (nowHp < minimumHp)
+                if (hpRate < minimumHp)
                 {
-                    minimumHp = nowHp;
+                    minimumHp = hpRate;
                     minimumNum = (int)total[k];
-                    this_num = k;
+                    minimumIndex = k;
                 }
             }
 
             targetList.Add(minimumNum);
 
-            if (this_num == -1)
+            if (minimumIndex == -1)
             {
                 return targetList;
             }
 
-            total.RemoveAt(this_num);
+            total.RemoveAt(minimumIndex);
         }
 
         return targetList;
@@ -1461,9 +1461,7 @@ public class Defense_BattleManager : MonoBehaviour
 
     public Vector3 GetOrcPos(int tar_num)
     {
-        Vector3 tar_pos = mercenaryAction[tar_num].tr.position;
-
-        return tar_pos;
+        return mercenaryAction[tar_num].tr.position;
     }
 
     /// <summary>
@@ -1487,9 +1485,7 @@ public class Defense_BattleManager : MonoBehaviour
             return 0;
         }
 
-        int num = (int)total[Random.Range(0, total.Count)];
-
-        return num;
+        return (int)total[Random.Range(0, total.Count)];
     }
 
     /// <summary>

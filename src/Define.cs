@@ -30,9 +30,9 @@ namespace ChannelDefence
 
         public enum E_ItemType
         {
-            /// Tools and weapons, equipped from the quick slot (src/UI_QuickSlot.cs:456 `== 1`).
+            /// Tools and weapons, equipped from the quick slot.
             Weapon = 1,
-            /// Use items (src/UI_QuickSlot.cs:349 `== 7`).
+            /// Use items.
             Use = 7,
         }
     }

@@ -15,7 +15,7 @@ public class GameManager : MonoBehaviour
     public int nowLanguageType;
     /// Seconds until "load from server" is allowed again (src/UI_GameOption.cs:73, 109, 436).
     public int dataLoadCount;
-    /// Experience inside the current level; the bar is pcExp / needLevel[level] (src/UI_Currenty.cs:68).
+    /// Experience inside the current level; the bar is pcExp / needLevel[level] (src/UI_Currenty.cs:69).
     public ulong pcExp;
 
     /// True from character creation to the end of the orc raid (src/Event_OrcRaid.cs:391, 415).

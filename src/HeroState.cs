@@ -1,9 +1,8 @@
 /// <summary>
 /// States of HeroAction (nowState is an int, and StateChange switches on these as case labels, so
-/// they are constants, not an enum). HeroStateIdle is 1: HeroAction passes a raw 1 where it means
-/// idle (src/HeroAction.cs:288, 297) and MonAction sets nowState = 1 beside its idle clip
-/// (src/MonAction.cs:78). AttackA to AttackD are consecutive: Attack() steps through
-/// HeroStateAttackA + 0..3 (src/HeroAction.cs:321).
+/// they are constants, not an enum). HeroStateIdle is 1: MonAction sets nowState = 1 beside its
+/// idle clip. AttackA to AttackD are consecutive: Attack() steps through
+/// HeroStateAttackA + 0..3.
 /// </summary>
 public static class HeroState
 {

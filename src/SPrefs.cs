@@ -60,7 +60,7 @@ public static class SPrefs
         return PlayerPrefs.HasKey(key);
     }
 
-    /// <summary>Writes pending changes to disk (before Application.Quit, src/UI_GameOption.cs:266).</summary>
+    /// <summary>Writes pending changes to disk (before Application.Quit, src/UI_GameOption.cs:268).</summary>
     public static void Save()
     {
         PlayerPrefs.Save();

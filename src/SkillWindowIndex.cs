@@ -1,9 +1,8 @@
 /// <summary>
 /// Make-skill indices into gameManager.pcSkillLevel (src/UI_AnvilWorkbench.cs:839-933).
 /// pcSkillLevel indices 0, 1, 4-7 and 18-24 are other skills read as plain numbers, so the ten
-/// make skills take the run 8-17. This agrees with the plain numbers the same method uses for
-/// rows of the same kind: [12] read as make_armhead_lv and [13] as make_armfoot_lv
-/// (src/UI_AnvilWorkbench.cs:901, 907), [10] a make skill (:893).
+/// make skills take the run 8-17. UI_AnvilWorkbench reads ARMHEAD_MAKE and ARMFOOT_MAKE by
+/// these names, and [10] as a make skill.
 /// </summary>
 public enum SkillWindowIndex
 {

@@ -38,7 +38,7 @@ public class StandingNPC : MonoBehaviour {
 
         // Trigger collider sized to the body (2 units tall, centred 1 up) so touches can hit the
         // NPC without physically blocking anything.
-        CapsuleCollider myCapsuleCollider = base.gameObject.AddComponent<CapsuleCollider>();
+        CapsuleCollider myCapsuleCollider = gameObject.AddComponent<CapsuleCollider>();
         myCapsuleCollider.isTrigger = true;
         myCapsuleCollider.center = new Vector3(0f, 1f, 0f);
         myCapsuleCollider.height = 2f;
@@ -52,74 +52,74 @@ public class StandingNPC : MonoBehaviour {
         talkFrameLabel = transform.Find("UI_TalkFrame(Clone)/Sprite/Label").gameObject.GetComponent<UILabel>();
         talkFrameNameLabel = transform.Find("UI_TalkFrame(Clone)/Name_Label").gameObject.GetComponent<UILabel>();
 
-        int temp_playerNameIndex = 0;
+        int nameTextIndex = 0;
 
         // Maps myNameType to a text index and tag colour; a value outside 0..15 leaves index 0 and
         // keeps the label's prefab colour.
         switch(myNameType) {
 
             case 0:
-                temp_playerNameIndex = 873;
+                nameTextIndex = 873;
                 talkFrameNameLabel.color = Single.Instance.gameData.gradeColor[0];
                 break;
             case 1:
-                temp_playerNameIndex = 874;
+                nameTextIndex = 874;
                 talkFrameNameLabel.color = Single.Instance.gameData.gradeColor[0];
                 break;
             case 2:
-                temp_playerNameIndex = 875;
+                nameTextIndex = 875;
                 talkFrameNameLabel.color = Single.Instance.gameData.fameColor;
                 break;
             case 3:
-                temp_playerNameIndex = 889;
+                nameTextIndex = 889;
                 talkFrameNameLabel.color = Single.Instance.gameData.fameColor;
                 break;
             case 4:
-                temp_playerNameIndex = 890;
+                nameTextIndex = 890;
                 talkFrameNameLabel.color = Single.Instance.gameData.fameColor;
                 break;
             case 5:
-                temp_playerNameIndex = 891;
+                nameTextIndex = 891;
                 talkFrameNameLabel.color = Single.Instance.gameData.fameColor;
                 break;
             case 6:
-                temp_playerNameIndex = 892;
+                nameTextIndex = 892;
                 talkFrameNameLabel.color = Single.Instance.gameData.fameColor;
                 break;
             case 7:
-                temp_playerNameIndex = 898;
+                nameTextIndex = 898;
                 talkFrameNameLabel.color = Single.Instance.gameData.fameColor;
                 break;
             case 8:
-                temp_playerNameIndex = 899;
+                nameTextIndex = 899;
                 talkFrameNameLabel.color = Single.Instance.gameData.fameColor;
                 break;
             case 9:
-                temp_playerNameIndex = 900;
+                nameTextIndex = 900;
                 talkFrameNameLabel.color = Single.Instance.gameData.fameColor;
                 break;
             case 10:
-                temp_playerNameIndex = 901;
+                nameTextIndex = 901;
                 talkFrameNameLabel.color = Single.Instance.gameData.fameColor;
                 break;
             case 11:
-                temp_playerNameIndex = 902;
+                nameTextIndex = 902;
                 talkFrameNameLabel.color = Single.Instance.gameData.fameColor;
                 break;
             case 12:
-                temp_playerNameIndex = 906;
+                nameTextIndex = 906;
                 talkFrameNameLabel.color = Single.Instance.gameData.gradeColor[0];
                 break;
             case 13:
-                temp_playerNameIndex = 909;
+                nameTextIndex = 909;
                 talkFrameNameLabel.color = Single.Instance.gameData.gradeColor[0];
                 break;
             case 14:
-                temp_playerNameIndex = 910;
+                nameTextIndex = 910;
                 talkFrameNameLabel.color = Single.Instance.gameData.gradeColor[0];
                 break;
             case 15:
-                temp_playerNameIndex = 949;
+                nameTextIndex = 949;
                 talkFrameNameLabel.color = Single.Instance.gameData.gradeColor[0];
                 break;
 
@@ -127,13 +127,13 @@ public class StandingNPC : MonoBehaviour {
 
         // Text table is indexed by language first, then by entry, so the language must be set
         // before Start runs.
-        talkFrameNameLabel.text = Single.Instance.textData.textValue[Single.Instance.gameManager.nowLanguageType][temp_playerNameIndex];
+        talkFrameNameLabel.text = Single.Instance.textData.textValue[Single.Instance.gameManager.nowLanguageType][nameTextIndex];
 
         talkFrameSprite.SetActive(false);
 
         // Clips are added by their own names so CrossFade can address them by name; the clip array
         // is shared with gameManager and indexed by position.
-        myAnimation = base.gameObject.AddComponent<Animation>();
+        myAnimation = gameObject.AddComponent<Animation>();
 
         for(int i = 0; i < Single.Instance.gameManager.npcAniClips.Length; i++) {
             myAnimation.AddClip(Single.Instance.gameManager.npcAniClips[i], Single.Instance.gameManager.npcAniClips[i].name);
@@ -215,59 +215,59 @@ public class StandingNPC : MonoBehaviour {
                 break;
 
             case 2:
-                talk_num = talk_num = Random.Range(146, 149);
+                talk_num = Random.Range(146, 149);
                 break;
 
             case 3:
-                talk_num = talk_num = Random.Range(149, 151);
+                talk_num = Random.Range(149, 151);
                 break;
 
             case 4:
-                talk_num = talk_num = Random.Range(152, 155);
+                talk_num = Random.Range(152, 155);
                 break;
 
             case 5:
-                talk_num = talk_num = Random.Range(155, 157);
+                talk_num = Random.Range(155, 157);
                 break;
 
             case 6:
-                talk_num = talk_num = Random.Range(157, 159);
+                talk_num = Random.Range(157, 159);
                 break;
 
             case 7:
-                talk_num = talk_num = Random.Range(159, 162);
+                talk_num = Random.Range(159, 162);
                 break;
 
             case 8:
-                talk_num = talk_num = Random.Range(159, 162);
+                talk_num = Random.Range(159, 162);
                 break;
 
             case 9:
-                talk_num = talk_num = Random.Range(162, 165);
+                talk_num = Random.Range(162, 165);
                 break;
 
             case 10:
-                talk_num = talk_num = Random.Range(165, 167);
+                talk_num = Random.Range(165, 167);
                 break;
 
             case 11:
-                talk_num = talk_num = Random.Range(165, 167);
+                talk_num = Random.Range(165, 167);
                 break;
 
             case 12:
-                talk_num = talk_num = Random.Range(167, 169);
+                talk_num = Random.Range(167, 169);
                 break;
 
             case 13:
-                talk_num = talk_num = Random.Range(169, 171);
+                talk_num = Random.Range(169, 171);
                 break;
 
             case 14:
-                talk_num = talk_num = Random.Range(171, 173);
+                talk_num = Random.Range(171, 173);
                 break;
 
             case 15:
-                talk_num = talk_num = Random.Range(173, 175);
+                talk_num = Random.Range(173, 175);
                 break;
         }
 

@@ -569,17 +569,17 @@ public class TownManager : MonoBehaviour
 		}
 		
 		
-		int eyeNum = Random.Range (1, 17);
-		int eyeBrowNum = Random.Range (1, 8);
+		int hairStyleNum = Random.Range (1, 17);
+		int hairColorNum = Random.Range (1, 8);
 		
 		int headSkinNum = -1;
 		int headTotalNum = 0;
 		int headModelNum = 0;
 		
-		// Roughly half of passersby get hair; without it headSkinNum stays -1.
-		int hairInfoVal = Random.Range(0,2);
+		// Roughly half of passersby get headgear; without it headSkinNum stays -1.
+		int headInfoVal = Random.Range(0,2);
 		
-		if(hairInfoVal>0){
+		if(headInfoVal>0){
 			headSkinNum = Random.Range (0, 12);
 			headTotalNum = Random.Range (1, Single.Instance.gameData.headInfo [headSkinNum] [0] + 1);
 			headModelNum = Random.Range (1, Single.Instance.gameData.headInfo [headSkinNum] [headTotalNum] + 1);
@@ -603,7 +603,7 @@ public class TownManager : MonoBehaviour
 		
 		// The order of elements is the layout MakeCharacter reads, so it must be kept. Body type
 		// appears twice, at index 0 and index 4.
-		hModelData = new int[]{nowHBodyTypeNum, bodySkinNum, bodyShapeInfoNum, bodyShapeNum, nowHBodyTypeNum, eyeNum, eyeBrowNum, 1, -1, 0, 0, headSkinNum,headTotalNum,headModelNum, -1, 0, 0, 1, beardNum, beardTotalNum, beardModelNum, -1, 0, 0, -1,0,0};
+		hModelData = new int[]{nowHBodyTypeNum, bodySkinNum, bodyShapeInfoNum, bodyShapeNum, nowHBodyTypeNum, hairStyleNum, hairColorNum, 1, -1, 0, 0, headSkinNum,headTotalNum,headModelNum, -1, 0, 0, 1, beardNum, beardTotalNum, beardModelNum, -1, 0, 0, -1,0,0};
 		
 		
 		return hModelData;
@@ -864,8 +864,8 @@ public class TownManager : MonoBehaviour
 			int totalLevel = int.Parse(item_id.ToString().Substring(6,2));
 			
 			int basicItemPrice = Single.Instance.gameData.itemData[totalItemID][23];
-			int scalePrice = basicItemPrice + (int)((float)basicItemPrice *((float)totalItemScale*0.01f));
-			int levelPrice = scalePrice + (int)((float)scalePrice*((float)totalLevel*0.1f));
+			int scalePrice = basicItemPrice + (int)(basicItemPrice *(totalItemScale*0.01f));
+			int levelPrice = scalePrice + (int)(scalePrice*(totalLevel*0.1f));
 			
 			returnPriceVal = levelPrice;
 		}else{

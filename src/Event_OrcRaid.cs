@@ -181,7 +181,7 @@ public class Event_OrcRaid : MonoBehaviour
         npcAction[4].transform.LookAt(carriageTr);
         yield return new WaitForSecondsRealtime(0.7f);
 
-        // The LookAt is repeated after the wait, likely to re-aim the NPC in case movement turned
+        // The LookAt is repeated after the wait to re-aim the NPC in case movement turned
         // it during the pause.
         npcAction[4].transform.LookAt(carriageTr);
         npcAction[4].MeaninglessCall(63);
@@ -434,7 +434,7 @@ public class Event_OrcRaid : MonoBehaviour
     /// </summary>
     private int[] GetPasserbyHumanRandomInfo()
     {
-        int[] pos = null;
+        int[] modelData = null;
 
         // The int overload of Random.Range excludes the upper bound, so this gives 1 or 2: 1 is
         // male and 2 is female.
@@ -475,34 +475,34 @@ public class Event_OrcRaid : MonoBehaviour
             headMaterialColor = UnityEngine.Random.Range(1, Single.Instance.gameData.headInfo[headType][headMaterialType] + 1);
         }
 
-        int mantleType = -1;
-        int mantleMaterialType = 0;
-        int mantleColor = 0;
+        int beardType = -1;
+        int beardMaterialType = 0;
+        int beardColor = 0;
 
-        // Only male passers-by can roll a mantle.
+        // Only male passers-by can roll a beard.
         if (nowSex == 1)
         {
-            int mantleRandomPer = UnityEngine.Random.Range(0, 2);
-            if (mantleRandomPer > 0)
+            int beardRandomPer = UnityEngine.Random.Range(0, 2);
+            if (beardRandomPer > 0)
             {
-                mantleType = 0;
-                mantleMaterialType = UnityEngine.Random.Range(1, 5);
-                mantleColor = UnityEngine.Random.Range(1, 8);
+                beardType = 0;
+                beardMaterialType = UnityEngine.Random.Range(1, 5);
+                beardColor = UnityEngine.Random.Range(1, 8);
             }
         }
 
-        pos = new int[27] {
+        modelData = new int[27] {
                 nowSex, bodyColor, bodyType, shoesType, nowSex, hairStyle, hairColor, 1,
                 -1, 0, 0,
                 headType, headMaterialType, headMaterialColor,
                 -1,0,0,
                 1,
-                mantleType, mantleMaterialType, mantleColor,
+                beardType, beardMaterialType, beardColor,
                 -1, 0, 0,
                 -1, 0, 0
             };
 
-        return pos;
+        return modelData;
 
 
     }

@@ -38,7 +38,7 @@ public class UI_Stand : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        myTr = base.gameObject.GetComponent<Transform>();
+        myTr = gameObject.GetComponent<Transform>();
 
         myTr.localPosition = new Vector3(5000f, -5000f, 0f);
 
@@ -181,15 +181,15 @@ public class UI_Stand : MonoBehaviour
 
             // Each tier truncates towards zero. For example, a base price of 150 gives 75, 112,
             // 150, 187, 225, 262, 300, 337 and 375.
-            selectGradePrice[0] = (int)((float)itemPrice * 0.5f);
-            selectGradePrice[1] = (int)((float)itemPrice * 0.75f);
+            selectGradePrice[0] = (int)(itemPrice * 0.5f);
+            selectGradePrice[1] = (int)(itemPrice * 0.75f);
             selectGradePrice[2] = (int)((float)itemPrice);
-            selectGradePrice[3] = (int)((float)itemPrice * 1.25f);
-            selectGradePrice[4] = (int)((float)itemPrice * 1.5f);
-            selectGradePrice[5] = (int)((float)itemPrice * 1.75f);
-            selectGradePrice[6] = (int)((float)itemPrice * 2f);
-            selectGradePrice[7] = (int)((float)itemPrice * 2.25f);
-            selectGradePrice[8] = (int)((float)itemPrice * 2.5f);
+            selectGradePrice[3] = (int)(itemPrice * 1.25f);
+            selectGradePrice[4] = (int)(itemPrice * 1.5f);
+            selectGradePrice[5] = (int)(itemPrice * 1.75f);
+            selectGradePrice[6] = (int)(itemPrice * 2f);
+            selectGradePrice[7] = (int)(itemPrice * 2.25f);
+            selectGradePrice[8] = (int)(itemPrice * 2.5f);
 
             priceSelectPriceLabel[0].text = string.Format("{0:N0}", selectGradePrice[0]);
             priceSelectPriceLabel[1].text = string.Format("{0:N0}", selectGradePrice[1]);
@@ -225,7 +225,7 @@ public class UI_Stand : MonoBehaviour
         }
     }
 
-    public void SellItemReturnAdd(System.Collections.ArrayList item_list)
+    public void SellItemReturnAdd(ArrayList item_list)
     {
         mySellItemID = (int)item_list[0];
         mySellItemNum = (int)item_list[1];
@@ -238,9 +238,9 @@ public class UI_Stand : MonoBehaviour
     /// item, any overflow beyond the stack limit, or the whole input if the stack is already full.
     /// It returns an empty list when nothing comes back.
     /// </summary>
-    public System.Collections.ArrayList SellItemAdd(System.Collections.ArrayList item_list)
+    public ArrayList SellItemAdd(ArrayList item_list)
     {
-        System.Collections.ArrayList nowItemList = new System.Collections.ArrayList();
+        ArrayList nowItemList = new ArrayList();
         if (mySellItemID != -1)
         {
             if (this.mySellItemID == (int)item_list[0])
@@ -287,19 +287,19 @@ public class UI_Stand : MonoBehaviour
             switch (priceGrade)
             {
                 case 3:
-                    mySellItemPrice = (int)((float)mySellItemPrice * 1.25f);
+                    mySellItemPrice = (int)(mySellItemPrice * 1.25f);
                     break;
                 case 4:
-                    mySellItemPrice = (int)((float)mySellItemPrice * 1.5f);
+                    mySellItemPrice = (int)(mySellItemPrice * 1.5f);
                     break;
                 case 5:
-                    mySellItemPrice = (int)((float)mySellItemPrice * 1.75f);
+                    mySellItemPrice = (int)(mySellItemPrice * 1.75f);
                     break;
                 case 6:
-                    mySellItemPrice = (int)((float)mySellItemPrice * 2f);
+                    mySellItemPrice = (int)(mySellItemPrice * 2f);
                     break;
                 case 7:
-                    mySellItemPrice = (int)((float)mySellItemPrice * 2.25f);
+                    mySellItemPrice = (int)(mySellItemPrice * 2.25f);
                     break;
             }
         }
@@ -341,13 +341,13 @@ public class UI_Stand : MonoBehaviour
         int itemPrice = 0;
         if (item_id > 9999999)
         {
-            int _id = int.Parse(item_id.ToString().Substring(0, 3));
-            int _count = int.Parse(item_id.ToString().Substring(3, 3));
-            int _level = int.Parse(item_id.ToString().Substring(6, 2));
+            int itemCode = int.Parse(item_id.ToString().Substring(0, 3));
+            int itemQuality = int.Parse(item_id.ToString().Substring(3, 3));
+            int itemLevel = int.Parse(item_id.ToString().Substring(6, 2));
 
-            int basePrice = Single.Instance.gameData.itemData[_id][23];
-            int qPrice = basePrice + (int)(basePrice * (_count * 0.01f));
-            int lPrice = qPrice + (int)(qPrice * (_level * 0.1f));
+            int basePrice = Single.Instance.gameData.itemData[itemCode][23];
+            int qPrice = basePrice + (int)(basePrice * (itemQuality * 0.01f));
+            int lPrice = qPrice + (int)(qPrice * (itemLevel * 0.1f));
             itemPrice = lPrice;
         }
         else

@@ -92,7 +92,7 @@ public class UI_SlaveBuy : MonoBehaviour
     /// Maps each visible compare row to the slot index it stands for. It holds only the occupied
     /// slots, in ascending order, so row numbers and slot numbers differ once a gap exists.
     /// </summary>
-    System.Collections.ArrayList haveMercenaryList;
+    ArrayList haveMercenaryList;
 
 
     public Transform banishCheckTr;
@@ -115,7 +115,7 @@ public class UI_SlaveBuy : MonoBehaviour
         banishCheckIdlePos = new Vector3(3000f, 5000f, 0f);
         this.banishCheckTr.localPosition = this.banishCheckIdlePos;
 
-        haveMercenaryList = new System.Collections.ArrayList();
+        haveMercenaryList = new ArrayList();
     }
 
 
@@ -173,7 +173,7 @@ public class UI_SlaveBuy : MonoBehaviour
         wisInfoLabel.text = state_value[6].ToString();
         hpLabel.text = state_value[8].ToString() + " / " + state_value[7].ToString();
         // Float division gives a 0 to 1 fill value. A max hp of 0 would give NaN or infinity.
-        hpSlider.value = (float)state_value[8] / (float)state_value[7];
+        hpSlider.value = (float)state_value[8] / state_value[7];
         if (buy_type == 0)
         {
             buyButton.SetActive(true);
@@ -299,7 +299,7 @@ public class UI_SlaveBuy : MonoBehaviour
         // differ from the main popup's numbers.
         buyMWisValueLabel.text = buySlaveStateData[9].ToString();
 
-        haveMercenaryList = new System.Collections.ArrayList();
+        haveMercenaryList = new ArrayList();
         for (int i = 0; i < 12; i++)
         {//용병 고용 여부 검색
             if (Single.Instance.gameManager.isHaveSlave[i] == true)
@@ -312,13 +312,13 @@ public class UI_SlaveBuy : MonoBehaviour
         {//가지고 있는 용병 정보 대입
             if (i < haveMercenaryList.Count)
             {
-                int num = (int)haveMercenaryList[i];
+                int slotNum = (int)haveMercenaryList[i];
                 haveMInfoSlotObj[i].SetActive(true);
-                haveMLvLabel[i].text = "LV " + Single.Instance.gameManager.slaveStateData[num][1].ToString();
-                haveMNameLabel[i].text = Single.Instance.textData.mercenaryName[Single.Instance.gameManager.nowLanguageType][Single.Instance.gameManager.slaveName[num]];
-                haveMNameLabel[i].color = Single.Instance.gameData.gradeColor[Single.Instance.gameManager.slaveStateData[num][0]];
+                haveMLvLabel[i].text = "LV " + Single.Instance.gameManager.slaveStateData[slotNum][1].ToString();
+                haveMNameLabel[i].text = Single.Instance.textData.mercenaryName[Single.Instance.gameManager.nowLanguageType][Single.Instance.gameManager.slaveName[slotNum]];
+                haveMNameLabel[i].color = Single.Instance.gameData.gradeColor[Single.Instance.gameManager.slaveStateData[slotNum][0]];
 
-                haveMStrValueLabel[i].text = Single.Instance.gameManager.slaveStateData[num][5].ToString();
+                haveMStrValueLabel[i].text = Single.Instance.gameManager.slaveStateData[slotNum][5].ToString();
                 stateUpDownSprite[i * 5 + 0].gameObject.SetActive(true);
                 stateUpDownSprite[i * 5 + 1].gameObject.SetActive(true);
                 stateUpDownSprite[i * 5 + 2].gameObject.SetActive(true);
@@ -328,11 +328,11 @@ public class UI_SlaveBuy : MonoBehaviour
                 // stronger, the hired one shows StateDown. If the values are equal, the arrow is
                 // hidden. Arrows are reactivated first because an earlier refresh may have hidden
                 // them.
-                if (buySlaveStateData[5] > Single.Instance.gameManager.slaveStateData[num][5])
+                if (buySlaveStateData[5] > Single.Instance.gameManager.slaveStateData[slotNum][5])
                 {//str
                     stateUpDownSprite[i * 5 + 0].spriteName = "StateDown";
                 }
-                else if (buySlaveStateData[5] < Single.Instance.gameManager.slaveStateData[num][5])
+                else if (buySlaveStateData[5] < Single.Instance.gameManager.slaveStateData[slotNum][5])
                 {
                     stateUpDownSprite[i * 5 + 0].spriteName = "StateUp";
                 }
@@ -340,12 +340,12 @@ public class UI_SlaveBuy : MonoBehaviour
                 {
                     stateUpDownSprite[i * 5 + 0].gameObject.SetActive(false);
                 }
-                haveMDexValueLabel[i].text = Single.Instance.gameManager.slaveStateData[num][6].ToString();
-                if (buySlaveStateData[6] > Single.Instance.gameManager.slaveStateData[num][6])
+                haveMDexValueLabel[i].text = Single.Instance.gameManager.slaveStateData[slotNum][6].ToString();
+                if (buySlaveStateData[6] > Single.Instance.gameManager.slaveStateData[slotNum][6])
                 {//dex
                     stateUpDownSprite[i * 5 + 1].spriteName = "StateDown";
                 }
-                else if (buySlaveStateData[6] < Single.Instance.gameManager.slaveStateData[num][6])
+                else if (buySlaveStateData[6] < Single.Instance.gameManager.slaveStateData[slotNum][6])
                 {
                     stateUpDownSprite[i * 5 + 1].spriteName = "StateUp";
                 }
@@ -353,12 +353,12 @@ public class UI_SlaveBuy : MonoBehaviour
                 {
                     stateUpDownSprite[i * 5 + 1].gameObject.SetActive(false);
                 }
-                haveMHeaValueLabel[i].text = Single.Instance.gameManager.slaveStateData[num][7].ToString();
-                if (buySlaveStateData[7] > Single.Instance.gameManager.slaveStateData[num][7])
+                haveMHeaValueLabel[i].text = Single.Instance.gameManager.slaveStateData[slotNum][7].ToString();
+                if (buySlaveStateData[7] > Single.Instance.gameManager.slaveStateData[slotNum][7])
                 {//hea
                     stateUpDownSprite[i * 5 + 2].spriteName = "StateDown";
                 }
-                else if (buySlaveStateData[7] < Single.Instance.gameManager.slaveStateData[num][7])
+                else if (buySlaveStateData[7] < Single.Instance.gameManager.slaveStateData[slotNum][7])
                 {
                     stateUpDownSprite[i * 5 + 2].spriteName = "StateUp";
                 }
@@ -366,12 +366,12 @@ public class UI_SlaveBuy : MonoBehaviour
                 {
                     stateUpDownSprite[i * 5 + 2].gameObject.SetActive(false);
                 }
-                haveMIntValueLabel[i].text = Single.Instance.gameManager.slaveStateData[num][8].ToString();
-                if (buySlaveStateData[8] > Single.Instance.gameManager.slaveStateData[num][8])
+                haveMIntValueLabel[i].text = Single.Instance.gameManager.slaveStateData[slotNum][8].ToString();
+                if (buySlaveStateData[8] > Single.Instance.gameManager.slaveStateData[slotNum][8])
                 {//int
                     stateUpDownSprite[i * 5 + 3].spriteName = "StateDown";
                 }
-                else if (buySlaveStateData[8] < Single.Instance.gameManager.slaveStateData[num][8])
+                else if (buySlaveStateData[8] < Single.Instance.gameManager.slaveStateData[slotNum][8])
                 {
                     stateUpDownSprite[i * 5 + 3].spriteName = "StateUp";
                 }
@@ -379,12 +379,12 @@ public class UI_SlaveBuy : MonoBehaviour
                 {
                     stateUpDownSprite[i * 5 + 3].gameObject.SetActive(false);
                 }
-                haveMWisValueLabel[i].text = Single.Instance.gameManager.slaveStateData[num][9].ToString();
-                if (buySlaveStateData[9] > Single.Instance.gameManager.slaveStateData[num][9])
+                haveMWisValueLabel[i].text = Single.Instance.gameManager.slaveStateData[slotNum][9].ToString();
+                if (buySlaveStateData[9] > Single.Instance.gameManager.slaveStateData[slotNum][9])
                 {//wis
                     stateUpDownSprite[i * 5 + 4].spriteName = "StateDown";
                 }
-                else if (buySlaveStateData[9] < Single.Instance.gameManager.slaveStateData[num][9])
+                else if (buySlaveStateData[9] < Single.Instance.gameManager.slaveStateData[slotNum][9])
                 {
                     stateUpDownSprite[i * 5 + 4].spriteName = "StateUp";
                 }
@@ -413,7 +413,6 @@ public class UI_SlaveBuy : MonoBehaviour
             buyPrice = Single.Instance.gameData.defenseItemDropInfo[SPrefs.GetInt("BossNowKillNum") + 1][7] * 100;
             buyNeedCurrencyValueLabel.text = string.Format("{0:N0}", buyPrice);
             buyNeedCurrencyTypeIconSprite.spriteName = "GoldIcon";
-            buyNeedCurrencyValueLabel.text = string.Format("{0:N0}", buyPrice);
 
             if (Single.Instance.gameManager.GetHaveGold() < buyPrice)
             {//골드가 부족하다
@@ -488,7 +487,7 @@ public class UI_SlaveBuy : MonoBehaviour
     {
         // The list is rebuilt before the lookup so the row index maps to the current roster, not a
         // stale one.
-        haveMercenaryList = new System.Collections.ArrayList();
+        haveMercenaryList = new ArrayList();
         for (int i = 0; i < 12; i++)
         {//용병 고용 여부 검색
             if (Single.Instance.gameManager.isHaveSlave[i] == true)
@@ -583,7 +582,7 @@ public class UI_SlaveBuy : MonoBehaviour
     {
         banishCheckTr.localPosition = Vector3.zero;
 
-        haveMercenaryList = new System.Collections.ArrayList();
+        haveMercenaryList = new ArrayList();
         for (int i = 0; i < 12; i++)
         {//고용용병 검색
             if (Single.Instance.gameManager.isHaveSlave[i] == true)
@@ -591,11 +590,11 @@ public class UI_SlaveBuy : MonoBehaviour
                 haveMercenaryList.Add(i);
             }
         }
-        int num = (int)haveMercenaryList[nowBanishSelectNum];
+        int slotNum = (int)haveMercenaryList[nowBanishSelectNum];
 
-        nowBanishLevelLabel.text = "LV " + Single.Instance.gameManager.slaveStateData[num][1].ToString();
-        nowBanishNameLabel.text = Single.Instance.textData.mercenaryName[Single.Instance.gameManager.nowLanguageType][Single.Instance.gameManager.slaveName[num]];
-        nowBanishNameLabel.color = Single.Instance.gameData.gradeColor[Single.Instance.gameManager.slaveStateData[num][0]];
+        nowBanishLevelLabel.text = "LV " + Single.Instance.gameManager.slaveStateData[slotNum][1].ToString();
+        nowBanishNameLabel.text = Single.Instance.textData.mercenaryName[Single.Instance.gameManager.nowLanguageType][Single.Instance.gameManager.slaveName[slotNum]];
+        nowBanishNameLabel.color = Single.Instance.gameData.gradeColor[Single.Instance.gameManager.slaveStateData[slotNum][0]];
     }
 
     void BanishCheckClose()

@@ -46,12 +46,12 @@ public class MoveAndTalkUnit : MonoBehaviour
 		
 		// A trigger capsule, 2 high and 0.7 in radius, centred 1 up, so the unit can be touched or
 		// selected without blocking movement.
-		CapsuleCollider my_handler = this.gameObject.AddComponent<CapsuleCollider>();
+		CapsuleCollider my_select_col = this.gameObject.AddComponent<CapsuleCollider>();
 		
-		my_handler.isTrigger = true;
-		my_handler.center = new Vector3(0f,1f,0f);
-		my_handler.height = 2f;
-		my_handler.radius = 0.7f;
+		my_select_col.isTrigger = true;
+		my_select_col.center = new Vector3(0f,1f,0f);
+		my_select_col.height = 2f;
+		my_select_col.radius = 0.7f;
 		
 		
 		isNowMove = false;

@@ -309,7 +309,7 @@ public class SlaveAction_Town : MonoBehaviour
 		// value to 500.
 		if(Single.Instance.gameManager.slaveStateData[mySlaveNum][3] > 500)
 		{
-			regen_point = (int)((float)Single.Instance.gameManager.slaveStateData[mySlaveNum][3] * 0.002f);
+			regen_point = (int)(Single.Instance.gameManager.slaveStateData[mySlaveNum][3] * 0.002f);
 		}
 		
 		if(ago_count_num > 0)	
@@ -333,7 +333,7 @@ public class SlaveAction_Town : MonoBehaviour
 	
 	IEnumerator	BreakTimeHPRegen(int	regen_point)
 	{
-		int	count_count = 0;
+		int	tick_count = 0;
 		while(true)
 		{
 			// One tick per second; the value is written to storage only every 10th tick, so up to
@@ -344,11 +344,11 @@ public class SlaveAction_Town : MonoBehaviour
 			if(Single.Instance.gameManager.slaveStateData[mySlaveNum][3] > 500)	
 				Single.Instance.gameManager.slaveStateData[mySlaveNum][3] = 500;
 			
-			count_count++;
-			if(count_count >= 10)
+			tick_count++;
+			if(tick_count >= 10)
 			{
 				Single.Instance.gameManager.SlaveStateDataSave(mySlaveNum, Single.Instance.gameManager.slaveStateData[mySlaveNum]);
-				count_count = 0;
+				tick_count = 0;
 			}
 			
 			HPBarRenew();

@@ -37,7 +37,7 @@ public class TalkerAction : MonoBehaviour {
 
         unitBase = GetComponent<UnitBaseInfo> ();
 
-        myAnimation = base.gameObject.AddComponent<Animation>();
+        myAnimation = gameObject.AddComponent<Animation>();
 
         tr = GetComponent<Transform> ();
 

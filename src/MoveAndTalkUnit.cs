@@ -56,9 +56,9 @@ public class MoveAndTalkUnit : MonoBehaviour
 		
 		isNowMove = false;
 		
-		GameObject move_talk = (GameObject)Instantiate(Single.Instance.gameManager.talkFrameOrg, this.gameObject.transform);
+		GameObject my_talk_frame = (GameObject)Instantiate(Single.Instance.gameManager.talkFrameOrg, this.gameObject.transform);
 		
-		move_talk.transform.localPosition = new Vector3(0f, 1f, 0f);
+		my_talk_frame.transform.localPosition = new Vector3(0f, 1f, 0f);
 
 
 		// These lookups rely on Unity's "(Clone)" suffix on the instantiated talk frame, so

@@ -46,19 +46,19 @@ public class MoveAndTalkUnit : MonoBehaviour
 		
 		// A trigger capsule, 2 high and 0.7 in radius, centred 1 up, so the unit can be touched or
 		// selected without blocking movement.
-		CapsuleCollider my_handler = this.gameObject.AddComponent<CapsuleCollider>();
+		CapsuleCollider my_select_col = this.gameObject.AddComponent<CapsuleCollider>();
 		
-		my_handler.isTrigger = true;
-		my_handler.center = new Vector3(0f,1f,0f);
-		my_handler.height = 2f;
-		my_handler.radius = 0.7f;
+		my_select_col.isTrigger = true;
+		my_select_col.center = new Vector3(0f,1f,0f);
+		my_select_col.height = 2f;
+		my_select_col.radius = 0.7f;
 		
 		
 		isNowMove = false;
 		
-		GameObject move_talk = (GameObject)Instantiate(Single.Instance.gameManager.talkFrameOrg, this.gameObject.transform);
+		GameObject my_talk_frame = (GameObject)Instantiate(Single.Instance.gameManager.talkFrameOrg, this.gameObject.transform);
 		
-		move_talk.transform.localPosition = new Vector3(0f, 1f, 0f);
+		my_talk_frame.transform.localPosition = new Vector3(0f, 1f, 0f);
 
 
 		// These lookups rely on Unity's "(Clone)" suffix on the instantiated talk frame, so
